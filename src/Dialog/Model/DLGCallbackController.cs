@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using com.quavanex.alsavel.codegen.Dialog.Commands;
+
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    /// <summary>
+    /// The callback methods of a dialog: the methods its widgets' notifications call.
+    /// </summary>
+    public class DLGCallbackController
+    {
+        private DLGDialogModel _dialogModel;
+        private DLGWidget _rootWidget = null;
+
+        public DLGCallbackController(DLGDialogModel iDialogModel)
+        {
+            _dialogModel = iDialogModel;
+        }
+
+        #region Callbacks
+
+        /// <summary>
+        /// The callbacks are those of the widgets under this root (called once the design is loaded).
+        /// </summary>
+        public void InitializeCallbacks(DLGWidget iRootWidget)
+        {
+            _rootWidget = iRootWidget;
+        }
+
+        /// <summary>
+        /// Makes the widget's notification call that method ("" or null: no method).
+        /// </summary>
+        public void UpdateCallbackName(DLGWidget iWidget, string iCallback, string iName)
+        {
+            PropertyDescriptor callback = iWidget.GetEventProperties()[iCallback];
+            if (callback == null)
+                throw new ArgumentException();
+            if (!string.IsNullOrEmpty(iName))
+                CheckMethodName(iName);
+            callback.SetValue(iWidget, iName == null ? "" : iName);
+        }
+
+        /// <summary>
+        /// The method is removed: no widget calls it any more.
+        /// </summary>
+        public void DeleteCallbackFunction(string iName)
+        {
+            ReplaceMethod(iName, "");
+        }
+
+        /// <summary>
+        /// The method is renamed: every widget calling it calls the new name.
+        /// </summary>
+        public void RenameCallbackFunction(string iOldName, string iNewName)
+        {
+            CheckMethodName(iNewName);
+            ReplaceMethod(iOldName, iNewName);
+        }
+
+        /// <summary>
+        /// The widget is deleted: its notifications call no method any more.
+        /// </summary>
+        public void ReleaseWidgetCallbacks(DLGWidget iWidget)
+        {
+            foreach (PropertyDescriptor callback in iWidget.GetEventProperties())
+                callback.SetValue(iWidget, "");
+        }
+
+        /// <summary>
+        /// The methods called by the dialog's widgets, sorted, each once.
+        /// </summary>
+        public string[] CallbackNamesUsed
+        {
+            get
+            {
+                List<string> names = new List<string>();
+                foreach (DLGWidget widget in Widgets())
+                {
+                    foreach (PropertyDescriptor callback in widget.GetEventProperties())
+                    {
+                        string name = (string)callback.GetValue(widget);
+                        if (name != "" && !names.Contains(name))
+                            names.Add(name);
+                    }
+                }
+                names.Sort(StringComparer.Ordinal);
+                return names.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The C++ definition of a callback method of the dialog's class.
+        /// </summary>
+        public string GetCallbackCode(string iName)
+        {
+            return DLGCallbackMethod.GetCode(_dialogModel.ClassName, iName);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private void CheckMethodName(string iName)
+        {
+            if (!DLGWidgetNaming.IsValidInstanceName(iName))
+                throw new NotSupportedException("\"" + iName + "\" is not a valid callback method name.");
+        }
+
+        private void ReplaceMethod(string iOldName, string iNewName)
+        {
+            foreach (DLGWidget widget in Widgets())
+            {
+                foreach (PropertyDescriptor callback in widget.GetEventProperties())
+                {
+                    if ((string)callback.GetValue(widget) == iOldName)
+                        callback.SetValue(widget, iNewName);
+                }
+            }
+        }
+
+        private List<DLGWidget> Widgets()
+        {
+            List<DLGWidget> widgets = new List<DLGWidget>();
+            if (_rootWidget != null)
+                AddWidgets(_rootWidget, widgets);
+            return widgets;
+        }
+
+        private void AddWidgets(DLGWidget iWidget, List<DLGWidget> ioWidgets)
+        {
+            ioWidgets.Add(iWidget);
+            if (iWidget.IsContainer)
+            {
+                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
+                    AddWidgets(child, ioWidgets);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    public enum DLGCkeParamFrameRendering
+    {
+        DLGEditor,
+        DLGSpinner,
+        DLGCombo
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    public enum DLGDirectionHV
+    {
+        DLGHorizontalDirection,
+        DLGVerticalDirection,
+
+        VERTICAL = DLGVerticalDirection
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    public enum DLGDocumentType
+    {
+        DesignedWidget,
+        WrappedWidget,
+        TypeDefinition
+    }
+}

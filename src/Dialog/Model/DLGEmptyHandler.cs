@@ -1,0 +1,4 @@
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    public delegate void DLGEmptyHandler();
+}

@@ -1,0 +1,8 @@
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    public enum DLGResourceFileType
+    {
+        Nls,
+        Rsc
+    }
+}

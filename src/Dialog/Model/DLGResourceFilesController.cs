@@ -1,0 +1,454 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using com.quavanex.alsavel.codegen.Dialog.Designer;
+using com.quavanex.alsavel.codegen.Dialog.Resources;
+using com.quavanex.alsavel.codegen.Infra.Interfaces;
+
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    /// <summary>
+    /// Keeps the dialog's `ClassName.CATNls` and `ClassName.CATRsc` files in
+    /// `WorkspacePath/FrameworkName/ResourcePathUsed/resources/msgcatalog` in step with the model:
+    /// written on each model change, read back on open and on reload, followed by undo/redo,
+    /// locked while a file can't be read or written.
+    /// </summary>
+    public class DLGResourceFilesController
+    {
+        private const string _defaultResourcePath = "CNext";
+
+        private DLGDialogModel _dialogModel;
+        private DLGDialogDocument _document;
+        private VSDIEngineV5WorkspaceInfo _workspaceInfo;
+        private string _resourcePath = _defaultResourcePath;
+
+        // per file type (Nls, Rsc): content last read from or written to disk, and why the file is locked
+        private string[] _syncedTexts = new string[2];
+        private string[] _lockReasons = new string[2];
+
+        // contents of both files at each model change, followed by Undo/Redo
+        private List<string[]> _history = new List<string[]>();
+        private int _historyIndex;
+
+        public DLGResourceFilesController(DLGDialogModel iDialogModel, DLGDialogDocument iDocument)
+        {
+            _dialogModel = iDialogModel;
+            _document = iDocument;
+            if (_document != null)
+                _document.UpdatePerformed += new EventHandler(_document_UpdatePerformed);
+            _history.Add(new string[] { "", "" });
+        }
+
+        public void Dispose()
+        {
+            if (_document != null)
+                _document.UpdatePerformed -= new EventHandler(_document_UpdatePerformed);
+        }
+
+        #region Properties
+
+        public VSDIEngineV5WorkspaceInfo WorkspaceInfo
+        {
+            get
+            {
+                if (_workspaceInfo == null && _document != null)
+                    _workspaceInfo = _document.GetVSDService(typeof(VSDIEngineV5WorkspaceInfo)) as VSDIEngineV5WorkspaceInfo;
+                return _workspaceInfo;
+            }
+        }
+
+        public string ResourcePathUsed
+        {
+            get { return _resourcePath; }
+        }
+
+        public string ResourceFullPath
+        {
+            get
+            {
+                if (WorkspaceInfo == null)
+                    return null;
+                return Path.Combine(Path.Combine(WorkspaceInfo.WorkspacePath, WorkspaceInfo.FrameworkName),
+                                    Path.Combine(_resourcePath, Path.Combine("resources", "msgcatalog")));
+            }
+        }
+
+        public bool ResourcesLocked
+        {
+            get { return _lockReasons[0] != null || _lockReasons[1] != null; }
+        }
+
+        public string LockReason
+        {
+            get
+            {
+                if (_lockReasons[0] != null && _lockReasons[1] != null)
+                    return _lockReasons[0] + "\n" + _lockReasons[1];
+                return _lockReasons[0] ?? _lockReasons[1] ?? "";
+            }
+        }
+
+        private bool HandleResources
+        {
+            get { return _dialogModel.DialogFileInfo.HandleResources; }
+        }
+
+        #endregion
+
+        #region Resource handling on/off
+
+        /// <summary>
+        /// Turns resource handling on for a new document: the files get the texts and resources of its widgets.
+        /// </summary>
+        public void CreateResourceHandling(VSDIEngineDocumentInfo iDocumentInfo, VSDIEngineV5WorkspaceInfo iWorkspaceInfo, string iModuleResources)
+        {
+            _workspaceInfo = iWorkspaceInfo;
+            StartHandling(iModuleResources);
+            if (ResourcesLocked)
+                throw new VSDErrorException(LockReason);
+            ResetHistory();
+        }
+
+        public void ForceSaveResources()
+        {
+            WriteFiles(true);
+            if (ResourcesLocked)
+                throw new VSDErrorException(LockReason);
+        }
+
+        /// <summary>
+        /// Turns resource handling on in iResourceDirectory ("" for CNext), or moves the files there when it is on.
+        /// </summary>
+        public void ActivateResourceHandling(string iResourceDirectory)
+        {
+            if (WorkspaceInfo == null)
+                throw new OperationCanceledException();
+            if (HandleResources && !ResourcesLocked)
+                _resourcePath = string.IsNullOrEmpty(iResourceDirectory) ? _defaultResourcePath : iResourceDirectory;
+            else
+                StartHandling(iResourceDirectory);
+            WriteFiles(true);
+        }
+
+        public void DeactivateResourceHandling()
+        {
+            _dialogModel.DialogFileInfo.HandleResources = false;
+        }
+
+        /// <summary>
+        /// Reads the files already in iResourceDirectory and adds the widgets' texts and resources to them.
+        /// </summary>
+        private void StartHandling(string iResourceDirectory)
+        {
+            _resourcePath = string.IsNullOrEmpty(iResourceDirectory) ? _defaultResourcePath : iResourceDirectory;
+            _dialogModel.DialogFileInfo.HandleResources = true;
+            ReadFile(DLGResourceFileType.Nls, false);
+            ReadFile(DLGResourceFileType.Rsc, false);
+            if (!ResourcesLocked)
+                FillFromWidgets();
+        }
+
+        #endregion
+
+        #region Persistence with the document
+
+        internal void Save(VSDModelObject iNode)
+        {
+            iNode.SetAttribute("ResourcePath", _resourcePath);
+        }
+
+        internal void Load(VSDModelObject iNode)
+        {
+            string resourcePath = iNode.GetAttribute("ResourcePath");
+            _resourcePath = string.IsNullOrEmpty(resourcePath) ? _defaultResourcePath : resourcePath;
+            if (!HandleResources)
+                return;
+            if (_dialogModel.LoadingOptions.IsReloading
+                && (_dialogModel.LoadingOptions.ReloadCause == VSDReloadCause.UndoChanged || _dialogModel.LoadingOptions.ReloadCause == VSDReloadCause.RedoChanged))
+            {
+                // Undo/Redo restored the files' contents matching the reloaded document
+                WriteFiles(false);
+                return;
+            }
+            ReadFile(DLGResourceFileType.Nls, true);
+            ReadFile(DLGResourceFileType.Rsc, true);
+            if (!_dialogModel.LoadingOptions.IsReloading)
+                ResetHistory();
+        }
+
+        #endregion
+
+        #region Reload from disk
+
+        public bool ReloadNlsFileFromDisk()
+        {
+            return ReloadFromDisk(DLGResourceFileType.Nls);
+        }
+
+        public bool ReloadRscFileFromDisk()
+        {
+            return ReloadFromDisk(DLGResourceFileType.Rsc);
+        }
+
+        public bool ReloadModel()
+        {
+            bool nlsChanged = ReloadFromDisk(DLGResourceFileType.Nls);
+            bool rscChanged = ReloadFromDisk(DLGResourceFileType.Rsc);
+            return nlsChanged || rscChanged;
+        }
+
+        private bool ReloadFromDisk(DLGResourceFileType iType)
+        {
+            if (!HandleResources)
+                return false;
+            bool changed = ReadFile(iType, true);
+            // reloading from disk can't be undone: the host discards its undo/redo
+            ResetHistory();
+            return changed;
+        }
+
+        #endregion
+
+        #region Undo/Redo
+
+        public void Undo()
+        {
+            if (_historyIndex <= 0)
+                return;
+            _historyIndex--;
+            RestoreHistory();
+        }
+
+        public void Redo()
+        {
+            if (_historyIndex >= _history.Count - 1)
+                return;
+            _historyIndex++;
+            RestoreHistory();
+        }
+
+        private string[] CurrentTexts()
+        {
+            return new string[] { DLGResourceFileFormat.ToText(GetFileModel(DLGResourceFileType.Nls)),
+                                  DLGResourceFileFormat.ToText(GetFileModel(DLGResourceFileType.Rsc)) };
+        }
+
+        private void ResetHistory()
+        {
+            _history.Clear();
+            _history.Add(CurrentTexts());
+            _historyIndex = 0;
+        }
+
+        private void RestoreHistory()
+        {
+            string[] texts = _history[_historyIndex];
+            DLGResourceFileFormat.FromText(texts[0], GetFileModel(DLGResourceFileType.Nls));
+            DLGResourceFileFormat.FromText(texts[1], GetFileModel(DLGResourceFileType.Rsc));
+        }
+
+        #endregion
+
+        #region Design view focus
+
+        /// <summary>
+        /// Retries the locked files: once readable again they are reloaded and unlocked.
+        /// </summary>
+        public void Activated()
+        {
+            if (!HandleResources || WorkspaceInfo == null)
+                return;
+            if (_lockReasons[(int)DLGResourceFileType.Nls] != null)
+                ReadFile(DLGResourceFileType.Nls, true);
+            if (_lockReasons[(int)DLGResourceFileType.Rsc] != null)
+                ReadFile(DLGResourceFileType.Rsc, true);
+        }
+
+        /// <summary>
+        /// Writes the changes not yet on disk, so the files are up to date while the user is elsewhere.
+        /// </summary>
+        public void LostFocus()
+        {
+            if (HandleResources && WorkspaceInfo != null)
+                WriteFiles(false);
+        }
+
+        #endregion
+
+        #region Files
+
+        private void _document_UpdatePerformed(object sender, EventArgs e)
+        {
+            if (HandleResources)
+                WriteFiles(false);
+            _history.RemoveRange(_historyIndex + 1, _history.Count - _historyIndex - 1);
+            _history.Add(CurrentTexts());
+            _historyIndex++;
+        }
+
+        private DLGResourceFile GetFileModel(DLGResourceFileType iType)
+        {
+            if (iType == DLGResourceFileType.Nls)
+                return _dialogModel.ResourceController.NlsFileModel;
+            return _dialogModel.ResourceController.RscFileModel;
+        }
+
+        private string GetFilePath(DLGResourceFileType iType)
+        {
+            string path = ResourceFullPath;
+            if (path == null)
+                throw new InvalidOperationException("No workspace to hold the resource files");
+            return Path.Combine(path, _dialogModel.ClassName + (iType == DLGResourceFileType.Nls ? ".CATNls" : ".CATRsc"));
+        }
+
+        /// <summary>
+        /// Reads a file into its model (locks it when that fails), and applies its values to the widgets when asked;
+        /// answers whether a widget changed.
+        /// </summary>
+        private bool ReadFile(DLGResourceFileType iType, bool iApplyToWidgets)
+        {
+            string fileName = "";
+            try
+            {
+                string path = GetFilePath(iType);
+                fileName = Path.GetFileName(path);
+                DLGResourceFileFormat.Read(path, GetFileModel(iType));
+            }
+            catch (Exception e)
+            {
+                _lockReasons[(int)iType] = "The resource file " + fileName + " can not be read: " + e.Message;
+                return false;
+            }
+            _lockReasons[(int)iType] = null;
+            _syncedTexts[(int)iType] = DLGResourceFileFormat.ToText(GetFileModel(iType));
+            return iApplyToWidgets && ApplyToWidgets(iType);
+        }
+
+        private void WriteFiles(bool iForce)
+        {
+            WriteFile(DLGResourceFileType.Nls, iForce);
+            WriteFile(DLGResourceFileType.Rsc, iForce);
+        }
+
+        private void WriteFile(DLGResourceFileType iType, bool iForce)
+        {
+            if (_lockReasons[(int)iType] != null)
+                return;
+            string text = DLGResourceFileFormat.ToText(GetFileModel(iType));
+            if (!iForce && text == _syncedTexts[(int)iType])
+                return;
+            string fileName = "";
+            try
+            {
+                string path = GetFilePath(iType);
+                fileName = Path.GetFileName(path);
+                DLGResourceFileFormat.Write(path, GetFileModel(iType));
+                _syncedTexts[(int)iType] = text;
+            }
+            catch (Exception e)
+            {
+                _lockReasons[(int)iType] = "The resource file " + fileName + " can not be written: " + e.Message;
+            }
+        }
+
+        #endregion
+
+        #region Widgets
+
+        private List<DLGWidget> GetWidgets()
+        {
+            List<DLGWidget> widgets = new List<DLGWidget>();
+            if (_dialogModel.DesignModel != null && _dialogModel.DesignModel.RootWidget != null)
+                AddWidgets(_dialogModel.DesignModel.RootWidget, widgets);
+            return widgets;
+        }
+
+        private static void AddWidgets(DLGWidget iWidget, List<DLGWidget> ioWidgets)
+        {
+            ioWidgets.Add(iWidget);
+            if (iWidget.IsContainer)
+            {
+                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
+                    AddWidgets(child, ioWidgets);
+            }
+        }
+
+        private static IEnumerable<string> GetResourceProperties(DLGResourceFileType iType)
+        {
+            return iType == DLGResourceFileType.Nls ? DLGResourcePersistence.NlsProperties : DLGResourcePersistence.RscProperties;
+        }
+
+        private static string GetKey(DLGWidget iWidget, DLGResourceFileType iType, string iPropertyName)
+        {
+            string itemName = iType == DLGResourceFileType.Nls ? DLGResourcePersistence.NlsPropertyToResource(iPropertyName)
+                                                                : DLGResourcePersistence.RscPropertyToResource(iPropertyName);
+            string path = DLGResourceController.GetWidgetPath(iWidget);
+            return path == "" ? itemName : path + "." + itemName;
+        }
+
+        private static PropertyInfo GetStringProperty(DLGWidget iWidget, string iPropertyName)
+        {
+            PropertyInfo property = iWidget.GetType().GetProperty(iPropertyName);
+            if (property == null || property.PropertyType != typeof(string) || !property.CanWrite)
+                return null;
+            return property;
+        }
+
+        /// <summary>
+        /// Gives the widgets the values their keys hold in the file; answers whether a widget changed.
+        /// </summary>
+        private bool ApplyToWidgets(DLGResourceFileType iType)
+        {
+            bool changed = false;
+            DLGResourceFile file = GetFileModel(iType);
+            foreach (DLGWidget widget in GetWidgets())
+            {
+                foreach (string propertyName in GetResourceProperties(iType))
+                {
+                    PropertyInfo property = GetStringProperty(widget, propertyName);
+                    if (property == null)
+                        continue;
+                    DLGResourceKey item = file.GetResourceItemWithKey(GetKey(widget, iType, propertyName));
+                    if (item != null && item.Value != (string)property.GetValue(widget, null))
+                    {
+                        widget.UpdateModelValue(propertyName, item.Value);
+                        changed = true;
+                    }
+                }
+            }
+            return changed;
+        }
+
+        /// <summary>
+        /// Puts the widgets' texts and resources that are set into both files.
+        /// </summary>
+        private void FillFromWidgets()
+        {
+            foreach (DLGResourceFileType type in new DLGResourceFileType[] { DLGResourceFileType.Nls, DLGResourceFileType.Rsc })
+            {
+                DLGResourceFile file = GetFileModel(type);
+                foreach (DLGWidget widget in GetWidgets())
+                {
+                    foreach (string propertyName in GetResourceProperties(type))
+                    {
+                        PropertyInfo property = GetStringProperty(widget, propertyName);
+                        string value = property == null ? null : (string)property.GetValue(widget, null);
+                        if (string.IsNullOrEmpty(value))
+                            continue;
+                        string key = GetKey(widget, type, propertyName);
+                        DLGResourceKey item = file.GetResourceItemWithKey(key);
+                        if (item == null)
+                        {
+                            item = new DLGResourceDialogValue(key);
+                            file.AddItem((DLGResourceItem)item);
+                        }
+                        item.Value = value;
+                    }
+                }
+            }
+        }
+
+        #endregion
+    }
+}

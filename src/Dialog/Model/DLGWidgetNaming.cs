@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace com.quavanex.alsavel.codegen.Dialog.Model
+{
+    /// <summary>
+    /// Widget names: the generated C++ code uses them as identifiers.
+    /// </summary>
+    public static class DLGWidgetNaming
+    {
+        private static readonly Regex _identifier = new Regex("^[A-Za-z_][A-Za-z0-9_]*$");
+
+        private static readonly HashSet<string> _cppKeywords = new HashSet<string>(new string[] {
+            "alignas", "alignof", "and", "and_eq", "asm", "auto", "bitand", "bitor", "bool", "break", "case",
+            "catch", "char", "char16_t", "char32_t", "class", "compl", "const", "constexpr", "const_cast",
+            "continue", "decltype", "default", "delete", "do", "double", "dynamic_cast", "else", "enum",
+            "explicit", "export", "extern", "false", "float", "for", "friend", "goto", "if", "inline", "int",
+            "long", "mutable", "namespace", "new", "noexcept", "not", "not_eq", "nullptr", "operator", "or",
+            "or_eq", "private", "protected", "public", "register", "reinterpret_cast", "return", "short",
+            "signed", "sizeof", "static", "static_assert", "static_cast", "struct", "switch", "template",
+            "this", "thread_local", "throw", "true", "try", "typedef", "typeid", "typename", "union",
+            "unsigned", "using", "virtual", "void", "volatile", "wchar_t", "while", "xor", "xor_eq" });
+
+        /// <summary>
+        /// True when iName can name a widget: a C++ identifier that is no C++ keyword.
+        /// </summary>
+        public static bool IsValidInstanceName(string iName)
+        {
+            return iName != null && _identifier.IsMatch(iName) && !_cppKeywords.Contains(iName);
+        }
+
+        /// <summary>
+        /// The base of the names generated for a component: its class name without the "CATDlg" (or "CAT") prefix.
+        /// </summary>
+        internal static string GetBaseName(string iClassName)
+        {
+            if (iClassName.StartsWith("CATDlg"))
+                return iClassName.Substring(6);
+            if (iClassName.StartsWith("CAT"))
+                return iClassName.Substring(3);
+            return iClassName;
+        }
+
+        /// <summary>
+        /// The first name iBaseName + "001", "002"... that is not in iUsedNames.
+        /// </summary>
+        internal static string GetFreeName(string iBaseName, ICollection<string> iUsedNames)
+        {
+            int index = 1;
+            string name;
+            do
+            {
+                name = iBaseName + index.ToString("000");
+                index++;
+            }
+            while (iUsedNames.Contains(name));
+            return name;
+        }
+
+        /// <summary>
+        /// The names of the widgets of a design: its registered widgets and its widget tree.
+        /// </summary>
+        internal static HashSet<string> GetUsedNames(DLGDesignModel iDesignModel)
+        {
+            HashSet<string> names = new HashSet<string>();
+            if (iDesignModel == null)
+                return names;
+            foreach (DLGWidget widget in iDesignModel.WidgetsList)
+                names.Add(widget.Name);
+            if (iDesignModel.RootWidget != null)
+                AddNames(iDesignModel.RootWidget, names);
+            return names;
+        }
+
+        internal static void AddNames(DLGWidget iWidget, HashSet<string> ioNames)
+        {
+            ioNames.Add(iWidget.Name);
+            if (iWidget.IsContainer)
+            {
+                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
+                    AddNames(child, ioNames);
+            }
+        }
+    }
+}

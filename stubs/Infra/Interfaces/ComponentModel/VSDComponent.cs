@@ -1,0 +1,8 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+namespace com.quavanex.alsavel.codegen.Infra.Interfaces.ComponentModel
+{
+    public interface VSDComponent
+    {
+        object ComponentDescriptor { get; }
+    }
+}

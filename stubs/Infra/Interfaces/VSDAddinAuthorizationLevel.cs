@@ -1,0 +1,9 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+namespace com.quavanex.alsavel.codegen.Infra.Interfaces
+{
+    public enum VSDAddinAuthorizationLevel
+    {
+        Standard,
+        FullLicense
+    }
+}

@@ -1,0 +1,10 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+namespace com.quavanex.alsavel.codegen.Infra.Interfaces
+{
+    public interface VSDICommand
+    {
+        void Do();
+        bool ModelChanged { get; }
+        bool Undoable { get; }
+    }
+}

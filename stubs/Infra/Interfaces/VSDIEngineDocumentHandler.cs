@@ -1,0 +1,12 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+using System;
+
+namespace com.quavanex.alsavel.codegen.Infra.Interfaces
+{
+    public interface VSDIEngineDocumentHandler
+    {
+        event EventHandler Closed;
+        bool IsSaved();
+        void Save();
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+using System.Windows.Forms;
+
+namespace com.quavanex.alsavel.codegen.Infra.Interfaces
+{
+    public interface VSDIExtensionDesignController : VSDIExtensionController
+    {
+        Control GetDesignView();
+        VSDIExtensionPropertiesUser GetPropertiesUser();
+        VSDIExtensionToolboxUser GetToolboxUser();
+        VSDIExtensionCommandUser GetCommandUser();
+    }
+}

@@ -1,0 +1,9 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+namespace com.quavanex.alsavel.codegen.Infra.Interfaces
+{
+    public interface VSDIExtensionFactory2
+    {
+        VSDModelObject CreateNewInstance(VSDIEngineDocumentInfo iDocumentInfo, object iDocumentType);
+        VSDIExtensionWizard GetWizard(VSDIEngineServiceProvider iServiceProvider);
+    }
+}

@@ -1,0 +1,45 @@
+// Stands in for the AlsaVel IDE (host side of the Dialog Designer).
+using System;
+using System.IO;
+using com.quavanex.alsavel.codegen.Infra.Interfaces;
+
+namespace com.quavanex.alsavel.codegen.Infra
+{
+    public class VSDDocumentHandler : VSDIEngineDocumentHandler
+    {
+        private string _fileName;
+        private bool _saved;
+
+        public VSDDocumentHandler(string iFileName)
+        {
+            _fileName = iFileName;
+            _saved = File.Exists(iFileName);
+        }
+
+        public event EventHandler Closed;
+
+        public VSDIExtensionDocument Document { get; set; }
+
+        public bool IsSaved()
+        {
+            return _saved;
+        }
+
+        public void Changed()
+        {
+            _saved = false;
+        }
+
+        public void Save()
+        {
+            File.WriteAllText(_fileName, Document.Save().ToXml());
+            _saved = true;
+        }
+
+        public void Close()
+        {
+            if (Closed != null)
+                Closed(this, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,499 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.quavanex.alsavel.codegen.Infra;
+using com.quavanex.alsavel.codegen.Infra.Interfaces;
+using com.quavanex.alsavel.codegen.Infra.Tools;
+using com.quavanex.alsavel.codegen.Dialog.Designer;
+using com.quavanex.alsavel.codegen.Dialog.Model;
+using Xunit;
+
+namespace DialogDesigner.Tests
+{
+    /// <summary>
+    /// The grid jobs (issues 3, 4, 5) driven through DLGDesignController as the host drives it.
+    /// </summary>
+    public class GridTests : IDisposable
+    {
+        private readonly List<string> _messages = new List<string>();
+        private readonly string _folder;
+        private readonly VSDServiceProvider _provider;
+        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
+        private DLGDialogDocument _document;
+        private DLGDesignController _design;
+        private int _changes;
+
+        public GridTests()
+        {
+            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return DialogResult.OK; };
+            _folder = Path.Combine(Path.GetTempPath(), "GridTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_folder);
+            _provider = new VSDServiceProvider(Path.Combine(_folder, "MyDialog.dlg"));
+            _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = false, UseSimulation = false });
+            _factory.InitExtension(_provider);
+            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        #region Issue 3: create widgets from the toolbox
+
+        [Fact]
+        public void EveryToolboxItemCreatesItsWidgetInTheClickedCell()
+        {
+            foreach (VSDToolboxItem item in _design.GetToolboxItems())
+            {
+                DLGWidget widget = Create(item.DataObject.Data, NewCol());
+                Assert.Equal(item.DataObject.Data, widget.Type);
+                Assert.Same(widget, _design.SelectedWidget);
+                Assert.True(Root.DrawingPosition.Contains(widget.DrawingPosition));
+            }
+            Assert.Equal(_design.GetToolboxItems().Length, _changes);
+
+            Reopen();
+            Assert.Equal(_design.GetToolboxItems().Select(i => i.DataObject.Data), Root.Children.Select(w => w.Type));
+        }
+
+        [Fact]
+        public void WidgetOnAGridLineGetsANewColumnOrRow()
+        {
+            DLGWidget first = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget right = Create("CATDlgEditor", new Point(first.DrawingPosition.Right + 15, first.DrawingPosition.Top + 5));
+            DLGWidget below = Create("CATDlgLabel", new Point(first.DrawingPosition.Left + 5, first.DrawingPosition.Bottom + 15));
+            DLGWidget between = Create("CATDlgCheckButton", new Point(first.DrawingPosition.Right + 3, right.DrawingPosition.Bottom + 15));
+
+            Assert.Equal("0,0 0,2 1,0 1,1", string.Join(" ", new[] { first, right, below, between }.Select(Cell)));
+            Assert.Equal(4, Root.LayoutManager.DrawingColsPositions.Length);
+        }
+
+        [Fact]
+        public void DropOnAnOccupiedCellIsRefused()
+        {
+            DLGWidget first = Create("CATDlgPushButton", new Point(150, 150));
+            Point onFirst = Center(first);
+
+            _design.ToolboxSelectionChanged(new VSDDataObject("CATDlgLabel"));
+            _design.MouseMove(onFirst);
+            Assert.True(_design.DesignerData.Overlap);
+            _design.MouseDown(onFirst);
+            _design.MouseUp(onFirst);
+
+            Assert.Single(Root.Children);
+            Assert.Equal(1, _changes);
+        }
+
+        [Fact]
+        public void WidgetDroppedInAFrameGoesToItsGrid()
+        {
+            DLGFrame frame = (DLGFrame)Create("CATDlgFrame", new Point(150, 150));
+            DLGWidget check = Create("CATDlgCheckButton", Center(frame));
+
+            Assert.Same(frame, check.ParentContainer);
+            Assert.Equal("0,0", Cell(check));
+            Assert.True(frame.DrawingPosition.Contains(check.DrawingPosition));
+        }
+
+        [Fact]
+        public void UnknownToolboxItemIsRefused()
+        {
+            _design.ToolboxSelectionChanged(new VSDDataObject("CATDlgNoSuchThing"));
+            Click(new Point(150, 150));
+
+            Assert.Contains(_messages, m => m.Contains("CATDlgNoSuchThing"));
+            Assert.Empty(Root.Children);
+            Assert.Same(Root, _design.SelectedWidget);
+        }
+
+        [Fact]
+        public void PositionsAreCellsOrLinesBeforeRowsAndColumns()
+        {
+            DLGWidget first = Create("CATDlgPushButton", new Point(150, 150));
+            DLGGridLayoutManager grid = Root.LayoutManager;
+            Rectangle p = first.DrawingPosition;
+
+            DLGTempGridPosition inCell = grid.FindPositionOnContainer(Center(first));
+            DLGTempGridPosition onLeft = grid.FindPositionOnContainer(new Point(p.Left - 3, p.Top + 5));
+            DLGTempGridPosition below = grid.FindPositionOnContainer(new Point(p.Left + 5, p.Bottom + 30));
+
+            Assert.Equal("0,0,False,False", Position(inCell));
+            Assert.Equal("0,0,False,True", Position(onLeft));
+            Assert.Equal("1,0,True,False", Position(below));
+            Assert.Equal(Root.DrawingPosition.Top + grid.DrawingRowsPositions[1], p.Bottom + DLGWidget.CellPadding);
+        }
+
+        [Fact]
+        public void PlacingBeforeARowShiftsTheChildrenUntilTheDrop()
+        {
+            DLGWidget first = Create("CATDlgPushButton", new Point(150, 150));
+            Point aboveFirst = new Point(first.DrawingPosition.Left + 5, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0]);
+
+            _design.ToolboxSelectionChanged(new VSDDataObject("CATDlgEditor"));
+            _design.MouseMove(aboveFirst);
+            Assert.Equal("1,0", Cell(first.DrawingConstraint));
+            Assert.Equal("0,0", Cell(first));
+            Assert.False(_design.DesignerData.Overlap);
+
+            _design.MouseDown(aboveFirst);
+            _design.MouseUp(aboveFirst);
+            Assert.Equal("1,0", Cell(first));
+            Assert.Equal("0,0", Cell(Root.Children[1]));
+        }
+
+        [Fact]
+        public void DraggingFromTheFirstCellSpansTheWidget()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
+            Point start = new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15);
+            Point end = new Point(b.DrawingPosition.Left + 5, b.DrawingPosition.Bottom + 15);
+
+            _design.ToolboxSelectionChanged(new VSDDataObject("CATDlgEditor"));
+            _design.MouseMove(start);
+            _design.MouseDown(start);
+            _design.MouseMove(end);
+            _design.MouseUp(end);
+
+            DLGGridLayoutConstraint c = _design.SelectedWidget.LayoutConstraint;
+            Assert.Equal("1,0 2x1", Cell(c) + " " + c.Width + "x" + c.Height);
+            Assert.True(c.Anchor.AttachedToRight);
+        }
+
+        #endregion
+
+        #region Issue 4: select, move, copy, resize, delete, paste, tab pages
+
+        [Fact]
+        public void ClickSelectsAndCtrlClickAddsOrRemoves()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
+
+            Click(Center(a));
+            Assert.Same(a, _design.SelectedWidget);
+            Ctrl(true);
+            Click(Center(b));
+            Assert.Equal(new[] { a, b }, _design.SelectedWidgetsList);
+            Click(Center(a));
+            Assert.Equal(new[] { b }, _design.SelectedWidgetsList);
+            Ctrl(false);
+            Click(new Point(Root.DrawingPosition.Left + 20, Root.DrawingPosition.Bottom - 50));
+            Assert.Same(Root, _design.SelectedWidget);
+        }
+
+        [Fact]
+        public void DraggingMovesAWidgetAndEscapePutsItBack()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgEditor", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
+            Point below = new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15);
+
+            Click(Center(a));
+            _design.MouseDown(Center(a));
+            _design.MouseMove(Center(b));
+            Assert.True(_design.DesignerData.Overlap);
+            _design.MouseMove(below);
+            _design.Cancel();
+            Assert.Same(Root, a.ParentContainer);
+            Assert.Equal("0,0", Cell(a));
+
+            _design.MouseDown(Center(a));
+            _design.MouseMove(Center(b));
+            _design.MouseUp(Center(b));
+            Assert.Null(a.ParentContainer);
+            _design.MouseMove(below);
+            _design.MouseUp(below);
+
+            Assert.Equal(new[] { b, a }, Root.Children);
+            Assert.Equal("1,0", Cell(a));
+            Assert.Equal(3, _changes);
+        }
+
+        [Fact]
+        public void CtrlDragDropsACopyWithANewName()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            Point right = new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5);
+
+            Click(Center(a));
+            Ctrl(true);
+            _design.MouseDown(Center(a));
+            _design.MouseMove(right);
+            _design.MouseUp(right);
+            Ctrl(false);
+
+            Assert.Equal(2, Root.Children.Count);
+            DLGWidget copy = Root.Children[1];
+            Assert.Equal("0,0 0,1", Cell(a) + " " + Cell(copy));
+            Assert.NotEqual(a.Name, copy.Name);
+            Assert.Equal(a.Type, copy.Type);
+        }
+
+        [Fact]
+        public void DraggingAControlPointResizesTheWidget()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
+            DLGWidget c = Create("CATDlgPushButton", new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15));
+            Click(Center(c));
+            Point handle = new DLGGridWidgetSelectorProbe(c).RightMiddle;
+
+            _design.MouseMove(handle);
+            _design.MouseDown(handle);
+            _design.MouseMove(new Point(Center(b).X, handle.Y));
+            _design.MouseUp(new Point(Center(b).X, handle.Y));
+
+            Assert.Equal(2, c.LayoutConstraint.Width);
+            Assert.Same(c, _design.SelectedWidget);
+            Assert.Equal(4, _changes);
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectionButNeverTheRoot()
+        {
+            DLGFrame frame = (DLGFrame)Create("CATDlgFrame", new Point(150, 150));
+            DLGWidget check = Create("CATDlgCheckButton", Center(frame));
+            Click(Center(frame) + new Size(0, frame.DrawingPosition.Height / 2 - 3));
+            Assert.Same(frame, _design.SelectedWidget);
+
+            _design.Delete();
+            Assert.Empty(Root.Children);
+            Assert.DoesNotContain(check, _design.DesignModel.WidgetsList);
+
+            Click(new Point(150, 150));
+            _design.Delete();
+            Assert.NotNull(_design.RootWidget);
+        }
+
+        [Fact]
+        public void CopyPastePlacesACopyWithAFreeName()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            Click(Center(a));
+            _design.Copy();
+            _design.Paste();
+            Click(new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15));
+
+            Assert.Equal(2, Root.Children.Count);
+            Assert.Equal("1,0", Cell(Root.Children[1]));
+            Assert.NotEqual(a.Name, Root.Children[1].Name);
+        }
+
+        [Fact]
+        public void TabPagesAreAddedShownAndReordered()
+        {
+            DLGTabContainer tab = (DLGTabContainer)Create("CATDlgTabContainer", new Point(150, 150));
+            DLGWidget first = tab.ActivePage;
+            Point tab1 = tab.DrawingPosition.Location + new Size(25, 20);
+            Point newPage = tab1 + new Size(50, 0);
+
+            Click(newPage);
+            Assert.Equal(2, tab.Children.Count);
+            Assert.NotSame(first, tab.ActivePage);
+            Click(tab1);
+            Assert.Same(first, tab.ActivePage);
+
+            _design.MouseDown(tab1);
+            _design.MouseMove(newPage);
+            _design.MouseUp(newPage);
+            Assert.Same(first, tab.Children[1]);
+        }
+
+        #endregion
+
+        #region Issue 5: rows, columns and anchors
+
+        [Fact]
+        public void ContextMenuInsertsAndDeletesRowsAndColumns()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
+            Click(Center(a));
+
+            MenuClick(new Point(Center(b).X - b.DrawingPosition.Width / 2 - DLGWidget.CellPadding, Root.DrawingPosition.Top - 20), "Insert row/column");
+            Assert.Equal("0,0 0,2", Cell(a) + " " + Cell(b));
+            Assert.False(MenuItem(new Point(Center(a).X, Root.DrawingPosition.Top - 20), "Delete row/column").Enabled);
+            MenuClick(new Point(Center(b).X - b.DrawingPosition.Width, Root.DrawingPosition.Top - 20), "Delete row/column");
+            Assert.Equal("0,0 0,1", Cell(a) + " " + Cell(b));
+
+            MenuClick(new Point(Root.DrawingPosition.Left - 20, Center(a).Y), "Split row/column");
+            Assert.Equal(2, a.LayoutConstraint.Height);
+            int line = Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[1];
+            Assert.True(MenuItem(new Point(Root.DrawingPosition.Left - 20, line), "Merge rows/columns").Enabled);
+            MenuClick(new Point(Root.DrawingPosition.Left - 20, line), "Merge rows/columns");
+            Assert.Equal(1, a.LayoutConstraint.Height);
+        }
+
+        [Fact]
+        public void RowsAndColumnsBecomeResizableFromTheMenuOrTheirSpring()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            Click(Center(a));
+            DLGGridResizableModel model = Root.GridModel;
+
+            MenuClick(new Point(Root.DrawingPosition.Left - 20, Center(a).Y), "Resizable");
+            Assert.True(model.IsRowResizable(0));
+            _design.MouseDown(new Point(Center(a).X, Root.DrawingPosition.Top - 5));
+            Assert.True(model.IsColResizable(0));
+            _design.MouseDown(new Point(Center(a).X, Root.DrawingPosition.Top - 5));
+            Assert.False(model.IsColResizable(0));
+
+            Reopen();
+            Assert.True(Root.GridModel.IsRowResizable(0));
+        }
+
+        [Fact]
+        public void AnchorsControllerTogglesAttachmentsAndSavesThem()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            Rectangle p = a.FullDrawingPosition;
+            MenuClick(Center(a), "Anchors");
+            Assert.NotNull(_design.AnchorController);
+
+            Click(new Point(p.Right + 10, p.Top + p.Height / 2));
+            Click(new Point(p.Left + p.Width / 2, p.Top - 33));
+            Assert.True(a.LayoutConstraint.Anchor.AttachedToRight);
+            Assert.True(a.LayoutConstraint.Anchor.ConstantWidth);
+
+            Reopen();
+            DLGGridLayoutAnchor anchor = Root.Children[0].LayoutConstraint.Anchor;
+            Assert.True(anchor.AttachedToRight && anchor.ConstantWidth && anchor.AttachedToLeft && !anchor.AttachedToBottom);
+        }
+
+        [Fact]
+        public void GridEditionsShiftChildrenAndKeepThemApart()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15));
+            DLGWidget c = Create("CATDlgPushButton", new Point(b.DrawingPosition.Right + 15, b.DrawingPosition.Top + 5));
+            DLGGridLayoutManager grid = Root.LayoutManager;
+
+            grid.InsertRow(1);
+            Assert.Equal("0,0 2,0 2,1", string.Join(" ", new[] { a, b, c }.Select(Cell)));
+            Assert.True(grid.CanDeleteRow(1));
+            Assert.False(grid.CanDeleteCol(1));
+            grid.DeleteRow(1);
+            Assert.Equal("0,0 1,0 1,1", string.Join(" ", new[] { a, b, c }.Select(Cell)));
+
+            Assert.False(grid.CanMergeRows(1));
+            Assert.True(grid.CanMergeCols(1) == false);
+            grid.InsertCol(0);
+            grid.InsertCol(3);
+            Assert.False(grid.CanMergeCols(0));
+            Assert.True(grid.CanMergeCols(3));
+            a.LayoutConstraint.Width = 2;
+            grid.SplitCol(1);
+            Assert.Equal("0,1 3 1,1 1", Cell(a) + " " + a.LayoutConstraint.Width + " " + Cell(b) + " " + b.LayoutConstraint.Width);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private DLGLayoutContainer Root
+        {
+            get { return (DLGLayoutContainer)_design.RootWidget; }
+        }
+
+        private void Open(VSDModelObject iNode)
+        {
+            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
+            ((VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler))).Document = _document;
+            VSDEditorController editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
+            editor.Start();
+            editor.ModelChanged += (iSender, iArgs) => _changes++;
+            _design = ((DLGGeneralDesignController)_document.GetDesignView()).DesignController;
+            _design.Refresh();
+        }
+
+        private void Reopen()
+        {
+            Open(VSDModelObject.FromXml(_document.Save().ToXml()));
+        }
+
+        // a point on the line after the last column, in the first row
+        private Point NewCol()
+        {
+            int[] cols = Root.LayoutManager.DrawingColsPositions;
+            return new Point(Root.DrawingPosition.Left + cols[cols.Length - 1] + 10, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0] + 10);
+        }
+
+        private DLGWidget Create(string iType, Point iPosition)
+        {
+            _design.ToolboxSelectionChanged(new VSDDataObject(iType));
+            Click(iPosition);
+            return _design.SelectedWidget;
+        }
+
+        private void Click(Point iPosition)
+        {
+            _design.MouseMove(iPosition);
+            _design.MouseDown(iPosition);
+            _design.MouseUp(iPosition);
+        }
+
+        private void Ctrl(bool iDown)
+        {
+            string method = iDown ? "OnKeyDown" : "OnKeyUp";
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(_design.DrawingSurface, new object[] { new KeyEventArgs(Keys.ControlKey | (iDown ? Keys.Control : Keys.None)) });
+        }
+
+        private ToolStripItem MenuItem(Point iPosition, string iText)
+        {
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(_design.DrawingSurface, new object[] { new MouseEventArgs(MouseButtons.Right, 1, iPosition.X, iPosition.Y, 0) });
+            return _design.DrawingSurface.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == iText);
+        }
+
+        private void MenuClick(Point iPosition, string iText)
+        {
+            MenuItem(iPosition, iText).PerformClick();
+        }
+
+        private static Point Center(DLGWidget iWidget)
+        {
+            Rectangle p = iWidget.DrawingPosition;
+            return new Point(p.Left + p.Width / 2, p.Top + p.Height / 2);
+        }
+
+        private static string Cell(DLGWidget iWidget)
+        {
+            return Cell(iWidget.LayoutConstraint);
+        }
+
+        private static string Cell(DLGGridLayoutConstraint iConstraint)
+        {
+            return iConstraint.Row + "," + iConstraint.Col;
+        }
+
+        private static string Position(DLGTempGridPosition iPosition)
+        {
+            return iPosition.Row + "," + iPosition.Col + "," + iPosition.BeforeRow + "," + iPosition.BeforeCol;
+        }
+
+        private class DLGGridWidgetSelectorProbe
+        {
+            private readonly DLGGridWidgetSelector _selector;
+
+            public DLGGridWidgetSelectorProbe(DLGWidget iWidget)
+            {
+                _selector = new DLGGridWidgetSelector(iWidget);
+                Rectangle unused = _selector.ControllerRectangle;
+            }
+
+            public Point RightMiddle
+            {
+                get { return _selector.ControlPoints[4]; }
+            }
+        }
+
+        #endregion
+    }
+}
