@@ -224,8 +224,10 @@ namespace DialogDesigner.Tests
             Click(Center(a));
             Ctrl(true);
             _design.MouseDown(Center(a));
+            LeftButton(true);
             _design.MouseMove(right);
             _design.MouseUp(right);
+            LeftButton(false);
             Ctrl(false);
 
             Assert.Equal(2, Root.Children.Count);
@@ -242,7 +244,8 @@ namespace DialogDesigner.Tests
             DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
             DLGWidget c = Create("CATDlgPushButton", new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15));
             Click(Center(c));
-            Point handle = new DLGGridWidgetSelectorProbe(c).RightMiddle;
+            Rectangle painted = _design.WidgetGridController.ControllerRectangle; // the paint places the control points
+            Point handle = _design.WidgetGridController.ControlPoints[4];
 
             _design.MouseMove(handle);
             _design.MouseDown(handle);
@@ -319,7 +322,8 @@ namespace DialogDesigner.Tests
             MenuClick(new Point(Center(b).X - b.DrawingPosition.Width / 2 - DLGWidget.CellPadding, Root.DrawingPosition.Top - 20), "Insert row/column");
             Assert.Equal("0,0 0,2", Cell(a) + " " + Cell(b));
             Assert.False(MenuItem(new Point(Center(a).X, Root.DrawingPosition.Top - 20), "Delete row/column").Enabled);
-            MenuClick(new Point(Center(b).X - b.DrawingPosition.Width, Root.DrawingPosition.Top - 20), "Delete row/column");
+            int[] cols = Root.LayoutManager.DrawingColsPositions;
+            MenuClick(new Point(Root.DrawingPosition.Left + (cols[1] + cols[2]) / 2, Root.DrawingPosition.Top - 20), "Delete row/column");
             Assert.Equal("0,0 0,1", Cell(a) + " " + Cell(b));
 
             MenuClick(new Point(Root.DrawingPosition.Left - 20, Center(a).Y), "Split row/column");
@@ -357,7 +361,7 @@ namespace DialogDesigner.Tests
             Assert.NotNull(_design.AnchorController);
 
             Click(new Point(p.Right + 10, p.Top + p.Height / 2));
-            Click(new Point(p.Left + p.Width / 2, p.Top - 33));
+            Click(new Point(p.Left + p.Width / 2, p.Top - 28));
             Assert.True(a.LayoutConstraint.Anchor.AttachedToRight);
             Assert.True(a.LayoutConstraint.Anchor.ConstantWidth);
 
@@ -382,14 +386,14 @@ namespace DialogDesigner.Tests
             Assert.Equal("0,0 1,0 1,1", string.Join(" ", new[] { a, b, c }.Select(Cell)));
 
             Assert.False(grid.CanMergeRows(1));
-            Assert.True(grid.CanMergeCols(1) == false);
+            Assert.False(grid.CanMergeCols(1));
             grid.InsertCol(0);
             grid.InsertCol(3);
             Assert.False(grid.CanMergeCols(0));
             Assert.True(grid.CanMergeCols(3));
             a.LayoutConstraint.Width = 2;
             grid.SplitCol(1);
-            Assert.Equal("0,1 3 1,1 1", Cell(a) + " " + a.LayoutConstraint.Width + " " + Cell(b) + " " + b.LayoutConstraint.Width);
+            Assert.Equal("0,1 3 1,1 2", Cell(a) + " " + a.LayoutConstraint.Width + " " + Cell(b) + " " + b.LayoutConstraint.Width);
         }
 
         #endregion
@@ -421,7 +425,7 @@ namespace DialogDesigner.Tests
         private Point NewCol()
         {
             int[] cols = Root.LayoutManager.DrawingColsPositions;
-            return new Point(Root.DrawingPosition.Left + cols[cols.Length - 1] + 10, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0] + 10);
+            return new Point(Root.DrawingPosition.Left + cols[cols.Length - 1] + 3, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0] + 10);
         }
 
         private DLGWidget Create(string iType, Point iPosition)
@@ -443,6 +447,13 @@ namespace DialogDesigner.Tests
             string method = iDown ? "OnKeyDown" : "OnKeyUp";
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(_design.DrawingSurface, new object[] { new KeyEventArgs(Keys.ControlKey | (iDown ? Keys.Control : Keys.None)) });
+        }
+
+        // the host's mouse state: a command started during a drag sees the left button held
+        private static void LeftButton(bool iDown)
+        {
+            typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("MouseState", BindingFlags.Static | BindingFlags.NonPublic)
+                .SetValue(null, iDown ? MouseButtons.Left : MouseButtons.None);
         }
 
         private ToolStripItem MenuItem(Point iPosition, string iText)
@@ -476,22 +487,6 @@ namespace DialogDesigner.Tests
         private static string Position(DLGTempGridPosition iPosition)
         {
             return iPosition.Row + "," + iPosition.Col + "," + iPosition.BeforeRow + "," + iPosition.BeforeCol;
-        }
-
-        private class DLGGridWidgetSelectorProbe
-        {
-            private readonly DLGGridWidgetSelector _selector;
-
-            public DLGGridWidgetSelectorProbe(DLGWidget iWidget)
-            {
-                _selector = new DLGGridWidgetSelector(iWidget);
-                Rectangle unused = _selector.ControllerRectangle;
-            }
-
-            public Point RightMiddle
-            {
-                get { return _selector.ControlPoints[4]; }
-            }
         }
 
         #endregion

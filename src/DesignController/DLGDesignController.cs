@@ -632,6 +632,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			if (_selectedWidgetsList.Count>0 && !DesignAllowed)
 			{
 				VSDMessaging.ShowNLSErrorMessage("IDDDesignerMsg", "DesignOperationNotAllowed");
+				_dialogModel.CancelUpdate();
 				return;
 			}
 

@@ -133,12 +133,14 @@ namespace com.quavanex.alsavel.codegen.Infra.Host
             _codeText.Text = view.GetCodeEditorModel().Text.Replace("\r\n", "\n").Replace("\n", "\r\n");
             _codeWindow.Show(this);
             string member = _editorController.ShownMemberName;
-            int position = string.IsNullOrEmpty(member) ? -1 : _codeText.Text.IndexOf(member);
+            int position = string.IsNullOrEmpty(member) ? -1 : _codeText.Text.IndexOf(member + "("); // the member's definition
             if (position >= 0)
             {
                 _codeText.Select(position, member.Length);
                 _codeText.ScrollToCaret();
             }
+            else
+                _codeText.Select(0, 0);
         }
 
         // Resource files edited outside while the host was not the active window are handed to the document.

@@ -38,7 +38,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 throw new ArgumentException();
             if (!string.IsNullOrEmpty(iName))
                 CheckMethodName(iName);
-            callback.SetValue(iWidget, iName == null ? "" : iName);
+            SetMethod(iWidget, callback, iName);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         public void ReleaseWidgetCallbacks(DLGWidget iWidget)
         {
             foreach (PropertyDescriptor callback in iWidget.GetEventProperties())
-                callback.SetValue(iWidget, "");
+                SetMethod(iWidget, callback, "");
         }
 
         /// <summary>
@@ -114,9 +114,18 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 foreach (PropertyDescriptor callback in widget.GetEventProperties())
                 {
                     if ((string)callback.GetValue(widget) == iOldName)
-                        callback.SetValue(widget, iNewName);
+                        SetMethod(widget, callback, iNewName);
                 }
             }
+        }
+
+        // no method: the notification leaves the widget's callbacks (neither saved nor generated)
+        private void SetMethod(DLGWidget iWidget, PropertyDescriptor iCallback, string iName)
+        {
+            if (string.IsNullOrEmpty(iName))
+                iWidget.Callbacks.Remove(iCallback.Name);
+            else
+                iCallback.SetValue(iWidget, iName);
         }
 
         private List<DLGWidget> Widgets()

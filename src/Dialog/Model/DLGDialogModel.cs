@@ -25,6 +25,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private DLGResourceController _resourceController = null;
         private DLGResourceFilesController _resourceFilesController = null;
         private DLGCallbackController _callbackController = null;
+        private string _definitionClassName = null;
 
         #region Descriptive model
 
@@ -93,14 +94,21 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             _designModel.RootWidget = root;
         }
 
+        /// <summary>
+        /// A wrapped widget document (full licence) defines the class iName and has no design.
+        /// </summary>
         public void CreateWrappedWidget(string iName)
         {
-            throw new NotImplementedException();
+            _definitionClassName = iName;
         }
 
+        /// <summary>
+        /// The design (an external view) is exported as the widget definition of the class iClassName:
+        /// HasWidgetDefinition, set by the caller, saves the design as that definition.
+        /// </summary>
         public void CreateFullyDesignedExport(string iClassName)
         {
-            throw new NotImplementedException();
+            _definitionClassName = iClassName;
         }
 
         #endregion
@@ -150,14 +158,14 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         }
 
         /// <summary>
-        /// The name of the designed class: the root widget's name.
+        /// The name of the designed class: the root widget's name, or the class a document without design defines.
         /// </summary>
         public string ClassName
         {
             get
             {
                 if (_designModel == null || _designModel.RootWidget == null)
-                    return null;
+                    return _definitionClassName;
                 return _designModel.RootWidget.Name;
             }
         }

@@ -25,6 +25,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         // per file type (Nls, Rsc): content last read from or written to disk, and why the file is locked
         private string[] _syncedTexts = new string[2];
+        private string[] _syncedPaths = new string[2];
         private string[] _lockReasons = new string[2];
 
         // contents of both files at each model change, followed by Undo/Redo
@@ -322,6 +323,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             }
             _lockReasons[(int)iType] = null;
             _syncedTexts[(int)iType] = DLGResourceFileFormat.ToText(GetFileModel(iType));
+            _syncedPaths[(int)iType] = GetFilePath(iType);
             return iApplyToWidgets && ApplyToWidgets(iType);
         }
 
@@ -336,15 +338,17 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             if (_lockReasons[(int)iType] != null)
                 return;
             string text = DLGResourceFileFormat.ToText(GetFileModel(iType));
-            if (!iForce && text == _syncedTexts[(int)iType])
-                return;
             string fileName = "";
             try
             {
                 string path = GetFilePath(iType);
                 fileName = Path.GetFileName(path);
+                // the root widget's name names the files: once renamed, they are written under the new name
+                if (!iForce && text == _syncedTexts[(int)iType] && path == _syncedPaths[(int)iType])
+                    return;
                 DLGResourceFileFormat.Write(path, GetFileModel(iType));
                 _syncedTexts[(int)iType] = text;
+                _syncedPaths[(int)iType] = path;
             }
             catch (Exception e)
             {

@@ -9,8 +9,9 @@ using com.quavanex.alsavel.codegen.Infra.Interfaces.ComponentModel;
 
 namespace com.quavanex.alsavel.codegen.Infra.CodeEditorModel
 {
-    // Fills a template from a VSDGenericObject; the syntax is written down in /tmp/coord/template-syntax.md:
-    // $(Path) a value, <%foreach Path%>...<%end%> a part repeated for each child, <%if Test%>...<%else%>...<%end%>.
+    // Fills a template from a VSDGenericObject: $(Path) a value (a dotted path, "." the current object),
+    // <%foreach Path%>...<%end%> a part repeated for each child, <%if Test%>...<%else%>...<%end%> where Test is
+    // Path (not null, false, 0, "" nor empty), !Test, or Path == text / Path != text. A line holding only a directive is dropped.
     public class MTLProcessor : MTLIProcessor
     {
         private static readonly Regex _directiveLine = new Regex(@"^[ \t]*(<%[^%]*%>)[ \t]*\r?\n", RegexOptions.Multiline);

@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.quavanex.alsavel.codegen.Infra;
+using com.quavanex.alsavel.codegen.Infra.Interfaces;
+using com.quavanex.alsavel.codegen.Infra.Tools;
+using com.quavanex.alsavel.codegen.Dialog.Designer;
+using com.quavanex.alsavel.codegen.Dialog.Interfaces;
+using com.quavanex.alsavel.codegen.Dialog.Model;
+using com.quavanex.alsavel.codegen.Dialog.Model.Persistence;
+using Xunit;
+
+namespace DialogDesigner.Tests
+{
+    /// <summary>
+    /// Issue 2 (create, open, save, undo/redo, licence refusals) and issue 8 (code views, simulation),
+    /// driven through DLGDialogFactory and DLGDialogDocument as the host stand-in joins them.
+    /// </summary>
+    public class HostTests : IDisposable
+    {
+        private readonly List<string> _messages = new List<string>();
+        private readonly string _folder;
+        private DialogResult _answer = DialogResult.OK;
+        private VSDServiceProvider _provider;
+        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
+        private DLGDialogDocument _document;
+        private DLGGeneralDesignController _general;
+        private DLGDesignController _design;
+        private VSDEditorController _editor;
+        private VSDDocumentHandler _handler;
+
+        public HostTests()
+        {
+            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return _answer; };
+            _folder = Path.Combine(Path.GetTempPath(), "HostTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        #region Issue 2: create, open, licence
+
+        [Fact]
+        public void NewDocumentIsADialogNamedAfterTheFileDrawnAndSaved()
+        {
+            New("MyDialog.dlg");
+
+            Assert.Equal("CATDlgDialog", Root.Type);
+            Assert.Equal("MyDialog", Root.Name);
+            using (Bitmap shot = Draw())
+            {
+                Rectangle dialog = Root.DrawingPosition;
+                Color caption = shot.GetPixel(dialog.Left + 10, dialog.Top + 8);
+                Assert.True(caption.B > 150 && caption.R < 100, "title bar " + caption);
+            }
+            _handler.Save();
+            Assert.Equal(_document.Save().ToXml(), File.ReadAllText(FileName));
+
+            New("1 not a name.dlg");
+            Assert.Equal("Dialog1", Root.Name);
+        }
+
+        [Fact]
+        public void SavedDocumentReopensWithItsTabsAndUndoRedoReloadSnapshots()
+        {
+            New("MyDialog.dlg");
+            _handler.Save();
+            Open(VSDModelObject.FromXml(File.ReadAllText(FileName)));
+            Assert.Equal(new[] { "Design View", "Callbacks", "File infos" },
+                         ((TabControl)_general.GetDesignView()).TabPages.Cast<TabPage>().Select(p => p.Text));
+
+            AddWidget("CATDlgPushButton");
+            AddWidget("CATDlgEditor");
+            Assert.Equal(2, Root.Children.Count);
+            _editor.Undo();
+            Assert.Equal(new[] { "PushButton001" }, Root.Children.Select(w => w.Name));
+            _editor.Undo();
+            Assert.Empty(Root.Children);
+            _editor.Redo();
+            Assert.Equal(new[] { "PushButton001" }, Root.Children.Select(w => w.Name));
+            Assert.Same(Root, _design.DesignModel.RootWidget);
+        }
+
+        [Fact]
+        public void RestrictedLicenceRefusesWizardAndFullLicenceDocuments()
+        {
+            New("MyDialog.dlg");
+            Assert.Null(_factory.GetWizard(_provider));
+
+            foreach (string flag in new[] { "HasWidgetDef", "HasTypeDef" })
+            {
+                VSDModelObject node = _document.Save();
+                node.SetAttribute(flag, "true");
+                AssertRefused(node);
+            }
+            VSDModelObject frame = _document.Save();
+            frame.GetProperty("Design").GetProperty("Widget").SetAttribute("Type", "CATDlgFrame");
+            AssertRefused(frame);
+        }
+
+        [Fact]
+        public void PersistenceRoundTripKeepsTreeConstraintsGridPropertiesAndCallbacks()
+        {
+            New("MyDialog.dlg");
+            DLGWidget button = AddWidget("CATDlgPushButton");
+            DLGFrame frame = (DLGFrame)AddWidget("CATDlgFrame");
+            DLGWidget check = Create("CATDlgCheckButton", Center(frame));
+            _general.CallbacksController.UserChangedCallbackValue(button, "PushBActivateNotification", "OnPush");
+            check.LayoutConstraint.Anchor.ConstantWidth = true;
+            ((DLGCheckButton)check).Checked = true;
+            Root.GridModel.SetResizableCol(1, true);
+            _design.DialogModel.DialogFileInfo.Visibility = VSDFileVisibility.Private;
+            string saved = _document.Save().ToXml();
+
+            DLGDialogModel model = new DLGDialogModel(null) { HasDesign = true };
+            model.InitiateData();
+            DLGModelPersistence.Load(VSDModelObject.FromXml(saved), model);
+
+            Assert.Equal(saved, DLGModelPersistence.Save(model).ToXml());
+            DLGLayoutContainer root = (DLGLayoutContainer)model.DesignModel.RootWidget;
+            DLGCheckButton loaded = (DLGCheckButton)((DLGContainer)root.Children[1]).Children[0];
+            Assert.Equal("OnPush", root.Children[0].Callbacks["PushBActivateNotification"]);
+            Assert.True(loaded.Checked && loaded.LayoutConstraint.Anchor.ConstantWidth);
+            Assert.Equal("0,1", loaded.ParentContainer.LayoutConstraint.Row + "," + loaded.ParentContainer.LayoutConstraint.Col);
+            Assert.True(root.GridModel.IsColResizable(1));
+            Assert.Equal(VSDFileVisibility.Private, model.DialogFileInfo.Visibility);
+        }
+
+        #endregion
+
+        #region Issue 8: code views and simulation
+
+        [Fact]
+        public void CodeViewsShowMembersCallbacksAndBuildAndFollowChanges()
+        {
+            New("MyDialog.dlg", true);
+            AddWidget("CATDlgPushButton");
+            DLGWidget editor = AddWidget("CATDlgEditor");
+            _general.CallbacksController.UserChangedCallbackValue(editor, "EditModifyNotification", "OnEditModify");
+
+            string header = ShowCode("View Header Code");
+            Assert.Contains("class MyDialog : public CATDlgDialog", header);
+            Assert.Contains("CATDlgPushButton* _PushButton001;", header);
+            Assert.Contains("CATDlgEditor* _Editor001;", header);
+            Assert.Contains("void OnEditModify(CATCommand* cmd, CATNotification* evt, CATCommandClientData data);", header);
+
+            string implement = ShowCode("View Implementation Code");
+            Assert.Contains("_PushButton001 = new CATDlgPushButton(this, \"PushButton001\");\n  _PushButton001->SetGridConstraints(0, 0, 1, 1, CATGRID_CENTER", implement);
+            Assert.Contains("_Editor001 = new CATDlgEditor(this, \"Editor001\");\n  _Editor001->SetGridConstraints(0, 1, 1, 1, CATGRID_CENTER", implement);
+            Assert.Contains("AddAnalyseNotificationCB(_Editor001, _Editor001->GetEditModifyNotification(), (CATCommandMethod)&MyDialog::OnEditModify, NULL);", implement);
+            Assert.Contains("void MyDialog::OnEditModify(", implement);
+
+            Execute(DLGCommandType.UserChangedPropertyValueCmd, new DLGUserChangedPropertyArgs("PushButton001", "Name", "PushButton001", "OkButton"));
+            AddWidget("CATDlgLabel");
+            header = ShowCode("View Header Code");
+            Assert.Contains("CATDlgPushButton* _OkButton;", header);
+            Assert.Contains("CATDlgLabel* _Label001;", header);
+            Assert.DoesNotContain("_PushButton001", header);
+            Assert.Contains("_OkButton = new CATDlgPushButton(this, \"OkButton\");", ShowCode("View Implementation Code"));
+        }
+
+        [Fact]
+        public void HeaderViewVisibilityFollowsFileInfos()
+        {
+            New("MyDialog.dlg", true);
+            VSDIExtensionCodeController header = _document.GetCodeHeaderView();
+            int raised = 0;
+            header.VisibilityChanged += (iSender, iArgs) => raised++;
+            Assert.Equal(VSDFileVisibility.Public, header.Visibility);
+
+            ComboBox visibility = Find<ComboBox>(((TabControl)_general.GetDesignView()).TabPages[2]);
+            visibility.SelectedItem = VSDFileVisibility.Private;
+
+            Assert.Equal(VSDFileVisibility.Private, header.Visibility);
+            Assert.Equal(1, raised);
+            Assert.True(_editor.CanUndo);
+            Assert.Equal(VSDFileVisibility.Hidden, _document.GetCodeImplementView().Visibility);
+        }
+
+        [Fact]
+        public void SimulateAsksToSaveAnUnsavedDocumentThenHandsTheConfigToTheHost()
+        {
+            New("MyDialog.dlg", true);
+            Assert.Equal(new[] { "View Implementation Code", "View Header Code", "", "Simulate", "Simulate light", "Use Virtual NLS" },
+                         ContextMenu().Take(6).Select(i => i is ToolStripSeparator ? "" : i.Text));
+
+            _answer = DialogResult.Cancel;
+            Click("Simulate");
+            Assert.Single(_messages);
+            Assert.False(File.Exists(FileName));
+
+            _messages.Clear();
+            _answer = DialogResult.Yes;
+            Click("Simulate light");
+            Assert.True(File.Exists(FileName));
+            Assert.Equal(2, _messages.Count);
+            Assert.Contains("Simulation of " + FileName, _messages[1]);
+            Assert.Contains("Light mode: True", _messages[1]);
+            Assert.Contains("Message catalogues: " + _design.DialogModel.ResourceFilesController.ResourceFullPath + ";" + _folder + "\\resources\\msgcatalog", _messages[1]);
+
+            _messages.Clear();
+            Click("Simulate");
+            Assert.Single(_messages);
+            Assert.Contains("Light mode: False", _messages[0]);
+        }
+
+        [Fact]
+        public void TemplatesDeclareAMemberPerWidgetAndOneMethodPerDistinctCallback()
+        {
+            New("MyDialog.dlg", true);
+            DLGWidget first = AddWidget("CATDlgPushButton");
+            DLGWidget second = AddWidget("CATDlgPushButton");
+            DLGFrame frame = (DLGFrame)AddWidget("CATDlgFrame");
+            DLGWidget inFrame = Create("CATDlgEditor", Center(frame));
+            foreach (DLGWidget button in new[] { first, second })
+                _general.CallbacksController.UserChangedCallbackValue(button, "PushBActivateNotification", "OnPush");
+            _general.CallbacksController.UserChangedCallbackValue(Root, "DiaOKNotification", "OnOK");
+
+            string header = _document.GetCodeHeaderView().GetCodeEditorModel().Text;
+            string implement = _document.GetCodeImplementView().GetCodeEditorModel().Text;
+
+            Assert.Equal(4, Count(header, "* _"));
+            Assert.Equal(1, Count(header, "void OnPush("));
+            Assert.Equal(1, Count(implement, "void MyDialog::OnPush("));
+            Assert.Equal(2, Count(implement, "&MyDialog::OnPush, NULL);"));
+            Assert.Contains("_Editor001 = new CATDlgEditor(_Frame001, \"Editor001\");", implement);
+            Assert.Contains("AddAnalyseNotificationCB(this, GetDiaOKNotification(), (CATCommandMethod)&MyDialog::OnOK, NULL);", implement);
+            Assert.DoesNotContain("_MyDialog", header);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private string FileName
+        {
+            get { return ((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))).FileName; }
+        }
+
+        private DLGLayoutContainer Root
+        {
+            get { return (DLGLayoutContainer)_design.DesignModel.RootWidget; }
+        }
+
+        // a new document as Host.exe makes it for a missing file; without code generation nor simulation unless iFull
+        private void New(string iFile, bool iFull = false)
+        {
+            _provider = new VSDServiceProvider(Path.Combine(_folder, iFile));
+            if (!iFull)
+                _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = false, UseSimulation = false });
+            _factory.InitExtension(_provider);
+            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
+        }
+
+        private void Open(VSDModelObject iNode)
+        {
+            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
+            _handler = (VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler));
+            _handler.Document = _document;
+            _editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
+            _editor.Start();
+            _general = (DLGGeneralDesignController)_document.GetDesignView();
+            _design = _general.DesignController;
+            _general.GetDesignView().Size = new Size(900, 700);
+            _design.Refresh();
+        }
+
+        private void AssertRefused(VSDModelObject iNode)
+        {
+            VSDErrorException error = Assert.Throws<VSDErrorException>(() => _factory.OpenInstance(iNode, _provider));
+            Assert.Equal(VSDGlobalResourceHandler.GetMessage("IDDDesignerMsg", "OpenWithRestrictedLicense"), error.Message);
+        }
+
+        // a widget dropped on the line after the root's last column
+        private DLGWidget AddWidget(string iType)
+        {
+            int[] cols = Root.LayoutManager.DrawingColsPositions;
+            return Create(iType, new Point(Root.DrawingPosition.Left + cols[cols.Length - 1] + 4, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0] + 10));
+        }
+
+        private DLGWidget Create(string iType, Point iPosition)
+        {
+            _general.ToolboxSelectionChanged(new VSDDataObject(iType));
+            _design.MouseMove(iPosition);
+            _design.MouseDown(iPosition);
+            _design.MouseUp(iPosition);
+            return _design.SelectedWidget;
+        }
+
+        private static Point Center(DLGWidget iWidget)
+        {
+            return new Point(iWidget.DrawingPosition.Left + iWidget.DrawingPosition.Width / 2, iWidget.DrawingPosition.Top + iWidget.DrawingPosition.Height / 2);
+        }
+
+        private void Execute(DLGCommandType iCommand, DLGUserChangedPropertyArgs iArgs)
+        {
+            ((DLGICommandExecutionService)_document.GetVSDService(typeof(DLGICommandExecutionService))).ExecuteCommand(iCommand, iArgs);
+        }
+
+        private Control Surface
+        {
+            get { return Find<VSDPictureBox>(_design.GetDesignView()); }
+        }
+
+        // the design view shown in a window, as the host shows it, then drawn
+        private Bitmap Draw()
+        {
+            Form window = new Form { Size = new Size(900, 700) };
+            window.Controls.Add(_general.GetDesignView());
+            window.Show();
+            Application.DoEvents();
+            Bitmap shot = new Bitmap(Surface.Width, Surface.Height);
+            Surface.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+            window.Controls.Clear();
+            window.Dispose();
+            return shot;
+        }
+
+        // the design view's context menu as a right click on an empty place opens it
+        private List<ToolStripItem> ContextMenu()
+        {
+            MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            mouseDown.Invoke(Surface, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            return Surface.ContextMenuStrip.Items.Cast<ToolStripItem>().ToList();
+        }
+
+        private void Click(string iItem)
+        {
+            ContextMenu().First(i => i.Text == iItem).PerformClick();
+        }
+
+        private string ShowCode(string iItem)
+        {
+            Click(iItem);
+            Assert.Same(iItem.Contains("Header") ? _document.GetCodeHeaderView() : _document.GetCodeImplementView(), _editor.ShownView);
+            return _editor.ShownCode;
+        }
+
+        private static T Find<T>(Control iParent) where T : Control
+        {
+            foreach (Control child in iParent.Controls)
+            {
+                T found = child as T ?? Find<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static int Count(string iText, string iPart)
+        {
+            return (iText.Length - iText.Replace(iPart, "").Length) / iPart.Length;
+        }
+
+        #endregion
+    }
+}

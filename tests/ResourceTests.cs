@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using com.quavanex.alsavel.codegen.Infra;
+using com.quavanex.alsavel.codegen.Infra.Interfaces;
+using com.quavanex.alsavel.codegen.Infra.Tools;
+using com.quavanex.alsavel.codegen.Dialog.Designer;
+using com.quavanex.alsavel.codegen.Dialog.Interfaces;
+using com.quavanex.alsavel.codegen.Dialog.Model;
+using com.quavanex.alsavel.codegen.Dialog.Resources;
+using Xunit;
+
+namespace DialogDesigner.Tests
+{
+    /// <summary>
+    /// Widget properties, the CATNls/CATRsc resource files and the File infos tab (issue 6),
+    /// driven through the command execution service and the controllers as the host joins them.
+    /// </summary>
+    public class ResourceTests : IDisposable
+    {
+        private readonly List<string> _messages = new List<string>();
+        private readonly string _folder;
+        private readonly VSDServiceProvider _provider;
+        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
+        private VSDEditorController _editor;
+        private DLGDialogDocument _document;
+        private DLGDesignController _design;
+
+        public ResourceTests()
+        {
+            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return DialogResult.OK; };
+            _folder = Path.Combine(Path.GetTempPath(), "ResourceTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_folder);
+            _provider = new VSDServiceProvider(Path.Combine(_folder, "MyDialog.dlg"));
+            _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = true, UseSimulation = false });
+            _factory.InitExtension(_provider);
+            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        #region Jobs
+
+        [Fact]
+        public void TitleChangedInThePropertyGridGoesToTheNlsFile()
+        {
+            VSDSelectedObjects shown = null;
+            _document.GetDesignView().GetPropertiesUser().SetChangeSelectionRcv(new PropertiesWindow(s => shown = s));
+            DLGWidget button = Create("CATDlgPushButton", new Point(150, 150));
+            Assert.Contains(button, shown.SelectedObjects.Cast<object>());
+            int width = button.DrawingPosition.Width;
+
+            ChangeProperty(button, "Title", "A much longer text for this push button");
+            Assert.Equal("A much longer text for this push button", button.Title);
+            Assert.True(button.DrawingPosition.Width > width);
+            Assert.Contains("PushButton001.Title = \"A much longer text for this push button\";", Nls());
+
+            ChangeProperty(button, "Title", "");
+            Assert.DoesNotContain("PushButton001.Title", Nls());
+
+            _editor.Undo();
+            Assert.Contains("PushButton001.Title = \"A much longer text for this push button\";", Nls());
+            Assert.Equal("A much longer text for this push button", _design.DesignModel.FindWidget("PushButton001").Title);
+            _editor.Redo();
+            Assert.DoesNotContain("PushButton001.Title", Nls());
+        }
+
+        [Fact]
+        public void KeysFollowARenamedMovedOrDeletedWidget()
+        {
+            DLGWidget frame = Create("CATDlgFrame", new Point(150, 150));
+            DLGWidget check = Create("CATDlgCheckButton", Center(frame));
+            DLGWidget button = Create("CATDlgPushButton", new Point(frame.DrawingPosition.Right + 15, frame.DrawingPosition.Top + 5));
+            ChangeProperty(check, "Title", "Check");
+            ChangeProperty(frame, "Title", "Group");
+            ChangeProperty(button, "Title", "Push");
+
+            ChangeProperty(frame, "Name", "Options");
+            Assert.Equal("Options", frame.Name);
+            Assert.Equal(new[] { "Options.CheckButton001.Title = \"Check\";", "Options.Title = \"Group\";", "PushButton001.Title = \"Push\";" },
+                         NlsLines().OrderBy(l => l));
+
+            Click(Center(check));
+            _design.MouseDown(Center(check));
+            Point below = new Point(frame.DrawingPosition.Left + 5, frame.DrawingPosition.Bottom + 15);
+            _design.MouseMove(below);
+            _design.MouseUp(below);
+            Assert.Same(Root, check.ParentContainer);
+            Assert.Contains("CheckButton001.Title = \"Check\";", NlsLines());
+
+            Click(Center(frame) + new Size(0, frame.DrawingPosition.Height / 2 - 3));
+            Assert.Same(frame, _design.SelectedWidget);
+            _design.Delete();
+            Assert.Equal(new[] { "CheckButton001.Title = \"Check\";", "PushButton001.Title = \"Push\";" }, NlsLines().OrderBy(l => l));
+
+            // the root names the class, and so the files
+            ChangeProperty(Root, "Name", "Renamed");
+            Assert.Contains("PushButton001.Title = \"Push\";", File.ReadAllText(NlsPath.Replace("MyDialog", "Renamed")));
+        }
+
+        [Fact]
+        public void NewDocumentGetsItsResourceFilesAndAStandAloneOneNone()
+        {
+            string msgcatalog = Path.Combine(_folder, "CNext", "resources", "msgcatalog");
+            Assert.True(File.Exists(Path.Combine(msgcatalog, "MyDialog.CATNls")));
+            Assert.True(File.Exists(Path.Combine(msgcatalog, "MyDialog.CATRsc")));
+            Assert.True(_document.Save().GetProperty("FileInfo").GetAttribute("HandleResources") == "true");
+
+            string other = Path.Combine(_folder, "alone");
+            VSDServiceProvider provider = new VSDServiceProvider(Path.Combine(other, "Alone.dlg"));
+            VSDModelObject node = _factory.CreateNewInstanceForStandAloneApp((VSDIEngineDocumentInfo)provider.GetVSDService(typeof(VSDIEngineDocumentInfo)));
+            Assert.Equal("false", node.GetProperty("FileInfo").GetAttribute("HandleResources"));
+            Assert.False(Directory.Exists(other));
+        }
+
+        [Fact]
+        public void FileInfosTabSetsVisibilityAndResourceHandling()
+        {
+            Control panel = ((TabControl)_document.GetDesignView().GetDesignView()).TabPages.Cast<TabPage>().Single(p => p.Text == "File infos").Controls[0];
+            ComboBox visibility = Find<ComboBox>(panel, "_visibilityCombo");
+            CheckBox useResources = Find<CheckBox>(panel, "_useResourcesCb");
+            RichTextBox location = Find<RichTextBox>(panel, "_resourcesLocationTb");
+            int told = 0;
+            _document.GetCodeHeaderView().VisibilityChanged += (s, e) => told++;
+            Assert.True(useResources.Checked);
+            Assert.Equal("CNext", location.Text);
+
+            visibility.SelectedItem = VSDFileVisibility.Private;
+            Assert.Equal(VSDFileVisibility.Private, _document.GetCodeHeaderView().Visibility);
+            Assert.Equal(1, told);
+
+            useResources.Checked = false;
+            Assert.False(_design.DialogModel.DialogFileInfo.HandleResources);
+            Assert.Equal("", location.Text);
+            DLGWidget button = Create("CATDlgPushButton", new Point(150, 150));
+            ChangeProperty(button, "Title", "Off");
+            Assert.DoesNotContain("Off", Nls());
+
+            useResources.Checked = true;
+            Assert.Equal("CNext", location.Text);
+            Assert.Contains("PushButton001.Title = \"Off\";", Nls());
+
+            // what the "..." button does with a directory picked inside the framework
+            _design.DialogModel.ResourceFilesController.ActivateResourceHandling("Other");
+            Assert.Contains("PushButton001.Title = \"Off\";", File.ReadAllText(Path.Combine(_folder, "Other", "resources", "msgcatalog", "MyDialog.CATNls")));
+            Reopen();
+            Assert.Equal("Other", _design.DialogModel.ResourceFilesController.ResourcePathUsed);
+            Assert.Equal(VSDFileVisibility.Private, _design.DialogModel.DialogFileInfo.Visibility);
+        }
+
+        [Fact]
+        public void NlsFileEditedOnDiskUpdatesTheDialogAndAnUnreadableOneLocksTheDesign()
+        {
+            DLGWidget button = Create("CATDlgPushButton", new Point(150, 150));
+            File.WriteAllText(NlsPath, "// edited\nTitle = \"My dialog\";\nPushButton001.Title = \"From disk\";\n");
+            Execute(DLGCommandType.NlsFileChanged);
+            Assert.Equal("From disk", button.Title);
+            Assert.Equal("My dialog", Root.Title);
+            Assert.False(_editor.CanUndo);
+
+            File.WriteAllText(NlsPath, "PushButton001.Title = \"unterminated;\n");
+            Execute(DLGCommandType.NlsFileChanged);
+            DLGResourceFilesController files = _design.DialogModel.ResourceFilesController;
+            Assert.True(files.ResourcesLocked);
+            Assert.Contains("MyDialog.CATNls", files.LockReason);
+            Assert.False(_design.DesignAllowed);
+
+            Create("CATDlgLabel", new Point(button.DrawingPosition.Right + 15, button.DrawingPosition.Top + 5));
+            Assert.Single(Root.Children);
+            string refused = VSDGlobalResourceHandler.GetMessage("IDDDesignerMsg", "DesignOperationNotAllowed");
+            Assert.Equal(refused, _messages.Last());
+            Click(Center(button));
+            _design.Delete();
+            Assert.Single(Root.Children);
+            Assert.Equal(2, _messages.Count(m => m == refused));
+
+            File.WriteAllText(NlsPath, "PushButton001.Title = \"Fixed\";\n");
+            Execute(DLGCommandType.NlsFileChanged);
+            Assert.False(files.ResourcesLocked);
+            Assert.Equal("Fixed", button.Title);
+        }
+
+        #endregion
+
+        #region Rules
+
+        [Fact]
+        public void KeyRenamingTakesTheWholeSubtreeOnly()
+        {
+            DLGResourceFile nls = ReadText("A.Title = \"a\";\nA.B.Title = \"b\";\nAB.Title = \"x\";\nTitle = \"root\";\n");
+            DLGResourceFile rsc = ReadText("A.Icon.Normal = \"i\";\n");
+
+            DLGResourceTools.UpdateDialogKeyNames(nls, rsc, null, "A", "F.C");
+            Assert.Equal("F.C.Title = \"a\";\nF.C.B.Title = \"b\";\nAB.Title = \"x\";\nTitle = \"root\";\n", DLGResourceFileFormat.ToText(nls));
+            Assert.Equal("F.C.Icon.Normal = \"i\";\n", DLGResourceFileFormat.ToText(rsc));
+        }
+
+        [Fact]
+        public void TextsGoToTheNlsFileAndIconsToTheRscFile()
+        {
+            foreach (string text in new[] { "Title", "Help", "ShortHelp", "LongHelp" })
+            {
+                Assert.True(DLGResourcePersistence.IsNlsProperties(text) && !DLGResourcePersistence.IsRscProperties(text));
+                Assert.Equal(text, DLGResourcePersistence.NlsPropertyToResource(text));
+            }
+            Assert.True(DLGResourcePersistence.IsRscProperties("IconNormal"));
+            Assert.Equal("Icon.Normal", DLGResourcePersistence.RscPropertyToResource("IconNormal"));
+            Assert.False(DLGResourcePersistence.IsNlsProperties("Name") || DLGResourcePersistence.IsRscProperties("Name"));
+        }
+
+        [Fact]
+        public void FileFormatReadsAndWritesKeyValueLines()
+        {
+            DLGResourceFile file = ReadText("// comment\r\n\r\n  A.Title   =  \"say \\\"hi\\\"\\nback\\\\slash\" ;  \r\nB.Help=\"\";\r\n");
+            Assert.Equal("say \"hi\"\nback\\slash", file.GetResourceItemWithKey("A.Title").Value);
+            Assert.Equal("", file.GetResourceItemWithKey("B.Help").Value);
+            Assert.Equal("A.Title = \"say \\\"hi\\\"\\nback\\\\slash\";\nB.Help = \"\";\n", DLGResourceFileFormat.ToText(file));
+
+            FormatException error = Assert.Throws<FormatException>(() => DLGResourceFileFormat.FromText("A.Title = \"a\";\nB.Title \"b\";\n", file));
+            Assert.Contains("line 2", error.Message);
+            Assert.NotNull(file.GetResourceItemWithKey("A.Title"));
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private DLGLayoutContainer Root
+        {
+            get { return (DLGLayoutContainer)_design.RootWidget; }
+        }
+
+        private string NlsPath
+        {
+            get { return Path.Combine(_design.DialogModel.ResourceFilesController.ResourceFullPath, "MyDialog.CATNls"); }
+        }
+
+        private string Nls()
+        {
+            return File.ReadAllText(NlsPath);
+        }
+
+        private string[] NlsLines()
+        {
+            return Nls().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        private static DLGResourceFile ReadText(string iText)
+        {
+            DLGResourceFile file = new DLGResourceFile(DLGResourceFileType.Nls);
+            DLGResourceFileFormat.FromText(iText, file);
+            return file;
+        }
+
+        private void Open(VSDModelObject iNode)
+        {
+            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
+            ((VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler))).Document = _document;
+            _editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
+            _editor.Start();
+            _design = ((DLGGeneralDesignController)_document.GetDesignView()).DesignController;
+            _design.Refresh();
+        }
+
+        private void Reopen()
+        {
+            Open(VSDModelObject.FromXml(_document.Save().ToXml()));
+        }
+
+        private void ChangeProperty(DLGWidget iWidget, string iProperty, object iValue)
+        {
+            object old = iWidget.GetType().GetProperty(iProperty).GetValue(iWidget, null);
+            CommandService.ExecuteCommand(DLGCommandType.UserChangedPropertyValueCmd, new DLGUserChangedPropertyArgs(iWidget.Name, iProperty, old, iValue));
+        }
+
+        private void Execute(DLGCommandType iCommand)
+        {
+            CommandService.ExecuteCommand(iCommand, null);
+        }
+
+        private DLGICommandExecutionService CommandService
+        {
+            get { return (DLGICommandExecutionService)_document.GetVSDService(typeof(DLGICommandExecutionService)); }
+        }
+
+        private DLGWidget Create(string iType, Point iPosition)
+        {
+            _design.ToolboxSelectionChanged(new VSDDataObject(iType));
+            Click(iPosition);
+            return _design.SelectedWidget;
+        }
+
+        private void Click(Point iPosition)
+        {
+            _design.MouseMove(iPosition);
+            _design.MouseDown(iPosition);
+            _design.MouseUp(iPosition);
+        }
+
+        private static Point Center(DLGWidget iWidget)
+        {
+            Rectangle r = iWidget.DrawingPosition;
+            return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+        }
+
+        private static T Find<T>(Control iParent, string iName) where T : Control
+        {
+            return (T)iParent.Controls.Find(iName, true).Single();
+        }
+
+        private class PropertiesWindow : VSDIEnginePropertiesController
+        {
+            private readonly Action<VSDSelectedObjects> _shown;
+
+            public PropertiesWindow(Action<VSDSelectedObjects> iShown)
+            {
+                _shown = iShown;
+            }
+
+            public void OnSelectionChanged(VSDSelectedObjects iSelection)
+            {
+                _shown(iSelection);
+            }
+
+            public void AddPropertiesContextMenu(ContextMenuStrip iContextMenu)
+            {
+            }
+        }
+
+        #endregion
+    }
+}
