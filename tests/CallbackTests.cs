@@ -193,7 +193,7 @@ namespace DialogDesigner.Tests
             SetMethod(button, "OnPressed");
             int changes = _changes;
 
-            Assert.Throws<NotSupportedException>(() => SetMethod(button, "class"));
+            Assert.Throws<NotSupportedException>(() => SetMethod(button, "9x"));
             Assert.Throws<NotSupportedException>(() => Execute(DLGCommandType.CallbackFunctionRenamedCmd, new DLGCallbackFunctionOpArgs("OnPressed", "On Pressed")));
             Assert.Equal("OnPressed", Method(button));
             Assert.Equal(changes, _changes);

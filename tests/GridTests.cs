@@ -249,6 +249,7 @@ namespace DialogDesigner.Tests
 
             _design.MouseMove(handle);
             _design.MouseDown(handle);
+            _design.MouseMove(new Point(b.DrawingPosition.Left - DLGWidget.CellPadding + 12, handle.Y)); // over the line: a column is inserted
             _design.MouseMove(new Point(Center(b).X, handle.Y));
             _design.MouseUp(new Point(Center(b).X, handle.Y));
 

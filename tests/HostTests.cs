@@ -11,7 +11,6 @@ using com.quavanex.alsavel.codegen.Infra.Tools;
 using com.quavanex.alsavel.codegen.Dialog.Designer;
 using com.quavanex.alsavel.codegen.Dialog.Interfaces;
 using com.quavanex.alsavel.codegen.Dialog.Model;
-using com.quavanex.alsavel.codegen.Dialog.Model.Persistence;
 using Xunit;
 
 namespace DialogDesigner.Tests
@@ -73,6 +72,7 @@ namespace DialogDesigner.Tests
             New("MyDialog.dlg");
             _handler.Save();
             Open(VSDModelObject.FromXml(File.ReadAllText(FileName)));
+            Assert.Equal("MyDialog", Root.Name);
             Assert.Equal(new[] { "Design View", "Callbacks", "File infos" },
                          ((TabControl)_general.GetDesignView()).TabPages.Cast<TabPage>().Select(p => p.Text));
 
@@ -94,11 +94,10 @@ namespace DialogDesigner.Tests
             New("MyDialog.dlg");
             Assert.Null(_factory.GetWizard(_provider));
 
-            foreach (string flag in new[] { "HasWidgetDef", "HasTypeDef" })
+            foreach (DLGDocumentType type in new[] { DLGDocumentType.WrappedWidget, DLGDocumentType.TypeDefinition })
             {
-                VSDModelObject node = _document.Save();
-                node.SetAttribute(flag, "true");
-                AssertRefused(node);
+                DLGDocumentCreationData creation = new DLGDocumentCreationData(type) { HandleResources = false };
+                AssertRefused(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo)), creation));
             }
             VSDModelObject frame = _document.Save();
             frame.GetProperty("Design").GetProperty("Widget").SetAttribute("Type", "CATDlgFrame");
@@ -119,18 +118,15 @@ namespace DialogDesigner.Tests
             _design.DialogModel.DialogFileInfo.Visibility = VSDFileVisibility.Private;
             string saved = _document.Save().ToXml();
 
-            DLGDialogModel model = new DLGDialogModel(null) { HasDesign = true };
-            model.InitiateData();
-            DLGModelPersistence.Load(VSDModelObject.FromXml(saved), model);
+            Open(VSDModelObject.FromXml(saved));
 
-            Assert.Equal(saved, DLGModelPersistence.Save(model).ToXml());
-            DLGLayoutContainer root = (DLGLayoutContainer)model.DesignModel.RootWidget;
-            DLGCheckButton loaded = (DLGCheckButton)((DLGContainer)root.Children[1]).Children[0];
-            Assert.Equal("OnPush", root.Children[0].Callbacks["PushBActivateNotification"]);
+            Assert.Equal(saved, _document.Save().ToXml());
+            DLGCheckButton loaded = (DLGCheckButton)((DLGContainer)Root.Children[1]).Children[0];
+            Assert.Equal("OnPush", Root.Children[0].Callbacks["PushBActivateNotification"]);
             Assert.True(loaded.Checked && loaded.LayoutConstraint.Anchor.ConstantWidth);
             Assert.Equal("0,1", loaded.ParentContainer.LayoutConstraint.Row + "," + loaded.ParentContainer.LayoutConstraint.Col);
-            Assert.True(root.GridModel.IsColResizable(1));
-            Assert.Equal(VSDFileVisibility.Private, model.DialogFileInfo.Visibility);
+            Assert.True(Root.GridModel.IsColResizable(1));
+            Assert.Equal(VSDFileVisibility.Private, _design.DialogModel.DialogFileInfo.Visibility);
         }
 
         #endregion

@@ -110,7 +110,7 @@ namespace DialogDesigner.Tests
             string msgcatalog = Path.Combine(_folder, "CNext", "resources", "msgcatalog");
             Assert.True(File.Exists(Path.Combine(msgcatalog, "MyDialog.CATNls")));
             Assert.True(File.Exists(Path.Combine(msgcatalog, "MyDialog.CATRsc")));
-            Assert.True(_document.Save().GetProperty("FileInfo").GetAttribute("HandleResources") == "true");
+            Assert.Equal("true", _document.Save().GetProperty("FileInfo").GetAttribute("HandleResources"));
 
             string other = Path.Combine(_folder, "alone");
             VSDServiceProvider provider = new VSDServiceProvider(Path.Combine(other, "Alone.dlg"));

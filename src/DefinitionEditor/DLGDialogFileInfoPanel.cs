@@ -214,7 +214,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             try
             {
                 DirectoryInfo lDefaultPath = new System.IO.DirectoryInfo(
-                    _dialogModel.ResourceFilesController.WorkspaceInfo.WorkspacePath + "\\" + _dialogModel.ResourceFilesController.WorkspaceInfo.FrameworkName );
+                    _dialogModel.ResourceFilesController.WorkspaceInfo.WorkspacePath + Path.DirectorySeparatorChar + _dialogModel.ResourceFilesController.WorkspaceInfo.FrameworkName );
                 lBrowser.SelectedPath = lDefaultPath.FullName;
                 lBrowser.ShowNewFolderButton = false;
                 if ( lBrowser.ShowDialog() == DialogResult.OK )

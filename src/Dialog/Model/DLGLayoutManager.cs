@@ -23,8 +23,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private DLGGridDrawingData _drawingGridData = new DLGGridDrawingData(new int[] { 0 }, new int[] { 0 });
         private List<DLGWidget> _laidChildren = new List<DLGWidget>();
         private DLGWidget _tempWidget = null;
-        private int _insertedRows = 0;
-        private int _insertedCols = 0;
+        // the drawn rows/columns inserted for the widget being placed
+        private List<int> _insertedRows = new List<int>();
+        private List<int> _insertedCols = new List<int>();
         private int[] _rowSizes = new int[0];
         private int[] _colSizes = new int[0];
 
@@ -102,6 +103,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// <summary>
         /// The cell under iPosition, or the line before a row/column when iPosition is on it
         /// (before the first one above/left of the grid, after the last one below/right of it).
+        /// Found on the drawn grid, answered in the grid without the rows/columns inserted for the widget
+        /// being placed (a point in such a row/column is on its line).
         /// </summary>
         public DLGTempGridPosition FindPositionOnContainer(Point iPosition)
         {
@@ -109,7 +112,16 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             bool beforeCol;
             int row = FindIndex(DrawingRowsPositions, iPosition.Y - DrawingPosition.Y, out beforeRow);
             int col = FindIndex(DrawingColsPositions, iPosition.X - DrawingPosition.X, out beforeCol);
+            row = WithoutInserted(row, ref beforeRow, _insertedRows);
+            col = WithoutInserted(col, ref beforeCol, _insertedCols);
             return new DLGTempGridPosition(row, col, beforeRow, beforeCol);
+        }
+
+        private static int WithoutInserted(int iDrawnIndex, ref bool ioBefore, List<int> iInserted)
+        {
+            if (iInserted.Contains(iDrawnIndex))
+                ioBefore = true;
+            return iDrawnIndex - iInserted.FindAll(i => i < iDrawnIndex).Count;
         }
 
         private static int FindIndex(int[] iLines, int iValue, out bool oBefore)
@@ -143,8 +155,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         internal void PrepareConstraints(DLGWidgetEditionData iData)
         {
             _tempWidget = null;
-            _insertedRows = 0;
-            _insertedCols = 0;
+            _insertedRows.Clear();
+            _insertedCols.Clear();
             foreach (DLGWidget child in _container.Children)
                 child.DrawingConstraint = child.LayoutConstraint.Copy();
             if (iData.Container != _container || iData.TempWidget == null || iData.Position == null)
@@ -155,8 +167,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             DLGTempGridPosition p2 = (original != null || iData.Position2 == null) ? p1 : iData.Position2;
             List<int> rowLines = Lines(p1.BeforeRow, p1.Row, p2.BeforeRow, p2.Row);
             List<int> colLines = Lines(p1.BeforeCol, p1.Col, p2.BeforeCol, p2.Col);
-            _insertedRows = rowLines.Count;
-            _insertedCols = colLines.Count;
+            foreach (int line in rowLines)
+                _insertedRows.Add(Final(line, true, rowLines));
+            foreach (int line in colLines)
+                _insertedCols.Add(Final(line, true, colLines));
 
             foreach (DLGWidget child in _container.Children)
             {
@@ -227,8 +241,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             if (_tempWidget != null)
                 _laidChildren.Add(_tempWidget);
 
-            int rows = _gridResizableModel.RowCount + _insertedRows;
-            int cols = _gridResizableModel.ColCount + _insertedCols;
+            int rows = _gridResizableModel.RowCount + _insertedRows.Count;
+            int cols = _gridResizableModel.ColCount + _insertedCols.Count;
             foreach (DLGWidget child in _laidChildren)
             {
                 child.Measure();

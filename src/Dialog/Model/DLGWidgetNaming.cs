@@ -10,23 +10,12 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     {
         private static readonly Regex _identifier = new Regex("^[A-Za-z_][A-Za-z0-9_]*$");
 
-        private static readonly HashSet<string> _cppKeywords = new HashSet<string>(new string[] {
-            "alignas", "alignof", "and", "and_eq", "asm", "auto", "bitand", "bitor", "bool", "break", "case",
-            "catch", "char", "char16_t", "char32_t", "class", "compl", "const", "constexpr", "const_cast",
-            "continue", "decltype", "default", "delete", "do", "double", "dynamic_cast", "else", "enum",
-            "explicit", "export", "extern", "false", "float", "for", "friend", "goto", "if", "inline", "int",
-            "long", "mutable", "namespace", "new", "noexcept", "not", "not_eq", "nullptr", "operator", "or",
-            "or_eq", "private", "protected", "public", "register", "reinterpret_cast", "return", "short",
-            "signed", "sizeof", "static", "static_assert", "static_cast", "struct", "switch", "template",
-            "this", "thread_local", "throw", "true", "try", "typedef", "typeid", "typename", "union",
-            "unsigned", "using", "virtual", "void", "volatile", "wchar_t", "while", "xor", "xor_eq" });
-
         /// <summary>
-        /// True when iName can name a widget: a C++ identifier that is no C++ keyword.
+        /// True when iName can name a widget: a C++ identifier.
         /// </summary>
         public static bool IsValidInstanceName(string iName)
         {
-            return iName != null && _identifier.IsMatch(iName) && !_cppKeywords.Contains(iName);
+            return iName != null && _identifier.IsMatch(iName);
         }
 
         /// <summary>
