@@ -1,13 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using com.quavanex.alsavel.codegen.Infra;
 using com.quavanex.alsavel.codegen.Infra.Interfaces;
-using com.quavanex.alsavel.codegen.Infra.Tools;
 using com.quavanex.alsavel.codegen.Dialog.Designer;
 using com.quavanex.alsavel.codegen.Dialog.Designer.Commands;
 using com.quavanex.alsavel.codegen.Dialog.Interfaces;
@@ -19,38 +14,15 @@ namespace DialogDesigner.Tests
     /// <summary>
     /// The Callbacks tab (issue 7) driven as the host drives it: the tab's surface and editor, the command execution service.
     /// </summary>
-    public class CallbackTests : IDisposable
+    public class CallbackTests : DesignerSession
     {
         private const string Activate = "PushBActivateNotification";
-        private readonly List<string> _messages = new List<string>();
-        private readonly string _folder;
-        private readonly VSDServiceProvider _provider;
-        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
-        private readonly VSDEditorController _editor;
-        private DLGDialogDocument _document;
-        private DLGGeneralDesignController _general;
-        private DLGDesignController _design;
-        private DLGCallbackDesignController _callbacks;
         private int _codeShown;
-        private int _changes;
 
         public CallbackTests()
         {
-            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return DialogResult.OK; };
-            _folder = Path.Combine(Path.GetTempPath(), "CallbackTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_folder);
-            _provider = new VSDServiceProvider(Path.Combine(_folder, "MyDialog.dlg"));
-            _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = true, UseSimulation = false });
-            _editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
+            New("MyDialog.dlg", true);
             _editor.CodeViewShown += (iSender, iArgs) => _codeShown++;
-            _editor.ModelChanged += (iSender, iArgs) => _changes++;
-            _factory.InitExtension(_provider);
-            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
         }
 
         #region Jobs
@@ -203,22 +175,6 @@ namespace DialogDesigner.Tests
 
         #region Helpers
 
-        private void Open(VSDModelObject iNode)
-        {
-            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
-            ((VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler))).Document = _document;
-            _editor.Start();
-            _general = (DLGGeneralDesignController)_document.GetDesignView();
-            _design = _general.DesignController;
-            _callbacks = _general.CallbacksController;
-            _design.Refresh();
-        }
-
-        private void Reopen()
-        {
-            Open(VSDModelObject.FromXml(_document.Save().ToXml()));
-        }
-
         private DLGWidget CreateButton()
         {
             return Create("CATDlgPushButton");
@@ -227,18 +183,7 @@ namespace DialogDesigner.Tests
         // a widget in a new column of the dialog's first row
         private DLGWidget Create(string iType)
         {
-            DLGLayoutContainer root = (DLGLayoutContainer)_design.RootWidget;
-            int[] cols = root.LayoutManager.DrawingColsPositions;
-            _design.ToolboxSelectionChanged(new VSDDataObject(iType));
-            Click(new Point(root.DrawingPosition.Left + cols[cols.Length - 1] + 10, root.DrawingPosition.Top + root.LayoutManager.DrawingRowsPositions[0] + 10));
-            return _design.SelectedWidget;
-        }
-
-        private void Click(Point iPosition)
-        {
-            _design.MouseMove(iPosition);
-            _design.MouseDown(iPosition);
-            _design.MouseUp(iPosition);
+            return Create(iType, NewCol());
         }
 
         private void ShowCallbacksTab()
@@ -249,8 +194,7 @@ namespace DialogDesigner.Tests
 
         private void ClickOn(DLGWidget iWidget)
         {
-            Rectangle p = iWidget.DrawingPosition;
-            ClickAt(new Point(p.Left + p.Width / 2, p.Top + p.Height / 2));
+            ClickAt(Center(iWidget));
         }
 
         private void ClickAt(Point iPosition)
@@ -291,28 +235,6 @@ namespace DialogDesigner.Tests
         private static string Method(DLGWidget iWidget, string iCallback = Activate)
         {
             return (string)iWidget.GetEventProperties()[iCallback].GetValue(iWidget);
-        }
-
-        private void Execute(DLGCommandType iCommand, DLGCommandExecutionArgs iArgs)
-        {
-            ((DLGICommandExecutionService)_document.GetVSDService(typeof(DLGICommandExecutionService))).ExecuteCommand(iCommand, iArgs);
-        }
-
-        private static IEnumerable<T> Find<T>(Control iParent) where T : Control
-        {
-            foreach (Control child in iParent.Controls)
-            {
-                if (child is T)
-                    yield return (T)child;
-                foreach (T found in Find<T>(child))
-                    yield return found;
-            }
-        }
-
-        private static void Raise(Control iControl, string iMethod, EventArgs iArgs)
-        {
-            iControl.GetType().GetMethod(iMethod, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { iArgs.GetType() }, null)
-                .Invoke(iControl, new object[] { iArgs });
         }
 
         #endregion

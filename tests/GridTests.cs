@@ -1,12 +1,7 @@
-using System;
-using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using com.quavanex.alsavel.codegen.Infra;
-using com.quavanex.alsavel.codegen.Infra.Interfaces;
 using com.quavanex.alsavel.codegen.Infra.Tools;
 using com.quavanex.alsavel.codegen.Dialog.Designer;
 using com.quavanex.alsavel.codegen.Dialog.Model;
@@ -17,30 +12,11 @@ namespace DialogDesigner.Tests
     /// <summary>
     /// The grid jobs (issues 3, 4, 5) driven through DLGDesignController as the host drives it.
     /// </summary>
-    public class GridTests : IDisposable
+    public class GridTests : DesignerSession
     {
-        private readonly List<string> _messages = new List<string>();
-        private readonly string _folder;
-        private readonly VSDServiceProvider _provider;
-        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
-        private DLGDialogDocument _document;
-        private DLGDesignController _design;
-        private int _changes;
-
         public GridTests()
         {
-            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return DialogResult.OK; };
-            _folder = Path.Combine(Path.GetTempPath(), "GridTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_folder);
-            _provider = new VSDServiceProvider(Path.Combine(_folder, "MyDialog.dlg"));
-            _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = false, UseSimulation = false });
-            _factory.InitExtension(_provider);
-            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
+            New("MyDialog.dlg", false);
         }
 
         #region Issue 3: create widgets from the toolbox
@@ -401,53 +377,9 @@ namespace DialogDesigner.Tests
 
         #region Helpers
 
-        private DLGLayoutContainer Root
-        {
-            get { return (DLGLayoutContainer)_design.RootWidget; }
-        }
-
-        private void Open(VSDModelObject iNode)
-        {
-            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
-            ((VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler))).Document = _document;
-            VSDEditorController editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
-            editor.Start();
-            editor.ModelChanged += (iSender, iArgs) => _changes++;
-            _design = ((DLGGeneralDesignController)_document.GetDesignView()).DesignController;
-            _design.Refresh();
-        }
-
-        private void Reopen()
-        {
-            Open(VSDModelObject.FromXml(_document.Save().ToXml()));
-        }
-
-        // a point on the line after the last column, in the first row
-        private Point NewCol()
-        {
-            int[] cols = Root.LayoutManager.DrawingColsPositions;
-            return new Point(Root.DrawingPosition.Left + cols[cols.Length - 1] + 3, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0] + 10);
-        }
-
-        private DLGWidget Create(string iType, Point iPosition)
-        {
-            _design.ToolboxSelectionChanged(new VSDDataObject(iType));
-            Click(iPosition);
-            return _design.SelectedWidget;
-        }
-
-        private void Click(Point iPosition)
-        {
-            _design.MouseMove(iPosition);
-            _design.MouseDown(iPosition);
-            _design.MouseUp(iPosition);
-        }
-
         private void Ctrl(bool iDown)
         {
-            string method = iDown ? "OnKeyDown" : "OnKeyUp";
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(_design.DrawingSurface, new object[] { new KeyEventArgs(Keys.ControlKey | (iDown ? Keys.Control : Keys.None)) });
+            Raise(_design.DrawingSurface, iDown ? "OnKeyDown" : "OnKeyUp", new KeyEventArgs(Keys.ControlKey | (iDown ? Keys.Control : Keys.None)));
         }
 
         // the host's mouse state: a command started during a drag sees the left button held
@@ -457,22 +389,9 @@ namespace DialogDesigner.Tests
                 .SetValue(null, iDown ? MouseButtons.Left : MouseButtons.None);
         }
 
-        private ToolStripItem MenuItem(Point iPosition, string iText)
-        {
-            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(_design.DrawingSurface, new object[] { new MouseEventArgs(MouseButtons.Right, 1, iPosition.X, iPosition.Y, 0) });
-            return _design.DrawingSurface.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == iText);
-        }
-
         private void MenuClick(Point iPosition, string iText)
         {
             MenuItem(iPosition, iText).PerformClick();
-        }
-
-        private static Point Center(DLGWidget iWidget)
-        {
-            Rectangle p = iWidget.DrawingPosition;
-            return new Point(p.Left + p.Width / 2, p.Top + p.Height / 2);
         }
 
         private static string Cell(DLGWidget iWidget)

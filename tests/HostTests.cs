@@ -1,13 +1,10 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using com.quavanex.alsavel.codegen.Infra;
 using com.quavanex.alsavel.codegen.Infra.Interfaces;
-using com.quavanex.alsavel.codegen.Infra.Tools;
 using com.quavanex.alsavel.codegen.Dialog.Designer;
 using com.quavanex.alsavel.codegen.Dialog.Interfaces;
 using com.quavanex.alsavel.codegen.Dialog.Model;
@@ -19,29 +16,11 @@ namespace DialogDesigner.Tests
     /// Issue 2 (create, open, save, undo/redo, licence refusals) and issue 8 (code views, simulation),
     /// driven through DLGDialogFactory and DLGDialogDocument as the host stand-in joins them.
     /// </summary>
-    public class HostTests : IDisposable
+    public class HostTests : DesignerSession
     {
-        private readonly List<string> _messages = new List<string>();
-        private readonly string _folder;
-        private DialogResult _answer = DialogResult.OK;
-        private VSDServiceProvider _provider;
-        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
-        private DLGDialogDocument _document;
-        private DLGGeneralDesignController _general;
-        private DLGDesignController _design;
-        private VSDEditorController _editor;
-        private VSDDocumentHandler _handler;
-
         public HostTests()
         {
-            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return _answer; };
-            _folder = Path.Combine(Path.GetTempPath(), "HostTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
+            _viewSize = new Size(900, 700);
         }
 
         #region Issue 2: create, open, licence
@@ -171,7 +150,7 @@ namespace DialogDesigner.Tests
             header.VisibilityChanged += (iSender, iArgs) => raised++;
             Assert.Equal(VSDFileVisibility.Public, header.Visibility);
 
-            ComboBox visibility = Find<ComboBox>(((TabControl)_general.GetDesignView()).TabPages[2]);
+            ComboBox visibility = Find<ComboBox>(((TabControl)_general.GetDesignView()).TabPages[2]).First();
             visibility.SelectedItem = VSDFileVisibility.Private;
 
             Assert.Equal(VSDFileVisibility.Private, header.Visibility);
@@ -237,35 +216,13 @@ namespace DialogDesigner.Tests
 
         private string FileName
         {
-            get { return ((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))).FileName; }
+            get { return DocumentInfo.FileName; }
         }
 
-        private DLGLayoutContainer Root
-        {
-            get { return (DLGLayoutContainer)_design.DesignModel.RootWidget; }
-        }
-
-        // a new document as Host.exe makes it for a missing file; without code generation nor simulation unless iFull
+        // without code generation nor simulation unless iFull
         private void New(string iFile, bool iFull = false)
         {
-            _provider = new VSDServiceProvider(Path.Combine(_folder, iFile));
-            if (!iFull)
-                _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = false, UseSimulation = false });
-            _factory.InitExtension(_provider);
-            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
-        }
-
-        private void Open(VSDModelObject iNode)
-        {
-            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
-            _handler = (VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler));
-            _handler.Document = _document;
-            _editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
-            _editor.Start();
-            _general = (DLGGeneralDesignController)_document.GetDesignView();
-            _design = _general.DesignController;
-            _general.GetDesignView().Size = new Size(900, 700);
-            _design.Refresh();
+            New(iFile, iFull, iFull);
         }
 
         private void AssertRefused(VSDModelObject iNode)
@@ -277,43 +234,19 @@ namespace DialogDesigner.Tests
         // a widget dropped on the line after the root's last column
         private DLGWidget AddWidget(string iType)
         {
-            int[] cols = Root.LayoutManager.DrawingColsPositions;
-            return Create(iType, new Point(Root.DrawingPosition.Left + cols[cols.Length - 1] + 4, Root.DrawingPosition.Top + Root.LayoutManager.DrawingRowsPositions[0] + 10));
-        }
-
-        private DLGWidget Create(string iType, Point iPosition)
-        {
-            _general.ToolboxSelectionChanged(new VSDDataObject(iType));
-            _design.MouseMove(iPosition);
-            _design.MouseDown(iPosition);
-            _design.MouseUp(iPosition);
-            return _design.SelectedWidget;
-        }
-
-        private static Point Center(DLGWidget iWidget)
-        {
-            return new Point(iWidget.DrawingPosition.Left + iWidget.DrawingPosition.Width / 2, iWidget.DrawingPosition.Top + iWidget.DrawingPosition.Height / 2);
-        }
-
-        private void Execute(DLGCommandType iCommand, DLGUserChangedPropertyArgs iArgs)
-        {
-            ((DLGICommandExecutionService)_document.GetVSDService(typeof(DLGICommandExecutionService))).ExecuteCommand(iCommand, iArgs);
-        }
-
-        private Control Surface
-        {
-            get { return Find<VSDPictureBox>(_design.GetDesignView()); }
+            return Create(iType, NewCol());
         }
 
         // the design view shown in a window, as the host shows it, then drawn
         private Bitmap Draw()
         {
-            Form window = new Form { Size = new Size(900, 700) };
+            Control surface = _design.DrawingSurface;
+            Form window = new Form { Size = _viewSize };
             window.Controls.Add(_general.GetDesignView());
             window.Show();
             Application.DoEvents();
-            Bitmap shot = new Bitmap(Surface.Width, Surface.Height);
-            Surface.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+            Bitmap shot = new Bitmap(surface.Width, surface.Height);
+            surface.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
             window.Controls.Clear();
             window.Dispose();
             return shot;
@@ -322,14 +255,12 @@ namespace DialogDesigner.Tests
         // the design view's context menu as a right click on an empty place opens it
         private List<ToolStripItem> ContextMenu()
         {
-            MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
-            mouseDown.Invoke(Surface, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
-            return Surface.ContextMenuStrip.Items.Cast<ToolStripItem>().ToList();
+            return ContextMenu(new Point(5, 5));
         }
 
         private void Click(string iItem)
         {
-            ContextMenu().First(i => i.Text == iItem).PerformClick();
+            MenuItem(new Point(5, 5), iItem).PerformClick();
         }
 
         private string ShowCode(string iItem)
@@ -337,17 +268,6 @@ namespace DialogDesigner.Tests
             Click(iItem);
             Assert.Same(iItem.Contains("Header") ? _document.GetCodeHeaderView() : _document.GetCodeImplementView(), _editor.ShownView);
             return _editor.ShownCode;
-        }
-
-        private static T Find<T>(Control iParent) where T : Control
-        {
-            foreach (Control child in iParent.Controls)
-            {
-                T found = child as T ?? Find<T>(child);
-                if (found != null)
-                    return found;
-            }
-            return null;
         }
 
         private static int Count(string iText, string iPart)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -7,7 +6,6 @@ using System.Windows.Forms;
 using com.quavanex.alsavel.codegen.Infra;
 using com.quavanex.alsavel.codegen.Infra.Interfaces;
 using com.quavanex.alsavel.codegen.Infra.Tools;
-using com.quavanex.alsavel.codegen.Dialog.Designer;
 using com.quavanex.alsavel.codegen.Dialog.Interfaces;
 using com.quavanex.alsavel.codegen.Dialog.Model;
 using com.quavanex.alsavel.codegen.Dialog.Resources;
@@ -19,30 +17,11 @@ namespace DialogDesigner.Tests
     /// Widget properties, the CATNls/CATRsc resource files and the File infos tab (issue 6),
     /// driven through the command execution service and the controllers as the host joins them.
     /// </summary>
-    public class ResourceTests : IDisposable
+    public class ResourceTests : DesignerSession
     {
-        private readonly List<string> _messages = new List<string>();
-        private readonly string _folder;
-        private readonly VSDServiceProvider _provider;
-        private readonly DLGDialogFactory _factory = new DLGDialogFactory();
-        private VSDEditorController _editor;
-        private DLGDialogDocument _document;
-        private DLGDesignController _design;
-
         public ResourceTests()
         {
-            VSDMessaging.Display = (iText, iButtons, iIcon, iDefault) => { _messages.Add(iText); return DialogResult.OK; };
-            _folder = Path.Combine(Path.GetTempPath(), "ResourceTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_folder);
-            _provider = new VSDServiceProvider(Path.Combine(_folder, "MyDialog.dlg"));
-            _provider.AddService(typeof(DLGDialogConfiguration), new DLGDialogConfiguration { UseCodeGeneration = true, UseSimulation = false });
-            _factory.InitExtension(_provider);
-            Open(_factory.CreateNewInstance((VSDIEngineDocumentInfo)_provider.GetVSDService(typeof(VSDIEngineDocumentInfo))));
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
+            New("MyDialog.dlg", true);
         }
 
         #region Jobs
@@ -231,11 +210,6 @@ namespace DialogDesigner.Tests
 
         #region Helpers
 
-        private DLGLayoutContainer Root
-        {
-            get { return (DLGLayoutContainer)_design.RootWidget; }
-        }
-
         private string NlsPath
         {
             get { return Path.Combine(_design.DialogModel.ResourceFilesController.ResourceFullPath, "MyDialog.CATNls"); }
@@ -258,55 +232,10 @@ namespace DialogDesigner.Tests
             return file;
         }
 
-        private void Open(VSDModelObject iNode)
-        {
-            _document = (DLGDialogDocument)_factory.OpenInstance(iNode, _provider);
-            ((VSDDocumentHandler)_provider.GetVSDService(typeof(VSDIEngineDocumentHandler))).Document = _document;
-            _editor = (VSDEditorController)_provider.GetVSDService(typeof(VSDIEngineEditorController));
-            _editor.Start();
-            _design = ((DLGGeneralDesignController)_document.GetDesignView()).DesignController;
-            _design.Refresh();
-        }
-
-        private void Reopen()
-        {
-            Open(VSDModelObject.FromXml(_document.Save().ToXml()));
-        }
-
         private void ChangeProperty(DLGWidget iWidget, string iProperty, object iValue)
         {
             object old = iWidget.GetType().GetProperty(iProperty).GetValue(iWidget, null);
-            CommandService.ExecuteCommand(DLGCommandType.UserChangedPropertyValueCmd, new DLGUserChangedPropertyArgs(iWidget.Name, iProperty, old, iValue));
-        }
-
-        private void Execute(DLGCommandType iCommand)
-        {
-            CommandService.ExecuteCommand(iCommand, null);
-        }
-
-        private DLGICommandExecutionService CommandService
-        {
-            get { return (DLGICommandExecutionService)_document.GetVSDService(typeof(DLGICommandExecutionService)); }
-        }
-
-        private DLGWidget Create(string iType, Point iPosition)
-        {
-            _design.ToolboxSelectionChanged(new VSDDataObject(iType));
-            Click(iPosition);
-            return _design.SelectedWidget;
-        }
-
-        private void Click(Point iPosition)
-        {
-            _design.MouseMove(iPosition);
-            _design.MouseDown(iPosition);
-            _design.MouseUp(iPosition);
-        }
-
-        private static Point Center(DLGWidget iWidget)
-        {
-            Rectangle r = iWidget.DrawingPosition;
-            return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+            Execute(DLGCommandType.UserChangedPropertyValueCmd, new DLGUserChangedPropertyArgs(iWidget.Name, iProperty, old, iValue));
         }
 
         private static T Find<T>(Control iParent, string iName) where T : Control
