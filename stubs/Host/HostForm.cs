@@ -130,7 +130,7 @@ namespace com.quavanex.alsavel.codegen.Infra.Host
             }
             VSDIExtensionCodeController view = _editorController.ShownView;
             _codeWindow.Text = view.Name + " (" + view.Visibility + ")";
-            _codeText.Text = view.GetCodeEditorModel().Text.Replace("\r\n", "\n").Replace("\n", "\r\n");
+            _codeText.Text = _editorController.ShownCode.Replace("\r\n", "\n").Replace("\n", "\r\n");
             _codeWindow.Show(this);
             string member = _editorController.ShownMemberName;
             int position = string.IsNullOrEmpty(member) ? -1 : _codeText.Text.IndexOf(member + "("); // the member's definition

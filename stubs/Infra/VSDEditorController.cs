@@ -23,7 +23,11 @@ namespace com.quavanex.alsavel.codegen.Infra
 
         public VSDIExtensionCodeController ShownView { get; private set; }
         public string ShownMemberName { get; private set; }
-        public string ShownCode { get; private set; }
+
+        public string ShownCode
+        {
+            get { return ShownView == null ? null : ShownView.GetCodeEditorModel().Text; }
+        }
 
         public bool CanUndo
         {
@@ -83,7 +87,6 @@ namespace com.quavanex.alsavel.codegen.Infra
                 return;
             ShownView = view;
             ShownMemberName = iMemberName;
-            ShownCode = view.GetCodeEditorModel().Text;
             if (CodeViewShown != null)
                 CodeViewShown(this, EventArgs.Empty);
         }

@@ -52,12 +52,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// What places the children, null for a container that places them itself.
         /// </summary>
         [Browsable(false)]
-        public DLGLayoutManager LayoutManager
-        {
-            get { return _gridLayoutManager; }
-        }
-
-        internal DLGGridLayoutManager GridLayoutManager
+        public DLGGridLayoutManager LayoutManager
         {
             get { return _gridLayoutManager; }
         }
@@ -110,13 +105,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             base.Arrange(iBounds, iDepth);
             if (LayoutManager != null)
                 LayoutManager.Arrange(iDepth + 1);
-        }
-
-        protected override System.Drawing.Size ComputeSize()
-        {
-            if (LayoutManager == null)
-                return base.ComputeSize();
-            return LayoutManager.Measure();
         }
     }
 }

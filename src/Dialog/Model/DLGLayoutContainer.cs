@@ -21,15 +21,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         }
 
         [Browsable(false)]
-        public new DLGGridLayoutManager LayoutManager
-        {
-            get { return GridLayoutManager; }
-        }
-
-        [Browsable(false)]
         public DLGGridResizableModel GridModel
         {
-            get { return GridLayoutManager.GridResizableModel; }
+            get { return LayoutManager.GridResizableModel; }
         }
 
         /// <summary>
@@ -64,7 +58,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         protected override Size ComputeSize()
         {
-            Size grid = GridLayoutManager.Measure();
+            Size grid = LayoutManager.Measure();
             Padding margins = Margins;
             return new Size(Math.Max(EmptySize.Width, grid.Width + margins.Horizontal), Math.Max(EmptySize.Height, grid.Height + margins.Vertical));
         }
@@ -79,12 +73,12 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             if (parent == null)
                 return;
             DLGGridLayoutConstraint constraint = LayoutConstraint;
-            for (int i = 0; i < GridLayoutManager.RowCount; i++)
+            for (int i = 0; i < LayoutManager.RowCount; i++)
             {
                 if (GridModel.IsRowResizable(i))
                     parent.GridModel.SetResizableRow(constraint.Row + constraint.Height - 1, true);
             }
-            for (int i = 0; i < GridLayoutManager.ColCount; i++)
+            for (int i = 0; i < LayoutManager.ColCount; i++)
             {
                 if (GridModel.IsColResizable(i))
                     parent.GridModel.SetResizableCol(constraint.Col + constraint.Width - 1, true);

@@ -309,10 +309,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// </summary>
         private bool ReadFile(DLGResourceFileType iType, bool iApplyToWidgets)
         {
+            string path = null;
             string fileName = "";
             try
             {
-                string path = GetFilePath(iType);
+                path = GetFilePath(iType);
                 fileName = Path.GetFileName(path);
                 DLGResourceFileFormat.Read(path, GetFileModel(iType));
             }
@@ -323,7 +324,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             }
             _lockReasons[(int)iType] = null;
             _syncedTexts[(int)iType] = DLGResourceFileFormat.ToText(GetFileModel(iType));
-            _syncedPaths[(int)iType] = GetFilePath(iType);
+            _syncedPaths[(int)iType] = path;
             return iApplyToWidgets && ApplyToWidgets(iType);
         }
 
@@ -346,7 +347,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 // the root widget's name names the files: once renamed, they are written under the new name
                 if (!iForce && text == _syncedTexts[(int)iType] && path == _syncedPaths[(int)iType])
                     return;
-                DLGResourceFileFormat.Write(path, GetFileModel(iType));
+                DLGResourceFileFormat.Write(path, text);
                 _syncedTexts[(int)iType] = text;
                 _syncedPaths[(int)iType] = path;
             }

@@ -36,8 +36,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             if (!iWidget.IsContainer)
                 return;
             DLGContainer container = (DLGContainer)iWidget;
-            if (container.GridLayoutManager != null)
-                container.GridLayoutManager.PrepareConstraints(iData);
+            if (container.LayoutManager != null)
+                container.LayoutManager.PrepareConstraints(iData);
             foreach (DLGWidget child in container.Children)
                 PrepareConstraints(child, iData);
         }

@@ -59,10 +59,13 @@ namespace com.quavanex.alsavel.codegen.Dialog.Resources
             FromText(File.Exists(iPath) ? File.ReadAllText(iPath, Encoding.UTF8) : "", ioFile);
         }
 
-        public static void Write(string iPath, DLGResourceFile iFile)
+        /// <summary>
+        /// Writes iText (the ToText of a file) at iPath.
+        /// </summary>
+        public static void Write(string iPath, string iText)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(iPath));
-            File.WriteAllText(iPath, ToText(iFile), new UTF8Encoding(false));
+            File.WriteAllText(iPath, iText, new UTF8Encoding(false));
         }
 
         private static string Escape(string iValue)

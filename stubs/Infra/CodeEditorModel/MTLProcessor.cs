@@ -11,13 +11,12 @@ namespace com.quavanex.alsavel.codegen.Infra.CodeEditorModel
 {
     // Fills a template from a VSDGenericObject: $(Path) a value (a dotted path, "." the current object),
     // <%foreach Path%>...<%end%> a part repeated for each child, <%if Test%>...<%else%>...<%end%> where Test is
-    // Path (not null, false, 0, "" nor empty), !Test, or Path == text / Path != text. A line holding only a directive is dropped.
+    // Path (not null, false, "" nor empty) or !Test. A line holding only a directive is dropped.
     public class MTLProcessor : MTLIProcessor
     {
         private static readonly Regex _directiveLine = new Regex(@"^[ \t]*(<%[^%]*%>)[ \t]*\r?\n", RegexOptions.Multiline);
         private static readonly Regex _directive = new Regex(@"<%\s*(\w+)\s*(.*?)\s*%>");
         private static readonly Regex _value = new Regex(@"\$\(([^)]*)\)");
-        private static readonly Regex _comparison = new Regex(@"^(\S+)\s*(==|!=)\s*(.*)$");
         private string _template;
 
         public MTLProcessor(string iTemplate)
@@ -44,7 +43,7 @@ namespace com.quavanex.alsavel.codegen.Infra.CodeEditorModel
                 Match match = _directive.Match(_template, ioPosition);
                 int end = match.Success ? match.Index : _template.Length;
                 if (iWrite)
-                    oText.Append(_value.Replace(_template.Substring(ioPosition, end - ioPosition), m => Format(Lookup(iScopes, m.Groups[1].Value.Trim()))));
+                    oText.Append(_value.Replace(_template.Substring(ioPosition, end - ioPosition), m => Convert.ToString(Lookup(iScopes, m.Groups[1].Value.Trim()), CultureInfo.InvariantCulture)));
                 if (!match.Success)
                 {
                     ioPosition = end;
@@ -99,27 +98,14 @@ namespace com.quavanex.alsavel.codegen.Infra.CodeEditorModel
 
         private static bool Test(List<VSDGenericObject> iScopes, string iTest)
         {
-            Match comparison = _comparison.Match(iTest);
-            if (comparison.Success)
-            {
-                bool equal = Format(Lookup(iScopes, comparison.Groups[1].Value)) == comparison.Groups[3].Value.Trim();
-                return comparison.Groups[2].Value == "==" ? equal : !equal;
-            }
             if (iTest.StartsWith("!"))
                 return !Test(iScopes, iTest.Substring(1).Trim());
             object value = Lookup(iScopes, iTest);
-            if (value == null || false.Equals(value) || "".Equals(value) || 0.Equals(value))
+            if (value == null || false.Equals(value) || "".Equals(value))
                 return false;
             if (value is IEnumerable && !(value is string))
                 return ((IEnumerable)value).GetEnumerator().MoveNext();
             return true;
-        }
-
-        private static string Format(object iValue)
-        {
-            if (iValue is bool)
-                return (bool)iValue ? "true" : "false";
-            return Convert.ToString(iValue, CultureInfo.InvariantCulture) ?? "";
         }
     }
 }

@@ -32,7 +32,7 @@ namespace com.quavanex.alsavel.codegen.Infra.Interfaces
                     {
                         line = line.Trim();
                         int equal = line.IndexOf('=');
-                        if (line.StartsWith("//") || equal < 0 || line.Substring(0, equal).Trim() != iKey)
+                        if (equal < 0 || line.Substring(0, equal).Trim() != iKey)
                             continue;
                         int first = line.IndexOf('"', equal);
                         int last = line.LastIndexOf('"');

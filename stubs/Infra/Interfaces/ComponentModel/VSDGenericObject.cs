@@ -19,7 +19,7 @@ namespace com.quavanex.alsavel.codegen.Infra.Interfaces.ComponentModel
             return new VSDGenericObject(iModel);
         }
 
-        // Value at a dotted path of properties (or parameterless methods); "." is the object itself.
+        // Value at a dotted path of properties; "." is the object itself.
         // False when a name is unknown; a null on the way gives null.
         public bool TryGetValue(string iPath, out object oValue)
         {
@@ -45,14 +45,6 @@ namespace com.quavanex.alsavel.codegen.Infra.Interfaces.ComponentModel
                     if (property.Name == iName && property.GetIndexParameters().Length == 0)
                     {
                         oValue = property.GetValue(iObject, null);
-                        return true;
-                    }
-                }
-                foreach (MethodInfo method in type.GetMethods(_members))
-                {
-                    if (method.Name == iName && method.GetParameters().Length == 0 && method.ReturnType != typeof(void))
-                    {
-                        oValue = method.Invoke(iObject, null);
                         return true;
                     }
                 }
