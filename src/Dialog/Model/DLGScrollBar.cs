@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Drawing;
 
 namespace com.quavanex.alsavel.codegen.Dialog.Model
@@ -6,30 +5,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     /// <summary>
     /// A scroll bar (CATDlgScrollBar).
     /// </summary>
-    public class DLGScrollBar : DLGWidget
+    public class DLGScrollBar : DLGDirectedWidget
     {
-        private DLGDirectionHV _direction = DLGDirectionHV.DLGHorizontalDirection;
-
-        [Category("Style")]
-        public DLGDirectionHV Direction
+        public DLGScrollBar() : base(new Size(100, 17))
         {
-            get { return _direction; }
-            set { _direction = value; }
-        }
-
-        public override bool CreateAttachedToRight
-        {
-            get { return _direction == DLGDirectionHV.DLGHorizontalDirection; }
-        }
-
-        public override bool CreateAttachedToBottom
-        {
-            get { return _direction != DLGDirectionHV.DLGHorizontalDirection; }
-        }
-
-        protected override Size ComputeSize()
-        {
-            return _direction == DLGDirectionHV.DLGHorizontalDirection ? new Size(100, 17) : new Size(17, 100);
         }
     }
 }

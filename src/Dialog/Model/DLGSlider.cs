@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Drawing;
 
 namespace com.quavanex.alsavel.codegen.Dialog.Model
@@ -6,30 +5,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     /// <summary>
     /// A slider (CATDlgSlider).
     /// </summary>
-    public class DLGSlider : DLGWidget
+    public class DLGSlider : DLGDirectedWidget
     {
-        private DLGDirectionHV _direction = DLGDirectionHV.DLGHorizontalDirection;
-
-        [Category("Style")]
-        public DLGDirectionHV Direction
+        public DLGSlider() : base(new Size(100, 24))
         {
-            get { return _direction; }
-            set { _direction = value; }
-        }
-
-        public override bool CreateAttachedToRight
-        {
-            get { return _direction == DLGDirectionHV.DLGHorizontalDirection; }
-        }
-
-        public override bool CreateAttachedToBottom
-        {
-            get { return _direction != DLGDirectionHV.DLGHorizontalDirection; }
-        }
-
-        protected override Size ComputeSize()
-        {
-            return _direction == DLGDirectionHV.DLGHorizontalDirection ? new Size(100, 24) : new Size(24, 100);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using com.quavanex.alsavel.codegen.Infra.Interfaces;
 using com.quavanex.alsavel.codegen.Dialog.Model;
 
@@ -7,62 +6,21 @@ namespace com.quavanex.alsavel.codegen.Dialog.PropertiesEditor
     /// <summary>
     /// The types definition tab (a full licence document): a view of the model that defines the types.
     /// </summary>
-    internal class DLGTypeEditor : VSDIExtensionDesignController, VSDIExtensionController
+    internal class DLGTypeEditor : DLGPropertyGridTab
     {
-        private DLGDialogModel _dialogModel;
-        private PropertyGrid _view;
-
         public DLGTypeEditor(VSDIEngineServiceProvider iServiceProvider, DLGDialogModel iDialogModel)
+            : base(iDialogModel)
         {
-            _dialogModel = iDialogModel;
-            _view = new PropertyGrid();
-            _view.Dock = DockStyle.Fill;
-            Load();
         }
 
-        /// <summary>
-        /// Shows the model's types definition again (after a reload).
-        /// </summary>
-        public void Load()
-        {
-            _view.SelectedObject = _dialogModel;
-        }
-
-        #region VSDIExtensionDesignController Members
-
-        public string Name
+        public override string Name
         {
             get { return "Types Definition"; }
         }
 
-        public Control GetDesignView()
+        protected override object ShownObject
         {
-            return _view;
+            get { return _dialogModel; }
         }
-
-        public VSDIExtensionPropertiesUser GetPropertiesUser()
-        {
-            return null;
-        }
-
-        public VSDIExtensionToolboxUser GetToolboxUser()
-        {
-            return null;
-        }
-
-        public VSDIExtensionCommandUser GetCommandUser()
-        {
-            return null;
-        }
-
-        public void Activated()
-        {
-        }
-
-        public void LostFocus()
-        {
-        }
-
-        #endregion
     }
 }
