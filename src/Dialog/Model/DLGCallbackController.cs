@@ -75,7 +75,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             get
             {
                 List<string> names = new List<string>();
-                foreach (DLGWidget widget in Widgets())
+                foreach (DLGWidget widget in DLGExplorationVisitor.GetWidgets(_rootWidget))
                 {
                     foreach (PropertyDescriptor callback in widget.GetEventProperties())
                     {
@@ -109,7 +109,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         private void ReplaceMethod(string iOldName, string iNewName)
         {
-            foreach (DLGWidget widget in Widgets())
+            foreach (DLGWidget widget in DLGExplorationVisitor.GetWidgets(_rootWidget))
             {
                 foreach (PropertyDescriptor callback in widget.GetEventProperties())
                 {
@@ -126,24 +126,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 iWidget.Callbacks.Remove(iCallback.Name);
             else
                 iCallback.SetValue(iWidget, iName);
-        }
-
-        private List<DLGWidget> Widgets()
-        {
-            List<DLGWidget> widgets = new List<DLGWidget>();
-            if (_rootWidget != null)
-                AddWidgets(_rootWidget, widgets);
-            return widgets;
-        }
-
-        private void AddWidgets(DLGWidget iWidget, List<DLGWidget> ioWidgets)
-        {
-            ioWidgets.Add(iWidget);
-            if (iWidget.IsContainer)
-            {
-                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
-                    AddWidgets(child, ioWidgets);
-            }
         }
 
         #endregion

@@ -44,6 +44,27 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             return iWidget;
         }
 
+        /// <summary>
+        /// The widgets of the tree under iWidget, parents before their children; none when iWidget is null.
+        /// </summary>
+        internal static List<DLGWidget> GetWidgets(DLGWidget iWidget)
+        {
+            List<DLGWidget> widgets = new List<DLGWidget>();
+            if (iWidget != null)
+                AddWidgets(iWidget, widgets);
+            return widgets;
+        }
+
+        private static void AddWidgets(DLGWidget iWidget, List<DLGWidget> ioWidgets)
+        {
+            ioWidgets.Add(iWidget);
+            if (iWidget.IsContainer)
+            {
+                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
+                    AddWidgets(child, ioWidgets);
+            }
+        }
+
         // the displayed children, the last drawn first
         private static List<DLGWidget> TopFirst(DLGContainer iContainer)
         {

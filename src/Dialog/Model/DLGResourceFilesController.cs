@@ -363,20 +363,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         private List<DLGWidget> GetWidgets()
         {
-            List<DLGWidget> widgets = new List<DLGWidget>();
-            if (_dialogModel.DesignModel != null && _dialogModel.DesignModel.RootWidget != null)
-                AddWidgets(_dialogModel.DesignModel.RootWidget, widgets);
-            return widgets;
-        }
-
-        private static void AddWidgets(DLGWidget iWidget, List<DLGWidget> ioWidgets)
-        {
-            ioWidgets.Add(iWidget);
-            if (iWidget.IsContainer)
-            {
-                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
-                    AddWidgets(child, ioWidgets);
-            }
+            return DLGExplorationVisitor.GetWidgets(_dialogModel.DesignModel == null ? null : _dialogModel.DesignModel.RootWidget);
         }
 
         private static IEnumerable<string> GetResourceProperties(DLGResourceFileType iType)

@@ -56,19 +56,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 return names;
             foreach (DLGWidget widget in iDesignModel.WidgetsList)
                 names.Add(widget.Name);
-            if (iDesignModel.RootWidget != null)
-                AddNames(iDesignModel.RootWidget, names);
+            foreach (DLGWidget widget in DLGExplorationVisitor.GetWidgets(iDesignModel.RootWidget))
+                names.Add(widget.Name);
             return names;
-        }
-
-        internal static void AddNames(DLGWidget iWidget, HashSet<string> ioNames)
-        {
-            ioNames.Add(iWidget.Name);
-            if (iWidget.IsContainer)
-            {
-                foreach (DLGWidget child in ((DLGContainer)iWidget).Children)
-                    AddNames(child, ioNames);
-            }
         }
     }
 }
