@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using com.quavanex.alsavel.codegen.Infra.Tools;
 using com.quavanex.alsavel.codegen.Dialog.Designer;
+using com.quavanex.alsavel.codegen.Dialog.Interfaces;
 using com.quavanex.alsavel.codegen.Dialog.Model;
 using Xunit;
 
@@ -141,6 +142,25 @@ namespace DialogDesigner.Tests
             Assert.True(c.Anchor.AttachedToRight);
         }
 
+        [Fact]
+        public void DropDependsOnThePointerPositionNotOnItsPath()
+        {
+            DLGWidget push = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget check = Create("CATDlgCheckButton", new Point(push.DrawingPosition.Right + 15, push.DrawingPosition.Top + 5));
+            Create("CATDlgLabel", new Point(push.DrawingPosition.Left + 5, push.DrawingPosition.Bottom + 15));
+            int[] cols = Root.LayoutManager.DrawingColsPositions;
+            int[] rows = Root.LayoutManager.DrawingRowsPositions;
+            Point emptyCell = new Point(Root.DrawingPosition.Left + (cols[1] + cols[2]) / 2, Root.DrawingPosition.Top + (rows[1] + rows[2]) / 2);
+
+            _design.ToolboxSelectionChanged(new VSDDataObject("CATDlgLabel"));
+            for (int x = Root.DrawingPosition.Left + cols[0] + 10; x < emptyCell.X; x += 4) // small steps, one on the line between the columns
+                _design.MouseMove(new Point(x, emptyCell.Y));
+            Click(emptyCell);
+
+            Assert.Equal("1,1 0,1", Cell(_design.SelectedWidget) + " " + Cell(check));
+            Assert.Equal(3, Root.LayoutManager.DrawingColsPositions.Length);
+        }
+
         #endregion
 
         #region Issue 4: select, move, copy, resize, delete, paste, tab pages
@@ -235,6 +255,28 @@ namespace DialogDesigner.Tests
         }
 
         [Fact]
+        public void RefusedResizePutsTheWidgetBackAndLaterEditsRedraw()
+        {
+            DLGWidget a = Create("CATDlgEditor", new Point(150, 150)); // attached right: drawn wider while spanning
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Right + 15, a.DrawingPosition.Top + 5));
+            Click(Center(a));
+            Rectangle before = a.DrawingPosition;
+            int width = b.DrawingPosition.Width;
+            Rectangle painted = _design.WidgetGridController.ControllerRectangle; // the paint places the control points
+            Point handle = _design.WidgetGridController.ControlPoints[4];
+
+            _design.MouseMove(handle);
+            _design.MouseDown(handle);
+            _design.MouseMove(Center(b));
+            Assert.True(_design.DesignerData.Overlap);
+            _design.MouseUp(Center(b));
+            Assert.Equal(before, a.DrawingPosition);
+
+            Execute(DLGCommandType.UserChangedPropertyValueCmd, new DLGUserChangedPropertyArgs(b.Name, "Title", b.Name, "A much longer title"));
+            Assert.True(b.DrawingPosition.Width > width);
+        }
+
+        [Fact]
         public void DeleteRemovesTheSelectionButNeverTheRoot()
         {
             DLGFrame frame = (DLGFrame)Create("CATDlgFrame", new Point(150, 150));
@@ -283,6 +325,18 @@ namespace DialogDesigner.Tests
             _design.MouseMove(newPage);
             _design.MouseUp(newPage);
             Assert.Same(first, tab.Children[1]);
+        }
+
+        [Fact]
+        public void NewPageIsARecordedEdit()
+        {
+            DLGTabContainer tab = (DLGTabContainer)Create("CATDlgTabContainer", new Point(150, 150));
+            Click(tab.DrawingPosition.Location + new Size(75, 20));
+            Assert.Equal(2, tab.Children.Count);
+            Assert.Equal(2, _changes);
+
+            _editor.Undo();
+            Assert.Single(((DLGTabContainer)Root.Children[0]).Children);
         }
 
         #endregion
@@ -345,6 +399,44 @@ namespace DialogDesigner.Tests
             Reopen();
             DLGGridLayoutAnchor anchor = Root.Children[0].LayoutConstraint.Anchor;
             Assert.True(anchor.AttachedToRight && anchor.ConstantWidth && anchor.AttachedToLeft && !anchor.AttachedToBottom);
+        }
+
+        [Fact]
+        public void ConstantWidthKeepsTheWidgetsWidthCentredInItsCell()
+        {
+            DLGWidget a = Create("CATDlgLabel", new Point(150, 150));
+            Create("CATDlgEditor", new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15)); // widens the column
+            int width = a.DrawingPosition.Width;
+            MenuClick(Center(a), "Anchors");
+            Rectangle p = a.FullDrawingPosition;
+            Click(new Point(p.Right + 10, p.Top + p.Height / 2));
+            Assert.True(a.DrawingPosition.Width > width);
+
+            p = a.FullDrawingPosition;
+            Click(new Point(p.Left + p.Width / 2, p.Top - 28));
+            int[] cols = Root.LayoutManager.DrawingColsPositions;
+            Assert.Equal(width, a.DrawingPosition.Width);
+            Assert.InRange(Center(a).X - Root.DrawingPosition.Left - (cols[0] + cols[1]) / 2, -1, 1);
+        }
+
+        [Fact]
+        public void ARowOnlyASpanningWidgetCoversKeepsTheEmptySize()
+        {
+            DLGWidget a = Create("CATDlgPushButton", new Point(150, 150));
+            DLGWidget b = Create("CATDlgPushButton", new Point(a.DrawingPosition.Left + 5, a.DrawingPosition.Bottom + 15));
+            Point top = NewCol();
+            Point bottom = new Point(top.X, Center(b).Y);
+            _design.ToolboxSelectionChanged(new VSDDataObject("CATDlgFrame"));
+            _design.MouseMove(top);
+            _design.MouseDown(top);
+            _design.MouseMove(bottom);
+            _design.MouseUp(bottom);
+            Assert.Equal(2, _design.SelectedWidget.LayoutConstraint.Height);
+
+            Click(Center(b));
+            _design.Delete();
+            int[] rows = Root.LayoutManager.DrawingRowsPositions;
+            Assert.True(rows[2] - rows[1] >= DLGLayoutManager.EmptyCellSize, "row 1: " + (rows[2] - rows[1]));
         }
 
         [Fact]

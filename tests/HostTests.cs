@@ -108,6 +108,30 @@ namespace DialogDesigner.Tests
             Assert.Equal(VSDFileVisibility.Private, _design.DialogModel.DialogFileInfo.Visibility);
         }
 
+        [Fact]
+        public void SlidersAndSeparatorsAreDrawnAlongTheirDirection()
+        {
+            New("MyDialog.dlg");
+            DLGDirectedWidget[] widgets = { (DLGDirectedWidget)AddWidget("CATDlgSlider"), (DLGDirectedWidget)AddWidget("CATDlgSeparator") };
+            foreach (DLGDirectionHV direction in new[] { DLGDirectionHV.DLGHorizontalDirection, DLGDirectionHV.DLGVerticalDirection })
+            {
+                foreach (DLGDirectedWidget widget in widgets)
+                    Execute(DLGCommandType.UserChangedPropertyValueCmd, new DLGUserChangedPropertyArgs(widget.Name, "Direction", widget.Direction, direction));
+                using (Bitmap shot = Draw())
+                {
+                    foreach (DLGDirectedWidget widget in widgets)
+                    {
+                        // a line across the widget near its start crosses the drawing
+                        Rectangle p = widget.DrawingPosition;
+                        IEnumerable<Color> across = direction == DLGDirectionHV.DLGHorizontalDirection
+                            ? Enumerable.Range(p.Top, p.Height).Select(y => shot.GetPixel(p.Left + p.Width / 6, y))
+                            : Enumerable.Range(p.Left, p.Width).Select(x => shot.GetPixel(x, p.Top + p.Height / 6));
+                        Assert.True(across.Distinct().Count() > 1, widget.Name + " " + direction);
+                    }
+                }
+            }
+        }
+
         #endregion
 
         #region Issue 8: code views and simulation

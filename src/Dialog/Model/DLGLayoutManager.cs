@@ -21,11 +21,12 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private DLGContainer _container;
         private DLGGridResizableModel _gridResizableModel = new DLGGridResizableModel();
         private DLGGridDrawingData _drawingGridData = new DLGGridDrawingData(new int[] { 0 }, new int[] { 0 });
+        // the grid as last drawn without the widget being placed: positions are found on it
+        private DLGGridDrawingData _realGridData = new DLGGridDrawingData(new int[] { 0 }, new int[] { 0 });
         private List<DLGWidget> _laidChildren = new List<DLGWidget>();
         private DLGWidget _tempWidget = null;
-        // the drawn rows/columns inserted for the widget being placed
-        private List<int> _insertedRows = new List<int>();
-        private List<int> _insertedCols = new List<int>();
+        private int _insertedRows = 0;
+        private int _insertedCols = 0;
         private int[] _rowSizes = new int[0];
         private int[] _colSizes = new int[0];
 
@@ -103,25 +104,16 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// <summary>
         /// The cell under iPosition, or the line before a row/column when iPosition is on it
         /// (before the first one above/left of the grid, after the last one below/right of it).
-        /// Found on the drawn grid, answered in the grid without the rows/columns inserted for the widget
-        /// being placed (a point in such a row/column is on its line).
+        /// Found on the real grid, as drawn without the widget being placed, so that the answer does not
+        /// depend on the preview the pointer left behind.
         /// </summary>
         public DLGTempGridPosition FindPositionOnContainer(Point iPosition)
         {
             bool beforeRow;
             bool beforeCol;
-            int row = FindIndex(DrawingRowsPositions, iPosition.Y - DrawingPosition.Y, out beforeRow);
-            int col = FindIndex(DrawingColsPositions, iPosition.X - DrawingPosition.X, out beforeCol);
-            row = WithoutInserted(row, ref beforeRow, _insertedRows);
-            col = WithoutInserted(col, ref beforeCol, _insertedCols);
+            int row = FindIndex(_realGridData.RowsPositions, iPosition.Y - DrawingPosition.Y, out beforeRow);
+            int col = FindIndex(_realGridData.ColsPositions, iPosition.X - DrawingPosition.X, out beforeCol);
             return new DLGTempGridPosition(row, col, beforeRow, beforeCol);
-        }
-
-        private static int WithoutInserted(int iDrawnIndex, ref bool ioBefore, List<int> iInserted)
-        {
-            if (iInserted.Contains(iDrawnIndex))
-                ioBefore = true;
-            return iDrawnIndex - iInserted.FindAll(i => i < iDrawnIndex).Count;
         }
 
         private static int FindIndex(int[] iLines, int iValue, out bool oBefore)
@@ -155,8 +147,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         internal void PrepareConstraints(DLGWidgetEditionData iData)
         {
             _tempWidget = null;
-            _insertedRows.Clear();
-            _insertedCols.Clear();
+            _insertedRows = 0;
+            _insertedCols = 0;
             foreach (DLGWidget child in _container.Children)
                 child.DrawingConstraint = child.LayoutConstraint.Copy();
             if (iData.Container != _container || iData.TempWidget == null || iData.Position == null)
@@ -167,10 +159,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             DLGTempGridPosition p2 = (original != null || iData.Position2 == null) ? p1 : iData.Position2;
             List<int> rowLines = Lines(p1.BeforeRow, p1.Row, p2.BeforeRow, p2.Row);
             List<int> colLines = Lines(p1.BeforeCol, p1.Col, p2.BeforeCol, p2.Col);
-            foreach (int line in rowLines)
-                _insertedRows.Add(Final(line, true, rowLines));
-            foreach (int line in colLines)
-                _insertedCols.Add(Final(line, true, colLines));
+            _insertedRows = rowLines.Count;
+            _insertedCols = colLines.Count;
 
             foreach (DLGWidget child in _container.Children)
             {
@@ -241,8 +231,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             if (_tempWidget != null)
                 _laidChildren.Add(_tempWidget);
 
-            int rows = _gridResizableModel.RowCount + _insertedRows.Count;
-            int cols = _gridResizableModel.ColCount + _insertedCols.Count;
+            int rows = _gridResizableModel.RowCount + _insertedRows;
+            int cols = _gridResizableModel.ColCount + _insertedCols;
             foreach (DLGWidget child in _laidChildren)
             {
                 child.Measure();
@@ -256,8 +246,15 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         private int[] Sizes(int iCount, bool iRows)
         {
+            // a row/column where no widget sits alone starts at the empty size: one a spanning widget covers does not collapse
             int[] sizes = new int[iCount];
-            bool[] used = new bool[iCount];
+            for (int i = 0; i < iCount; i++)
+                sizes[i] = EmptyCellSize;
+            foreach (DLGWidget child in _laidChildren)
+            {
+                if (Span(child, iRows) == 1)
+                    sizes[iRows ? child.DrawingConstraint.Row : child.DrawingConstraint.Col] = 0;
+            }
             List<DLGWidget> children = new List<DLGWidget>(_laidChildren);
             children.Sort(delegate(DLGWidget w1, DLGWidget w2) { return Span(w1, iRows).CompareTo(Span(w2, iRows)); });
             foreach (DLGWidget child in children)
@@ -268,17 +265,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 int need = (iRows ? child.PreferredSize.Height : child.PreferredSize.Width) + 2 * DLGWidget.CellPadding;
                 int have = 0;
                 for (int i = start; i < start + span; i++)
-                {
                     have += sizes[i];
-                    used[i] = true;
-                }
                 if (need > have)
                     DistributeExtra(sizes, start, span, need - have);
-            }
-            for (int i = 0; i < iCount; i++)
-            {
-                if (!used[i])
-                    sizes[i] = EmptyCellSize;
             }
             return sizes;
         }
@@ -315,6 +304,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             int[] rows = Positions(_rowSizes, bounds.Y, bounds.Height, true);
             int[] cols = Positions(_colSizes, bounds.X, bounds.Width, false);
             _drawingGridData = new DLGGridDrawingData(rows, cols);
+            if (_tempWidget == null)
+                _realGridData = _drawingGridData;
 
             Rectangle position = _container.DrawingPosition;
             foreach (DLGWidget child in _laidChildren)
@@ -356,17 +347,18 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private static Rectangle Place(Rectangle iCell, Size iSize, DLGGridLayoutAnchor iAnchor)
         {
             Rectangle result = new Rectangle(iCell.Location, iSize);
-            if (iAnchor.AttachedToLeft && iAnchor.AttachedToRight)
+            // attached on both sides, a constant width (height) keeps the widget's own, centred (CATGRID_CST_WIDTH/HEIGHT)
+            if (iAnchor.AttachedToLeft && iAnchor.AttachedToRight && !iAnchor.ConstantWidth)
                 result.Width = iCell.Width;
-            else if (iAnchor.AttachedToRight)
+            else if (iAnchor.AttachedToRight && !iAnchor.AttachedToLeft)
                 result.X = iCell.Right - iSize.Width;
-            else if (!iAnchor.AttachedToLeft)
+            else if (iAnchor.AttachedToRight || !iAnchor.AttachedToLeft)
                 result.X = iCell.X + (iCell.Width - iSize.Width) / 2;
-            if (iAnchor.AttachedToTop && iAnchor.AttachedToBottom)
+            if (iAnchor.AttachedToTop && iAnchor.AttachedToBottom && !iAnchor.ConstantHeight)
                 result.Height = iCell.Height;
-            else if (iAnchor.AttachedToBottom)
+            else if (iAnchor.AttachedToBottom && !iAnchor.AttachedToTop)
                 result.Y = iCell.Bottom - iSize.Height;
-            else if (!iAnchor.AttachedToTop)
+            else if (iAnchor.AttachedToBottom || !iAnchor.AttachedToTop)
                 result.Y = iCell.Y + (iCell.Height - iSize.Height) / 2;
             return result;
         }

@@ -98,7 +98,12 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         {
             int index = TabIndex(iPosition);
             if (index == Children.Count)
+            {
+                // a new page is an edit of the dialog: recorded (undoable, document marked)
+                DesignModel.DialogModel.BeginUpdate();
                 AddPage();
+                DesignModel.DialogModel.EndUpdate();
+            }
             else
                 SelectTabPageNoCreation(iPosition);
         }

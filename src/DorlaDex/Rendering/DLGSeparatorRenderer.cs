@@ -18,7 +18,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             int hCenter = position.Y + position.Height / 2;
             Brush fillBrush = new SolidBrush(DLGColors.ComponentColor);
 
-            if (separator.Direction == DLGDirectionHV.VERTICAL)
+            if (separator.Direction == DLGDirectionHV.DLGHorizontalDirection)
             {
                 position.Y = hCenter - 2;
                 position.Height = 4;

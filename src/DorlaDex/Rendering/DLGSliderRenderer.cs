@@ -22,7 +22,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             Rectangle sliderBar = position;
             Rectangle sliderPos = new Rectangle();
 
-			if (slider.Direction == DLGDirectionHV.VERTICAL)
+			if (slider.Direction == DLGDirectionHV.DLGHorizontalDirection)
             {
                 sliderBar.Y = hCenter - 2;
                 sliderBar.Height = 6;

@@ -238,9 +238,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             _parentContainer.AddChild(_selectedWidget);
             _designController.DesignerData.Clear();
 
-            _designController.InCommand = true;
+            _designController.InCommand = false;
 
             _designController.DialogModel.CancelUpdate();
+            _designController.Refresh();
 
             return CommandResult.Done;
         }
