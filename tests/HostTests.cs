@@ -151,8 +151,8 @@ namespace DialogDesigner.Tests
             Assert.Contains("void OnEditModify(CATCommand* cmd, CATNotification* evt, CATCommandClientData data);", header);
 
             string implement = ShowCode("View Implementation Code");
-            Assert.Contains("_PushButton001 = new CATDlgPushButton(this, \"PushButton001\");\n  _PushButton001->SetGridConstraints(0, 0, 1, 1, CATGRID_CENTER", implement);
-            Assert.Contains("_Editor001 = new CATDlgEditor(this, \"Editor001\");\n  _Editor001->SetGridConstraints(0, 1, 1, 1, CATGRID_CENTER", implement);
+            Assert.Contains("_PushButton001 = new CATDlgPushButton(this, \"PushButton001\");\n  _PushButton001->SetGridConstraints(0, 0, 1, 1, CATGRID_LEFT|CATGRID_TOP);", implement);
+            Assert.Contains("_Editor001 = new CATDlgEditor(this, \"Editor001\");\n  _Editor001->SetGridConstraints(0, 1, 1, 1, CATGRID_LEFT|CATGRID_RIGHT|CATGRID_TOP);", implement);
             Assert.Contains("AddAnalyseNotificationCB(_Editor001, _Editor001->GetEditModifyNotification(), (CATCommandMethod)&MyDialog::OnEditModify, NULL);", implement);
             Assert.Contains("void MyDialog::OnEditModify(", implement);
 
@@ -163,6 +163,37 @@ namespace DialogDesigner.Tests
             Assert.Contains("CATDlgLabel* _Label001;", header);
             Assert.DoesNotContain("_PushButton001", header);
             Assert.Contains("_OkButton = new CATDlgPushButton(this, \"OkButton\");", ShowCode("View Implementation Code"));
+        }
+
+        [Fact]
+        public void BuildCodeFollowsAnchorsResizableRowsAndColumnsAndGridContainers()
+        {
+            New("MyDialog.dlg", true);
+            DLGWidget button = AddWidget("CATDlgPushButton");
+            DLGFrame frame = (DLGFrame)AddWidget("CATDlgFrame");
+            DLGWidget inFrame = Create("CATDlgPushButton", Center(frame));
+            MenuItem(new Point(Root.DrawingPosition.Left - 20, Center(inFrame).Y), "Resizable").PerformClick();
+            Click(Center(button));
+            MenuItem(new Point(Root.DrawingPosition.Left - 20, Center(button).Y), "Resizable").PerformClick();
+            _design.MouseDown(new Point(Center(button).X, Root.DrawingPosition.Top - 5)); // the column's spring
+            MenuItem(Center(button), "Anchors").PerformClick();
+            Rectangle p = button.FullDrawingPosition;
+            Click(new Point(p.Right + 10, p.Top + p.Height / 2));
+            p = button.FullDrawingPosition;
+            Click(new Point(p.Left + p.Width / 2, p.Top - 28));
+
+            string implement = ShowCode("View Implementation Code");
+            Assert.Contains("_PushButton001->SetGridConstraints(0, 0, 1, 1, CATGRID_LEFT|CATGRID_RIGHT|CATGRID_TOP|CATGRID_CST_WIDTH);", implement);
+            Assert.Contains("_Frame001 = new CATDlgFrame(this, \"Frame001\", CATDlgGridLayout);", implement);
+            Assert.Contains("_PushButton002 = new CATDlgPushButton(_Frame001, \"PushButton002\");", implement);
+            Assert.Contains("_Frame001->SetGridRowResizable(0, 1);", implement);
+            Assert.Contains("\n  SetGridRowResizable(0, 1);\n  SetGridColumnResizable(0, 1);\n", implement);
+
+            Click(new Point(p.Right + 10, p.Top + p.Height / 2));
+            _design.MouseDown(new Point(Center(button).X, Root.DrawingPosition.Top - 5));
+            implement = ShowCode("View Implementation Code");
+            Assert.Contains("_PushButton001->SetGridConstraints(0, 0, 1, 1, CATGRID_LEFT|CATGRID_TOP|CATGRID_CST_WIDTH);", implement);
+            Assert.DoesNotContain("SetGridColumnResizable", implement);
         }
 
         [Fact]

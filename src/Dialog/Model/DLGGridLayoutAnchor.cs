@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace com.quavanex.alsavel.codegen.Dialog.Model
 {
     /// <summary>
@@ -46,6 +48,30 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         {
             get { return _constantHeight; }
             set { _constantHeight = value; }
+        }
+
+        /// <summary>
+        /// The anchors as the generated code's SetGridConstraints flags: the CATGRID_* ones OR-ed, 0 when none.
+        /// </summary>
+        internal string GridFlags
+        {
+            get
+            {
+                List<string> flags = new List<string>();
+                if (_attachedToLeft)
+                    flags.Add("CATGRID_LEFT");
+                if (_attachedToRight)
+                    flags.Add("CATGRID_RIGHT");
+                if (_attachedToTop)
+                    flags.Add("CATGRID_TOP");
+                if (_attachedToBottom)
+                    flags.Add("CATGRID_BOTTOM");
+                if (_constantWidth)
+                    flags.Add("CATGRID_CST_WIDTH");
+                if (_constantHeight)
+                    flags.Add("CATGRID_CST_HEIGHT");
+                return flags.Count == 0 ? "0" : string.Join("|", flags.ToArray());
+            }
         }
     }
 }

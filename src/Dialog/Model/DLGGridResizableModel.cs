@@ -21,6 +21,19 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             get { return _cols.Count; }
         }
 
+        /// <summary>
+        /// The resizable rows (columns), as the generated code sets them.
+        /// </summary>
+        internal List<int> ResizableRows
+        {
+            get { return Resizable(_rows); }
+        }
+
+        internal List<int> ResizableCols
+        {
+            get { return Resizable(_cols); }
+        }
+
         public bool IsRowResizable(int iRow)
         {
             return iRow >= 0 && iRow < _rows.Count && _rows[iRow];
@@ -84,6 +97,17 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         {
             if (iCol < _cols.Count)
                 _cols.RemoveAt(iCol);
+        }
+
+        private static List<int> Resizable(List<bool> iList)
+        {
+            List<int> resizable = new List<int>();
+            for (int i = 0; i < iList.Count; i++)
+            {
+                if (iList[i])
+                    resizable.Add(i);
+            }
+            return resizable;
         }
 
         private static void Set(List<bool> ioList, int iIndex, bool iValue)
