@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -165,6 +166,35 @@ namespace DialogDesigner.Tests
             Assert.Equal("Fixed", button.Title);
         }
 
+        [Fact]
+        public void IconNameGoesToTheRscFileAndItsImageIsDrawn()
+        {
+            DLGWidget button = Create("CATDlgPushButton", new Point(150, 150));
+            Assert.Contains("PushButton001.Title = \"PushButton001\";", Nls());
+            string icons = Path.Combine(_folder, "CNext", "resources", "graphic", "icons", "normal");
+            Directory.CreateDirectory(icons);
+            using (Bitmap icon = new Bitmap(40, 30))
+                icon.Save(Path.Combine(icons, "I_Apply.bmp"), ImageFormat.Bmp);
+
+            ChangeProperty(button, "IconName", "I_Apply");
+            Assert.Contains("PushButton001.Icon.Normal = \"I_Apply\";", File.ReadAllText(RscPath));
+            Assert.Equal(new Size(46, 36), button.DrawingPosition.Size);
+            ChangeProperty(button, "Name", "Apply");
+            Assert.Equal("Apply.Icon.Normal = \"I_Apply\";\n", File.ReadAllText(RscPath));
+
+            File.WriteAllText(RscPath, "Apply.Icon.Normal = \"I_Other\";\n");
+            Execute(DLGCommandType.RscFileChanged);
+            Assert.Equal("I_Other", button.IconName);
+            Assert.Null(button.IconNormal);
+            Control panel = ((TabControl)_document.GetDesignView().GetDesignView()).TabPages.Cast<TabPage>().Single(p => p.Text == "File infos").Controls[0];
+            Find<CheckBox>(panel, "_useResourcesCb").Checked = false;
+            Assert.Contains("_Apply->SetIconName(\"I_Other\");", _document.GetCodeImplementView().GetCodeEditorModel().Text);
+
+            Find<CheckBox>(panel, "_useResourcesCb").Checked = true;
+            ChangeProperty(button, "IconName", "");
+            Assert.DoesNotContain("Icon.Normal", File.ReadAllText(RscPath));
+        }
+
         #endregion
 
         #region Rules
@@ -188,8 +218,8 @@ namespace DialogDesigner.Tests
                 Assert.True(DLGResourcePersistence.IsNlsProperties(text) && !DLGResourcePersistence.IsRscProperties(text));
                 Assert.Equal(text, DLGResourcePersistence.NlsPropertyToResource(text));
             }
-            Assert.True(DLGResourcePersistence.IsRscProperties("IconNormal"));
-            Assert.Equal("Icon.Normal", DLGResourcePersistence.RscPropertyToResource("IconNormal"));
+            Assert.True(DLGResourcePersistence.IsRscProperties("IconName"));
+            Assert.Equal("Icon.Normal", DLGResourcePersistence.RscPropertyToResource("IconName"));
             Assert.False(DLGResourcePersistence.IsNlsProperties("Name") || DLGResourcePersistence.IsRscProperties("Name"));
         }
 
@@ -213,6 +243,11 @@ namespace DialogDesigner.Tests
         private string NlsPath
         {
             get { return Path.Combine(_design.DialogModel.ResourceFilesController.ResourceFullPath, "MyDialog.CATNls"); }
+        }
+
+        private string RscPath
+        {
+            get { return Path.ChangeExtension(NlsPath, ".CATRsc"); }
         }
 
         private string Nls()

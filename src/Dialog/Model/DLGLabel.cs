@@ -6,7 +6,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     /// <summary>
     /// A label (CATDlgLabel).
     /// </summary>
-    public class DLGLabel : DLGWidget
+    public class DLGLabel : DLGIconWidget
     {
         private bool _framed = false;
 

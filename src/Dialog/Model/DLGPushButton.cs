@@ -6,7 +6,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     /// <summary>
     /// A push button (CATDlgPushButton).
     /// </summary>
-    public class DLGPushButton : DLGWidget
+    public class DLGPushButton : DLGIconWidget
     {
         protected override Size ComputeSize()
         {

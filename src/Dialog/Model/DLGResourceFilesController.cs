@@ -75,6 +75,17 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             }
         }
 
+        /// <summary>
+        /// Where the image of the icon iName is: resources/graphic/icons/normal beside resources/msgcatalog.
+        /// </summary>
+        public string GetIconPath(string iName)
+        {
+            string msgcatalog = ResourceFullPath;
+            if (msgcatalog == null)
+                return null;
+            return Path.Combine(Path.GetDirectoryName(msgcatalog), "graphic", "icons", "normal", iName + ".bmp");
+        }
+
         public bool ResourcesLocked
         {
             get { return _lockReasons[0] != null || _lockReasons[1] != null; }
@@ -147,7 +158,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             ReadFile(DLGResourceFileType.Nls, false);
             ReadFile(DLGResourceFileType.Rsc, false);
             if (!ResourcesLocked)
-                FillFromWidgets();
+                DLGResourceTools.CreateDialogKeyNames(GetFileModel(DLGResourceFileType.Nls), GetFileModel(DLGResourceFileType.Rsc), RootWidget);
         }
 
         #endregion
@@ -361,30 +372,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         #region Widgets
 
-        private List<DLGWidget> GetWidgets()
+        private DLGWidget RootWidget
         {
-            return DLGExplorationVisitor.GetWidgets(_dialogModel.DesignModel == null ? null : _dialogModel.DesignModel.RootWidget);
-        }
-
-        private static IEnumerable<string> GetResourceProperties(DLGResourceFileType iType)
-        {
-            return iType == DLGResourceFileType.Nls ? DLGResourcePersistence.NlsProperties : DLGResourcePersistence.RscProperties;
-        }
-
-        private static string GetKey(DLGWidget iWidget, DLGResourceFileType iType, string iPropertyName)
-        {
-            string itemName = iType == DLGResourceFileType.Nls ? DLGResourcePersistence.NlsPropertyToResource(iPropertyName)
-                                                                : DLGResourcePersistence.RscPropertyToResource(iPropertyName);
-            string path = DLGResourceController.GetWidgetPath(iWidget);
-            return path == "" ? itemName : path + "." + itemName;
-        }
-
-        private static PropertyInfo GetStringProperty(DLGWidget iWidget, string iPropertyName)
-        {
-            PropertyInfo property = iWidget.GetType().GetProperty(iPropertyName);
-            if (property == null || property.PropertyType != typeof(string) || !property.CanWrite)
-                return null;
-            return property;
+            get { return _dialogModel.DesignModel == null ? null : _dialogModel.DesignModel.RootWidget; }
         }
 
         /// <summary>
@@ -394,14 +384,14 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         {
             bool changed = false;
             DLGResourceFile file = GetFileModel(iType);
-            foreach (DLGWidget widget in GetWidgets())
+            foreach (DLGWidget widget in DLGExplorationVisitor.GetWidgets(RootWidget))
             {
-                foreach (string propertyName in GetResourceProperties(iType))
+                foreach (string propertyName in DLGResourceTools.GetResourceProperties(iType))
                 {
-                    PropertyInfo property = GetStringProperty(widget, propertyName);
+                    PropertyInfo property = DLGResourceTools.GetStringProperty(widget, propertyName);
                     if (property == null)
                         continue;
-                    DLGResourceKey item = file.GetResourceItemWithKey(GetKey(widget, iType, propertyName));
+                    DLGResourceKey item = file.GetResourceItemWithKey(DLGResourceTools.GetKey(widget, iType, propertyName));
                     if (item != null && item.Value != (string)property.GetValue(widget, null))
                     {
                         widget.UpdateModelValue(propertyName, item.Value);
@@ -410,35 +400,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 }
             }
             return changed;
-        }
-
-        /// <summary>
-        /// Puts the widgets' texts and resources that are set into both files.
-        /// </summary>
-        private void FillFromWidgets()
-        {
-            foreach (DLGResourceFileType type in new DLGResourceFileType[] { DLGResourceFileType.Nls, DLGResourceFileType.Rsc })
-            {
-                DLGResourceFile file = GetFileModel(type);
-                foreach (DLGWidget widget in GetWidgets())
-                {
-                    foreach (string propertyName in GetResourceProperties(type))
-                    {
-                        PropertyInfo property = GetStringProperty(widget, propertyName);
-                        string value = property == null ? null : (string)property.GetValue(widget, null);
-                        if (string.IsNullOrEmpty(value))
-                            continue;
-                        string key = GetKey(widget, type, propertyName);
-                        DLGResourceKey item = file.GetResourceItemWithKey(key);
-                        if (item == null)
-                        {
-                            item = new DLGResourceDialogValue(key);
-                            file.AddItem((DLGResourceItem)item);
-                        }
-                        item.Value = value;
-                    }
-                }
-            }
         }
 
         #endregion

@@ -18,7 +18,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         private static readonly Dictionary<string, string> _rscProperties = new Dictionary<string, string>
         {
-            { "IconNormal", "Icon.Normal" }
+            { "IconName", "Icon.Normal" }
         };
 
         public static bool IsNlsProperties(string iPropertyName)

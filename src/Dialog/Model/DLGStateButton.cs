@@ -7,7 +7,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     /// <summary>
     /// A button with a checked state (check and radio buttons), drawn as a push button when UseButtonLook is set.
     /// </summary>
-    public abstract class DLGStateButton : DLGWidget
+    public abstract class DLGStateButton : DLGIconWidget
     {
         private bool _checked = false;
         private bool _useButtonLook = false;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using com.quavanex.alsavel.codegen.Infra.Interfaces.ComponentModel;
@@ -32,6 +33,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private Size _minimalSize = Size.Empty;
         private Size _preferredSize = Size.Empty;
         private Image _iconNormal = null;
+        private string _iconName = null;
+        private string _iconPath = null;
         private string _help = null;
         private string _shortHelp = null;
         private string _longHelp = null;
@@ -135,11 +138,39 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             get { return _componentDescriptor; }
         }
 
+        /// <summary>
+        /// The name of the icon the widget shows (CATRsc Icon.Normal), designable on the widgets that draw one.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string IconName
+        {
+            get { return _iconName; }
+            set { _iconName = value; }
+        }
+
+        /// <summary>
+        /// The image of the icon: its .bmp in the workspace's icons folder, null while there is none.
+        /// </summary>
         [Browsable(false)]
         public Image IconNormal
         {
-            get { return _iconNormal; }
-            set { _iconNormal = value; }
+            get
+            {
+                string path = null;
+                if (!string.IsNullOrEmpty(_iconName) && _designModel != null && _designModel.DialogModel.ResourceFilesController != null)
+                    path = _designModel.DialogModel.ResourceFilesController.GetIconPath(_iconName);
+                if (path != _iconPath)
+                {
+                    _iconPath = path;
+                    _iconNormal = null;
+                }
+                if (_iconNormal == null && path != null && File.Exists(path))
+                {
+                    using (Image image = Image.FromFile(path))
+                        _iconNormal = new Bitmap(image);
+                }
+                return _iconNormal;
+            }
         }
 
         [Browsable(false)]

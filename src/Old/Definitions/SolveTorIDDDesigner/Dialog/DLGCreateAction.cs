@@ -24,6 +24,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
       public void Do()
       {
+         // the created widget's texts and resources go to the files, as an edited one's do
+         DLGResourceController controller = _dialogModel.ResourceController;
+         if (null != controller && controller.HandleResources)
+            DLGResourceTools.CreateDialogKeyNames(controller.NlsFileModel, controller.RscFileModel, _dialogModel.DesignModel.FindWidget(_widgetName));
          _modelChanged = true;
       }
 
