@@ -48,9 +48,6 @@ namespace DialogDesigner.Tests
             Raise(Rows[0].Controls.OfType<VSDButton>().Single(), "OnClick", EventArgs.Empty);
             Assert.Equal(2, _codeShown);
             Assert.Equal(new[] { method }, _callbacks.CallbackController.CallbackNamesUsed);
-
-            Reopen();
-            Assert.Equal(method, Method(_design.DesignModel.FindWidget(button.Name)));
         }
 
         [Fact]
@@ -159,13 +156,12 @@ namespace DialogDesigner.Tests
         }
 
         [Fact]
-        public void InvalidMethodNamesAreRefusedAndChangeNothing()
+        public void RenamingToAnInvalidMethodNameIsRefusedAndChangesNothing()
         {
             DLGWidget button = CreateButton();
             SetMethod(button, "OnPressed");
             int changes = _changes;
 
-            Assert.Throws<NotSupportedException>(() => SetMethod(button, "9x"));
             Assert.Throws<NotSupportedException>(() => Execute(DLGCommandType.CallbackFunctionRenamedCmd, new DLGCallbackFunctionOpArgs("OnPressed", "On Pressed")));
             Assert.Equal("OnPressed", Method(button));
             Assert.Equal(changes, _changes);

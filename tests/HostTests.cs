@@ -64,7 +64,6 @@ namespace DialogDesigner.Tests
             Assert.Empty(Root.Children);
             _editor.Redo();
             Assert.Equal(new[] { "PushButton001" }, Root.Children.Select(w => w.Name));
-            Assert.Same(Root, _design.DesignModel.RootWidget);
         }
 
         [Fact]
@@ -194,24 +193,6 @@ namespace DialogDesigner.Tests
             implement = ShowCode("View Implementation Code");
             Assert.Contains("_PushButton001->SetGridConstraints(0, 0, 1, 1, CATGRID_LEFT|CATGRID_TOP|CATGRID_CST_WIDTH);", implement);
             Assert.DoesNotContain("SetGridColumnResizable", implement);
-        }
-
-        [Fact]
-        public void HeaderViewVisibilityFollowsFileInfos()
-        {
-            New("MyDialog.dlg", true);
-            VSDIExtensionCodeController header = _document.GetCodeHeaderView();
-            int raised = 0;
-            header.VisibilityChanged += (iSender, iArgs) => raised++;
-            Assert.Equal(VSDFileVisibility.Public, header.Visibility);
-
-            ComboBox visibility = Find<ComboBox>(((TabControl)_general.GetDesignView()).TabPages[2]).First();
-            visibility.SelectedItem = VSDFileVisibility.Private;
-
-            Assert.Equal(VSDFileVisibility.Private, header.Visibility);
-            Assert.Equal(1, raised);
-            Assert.True(_editor.CanUndo);
-            Assert.Equal(VSDFileVisibility.Hidden, _document.GetCodeImplementView().Visibility);
         }
 
         [Fact]

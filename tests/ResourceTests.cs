@@ -262,7 +262,7 @@ namespace DialogDesigner.Tests
 
         private static DLGResourceFile ReadText(string iText)
         {
-            DLGResourceFile file = new DLGResourceFile(DLGResourceFileType.Nls);
+            DLGResourceFile file = new DLGResourceFile();
             DLGResourceFileFormat.FromText(iText, file);
             return file;
         }

@@ -43,7 +43,7 @@ namespace com.quavanex.alsavel.codegen.Infra.Host
             if (File.Exists(iFileName))
                 node = VSDModelObject.FromXml(File.ReadAllText(iFileName));
             else
-                node = factory.CreateNewInstance((VSDIEngineDocumentInfo)_services.GetVSDService(typeof(VSDIEngineDocumentInfo)));
+                node = CreateNewInstance(factory);
             _document = factory.OpenInstance(node, _services);
             _documentHandler.Document = _document;
             _editorController.Start();
@@ -54,7 +54,7 @@ namespace com.quavanex.alsavel.codegen.Infra.Host
             if (designView.GetPropertiesUser() != null)
                 designView.GetPropertiesUser().SetChangeSelectionRcv(_properties);
             _properties.PropertyValueChanging += Properties_PropertyValueChanging;
-            _editorController.ModelChanged += delegate { UpdateState(); };
+            _documentHandler.StateChanged += delegate { UpdateState(); };
             _editorController.CodeViewShown += delegate { ShowCode(); };
 
             SplitContainer tools = new SplitContainer();
@@ -90,10 +90,45 @@ namespace com.quavanex.alsavel.codegen.Infra.Host
             designView.Activated();
         }
 
+        // As the IDE does: the factory's wizard first; the plain document when it answers none.
+        private VSDModelObject CreateNewInstance(VSDIExtensionFactory iFactory)
+        {
+            VSDIEngineDocumentInfo info = (VSDIEngineDocumentInfo)_services.GetVSDService(typeof(VSDIEngineDocumentInfo));
+            VSDIExtensionFactory2 factory2 = iFactory as VSDIExtensionFactory2;
+            VSDIExtensionWizard wizard = factory2 == null ? null : factory2.GetWizard(_services);
+            if (wizard == null)
+                return iFactory.CreateNewInstance(info);
+            Form dialog = new Form();
+            Panel content = new Panel();
+            content.Dock = DockStyle.Fill;
+            wizard.GetWizardContent(content);
+            Button finish = new Button();
+            finish.Text = "Finish";
+            finish.Dock = DockStyle.Bottom;
+            finish.DialogResult = DialogResult.OK;
+            dialog.Controls.Add(content);
+            dialog.Controls.Add(finish);
+            dialog.ShowDialog();
+            return factory2.CreateNewInstance(info, wizard.FinishClicked());
+        }
+
         private void Save()
         {
             _documentHandler.Save();
-            UpdateState();
+        }
+
+        // Mono does not fire the menu items' shortcut keys: the form handles them
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == (Keys.Control | Keys.S))
+                Save();
+            else if (keyData == (Keys.Control | Keys.Z))
+                _editorController.Undo();
+            else if (keyData == (Keys.Control | Keys.Y))
+                _editorController.Redo();
+            else
+                return base.ProcessCmdKey(ref msg, keyData);
+            return true;
         }
 
         private void UpdateState()

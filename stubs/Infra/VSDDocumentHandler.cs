@@ -18,6 +18,9 @@ namespace com.quavanex.alsavel.codegen.Infra
 
         public event EventHandler Closed;
 
+        // raised on each save, change and discard of the undo/redo history
+        public event EventHandler StateChanged;
+
         public VSDIExtensionDocument Document { get; set; }
 
         public bool IsSaved()
@@ -28,12 +31,20 @@ namespace com.quavanex.alsavel.codegen.Infra
         public void Changed()
         {
             _saved = false;
+            OnStateChanged();
         }
 
         public void Save()
         {
             File.WriteAllText(_fileName, Document.Save().ToXml());
             _saved = true;
+            OnStateChanged();
+        }
+
+        internal void OnStateChanged()
+        {
+            if (StateChanged != null)
+                StateChanged(this, EventArgs.Empty);
         }
 
         public void Close()

@@ -65,6 +65,7 @@ namespace com.quavanex.alsavel.codegen.Infra
             _snapshots.Clear();
             _snapshots.Add(current);
             _current = 0;
+            _documentHandler.OnStateChanged();
         }
 
         public void Undo()

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace com.quavanex.alsavel.codegen.Dialog.Model
@@ -20,7 +19,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// </summary>
         public void InsertRow(int iRow)
         {
-            Apply(true, Constraints(), s => s >= iRow ? s + 1 : s, e => e > iRow ? e + 1 : e);
+            Apply(true, Constraints(), iRow - 1, iRow, 1);
             GridResizableModel.InsertRow(iRow);
         }
 
@@ -31,7 +30,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         public void DeleteRow(int iRow)
         {
-            Apply(true, Constraints(), s => s > iRow ? s - 1 : s, e => e > iRow ? e - 1 : e);
+            Apply(true, Constraints(), iRow, iRow, -1);
             GridResizableModel.DeleteRow(iRow);
         }
 
@@ -40,7 +39,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// </summary>
         public void SplitRow(int iRow)
         {
-            Apply(true, Constraints(), s => s > iRow ? s + 1 : s, e => e > iRow ? e + 1 : e);
+            Apply(true, Constraints(), iRow, iRow, 1);
             GridResizableModel.InsertRow(iRow + 1, GridResizableModel.IsRowResizable(iRow));
         }
 
@@ -64,7 +63,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         public void InsertCol(int iCol)
         {
-            Apply(false, Constraints(), s => s >= iCol ? s + 1 : s, e => e > iCol ? e + 1 : e);
+            Apply(false, Constraints(), iCol - 1, iCol, 1);
             GridResizableModel.InsertCol(iCol);
         }
 
@@ -75,13 +74,13 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         public void DeleteCol(int iCol)
         {
-            Apply(false, Constraints(), s => s > iCol ? s - 1 : s, e => e > iCol ? e - 1 : e);
+            Apply(false, Constraints(), iCol, iCol, -1);
             GridResizableModel.DeleteCol(iCol);
         }
 
         public void SplitCol(int iCol)
         {
-            Apply(false, Constraints(), s => s > iCol ? s + 1 : s, e => e > iCol ? e + 1 : e);
+            Apply(false, Constraints(), iCol, iCol, 1);
             GridResizableModel.InsertCol(iCol + 1, GridResizableModel.IsColResizable(iCol));
         }
 
@@ -102,21 +101,34 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         private List<DLGGridLayoutConstraint> Constraints()
         {
-            return Container.Children.ConvertAll(w => w.LayoutConstraint);
+            List<DLGGridLayoutConstraint> constraints = new List<DLGGridLayoutConstraint>();
+            foreach (DLGWidget child in Container.Children)
+                constraints.Add(child.LayoutConstraint);
+            return constraints;
         }
 
         private List<DLGGridLayoutConstraint> Copies()
         {
-            return Container.Children.FindAll(w => w.WidgetType != null).ConvertAll(w => w.LayoutConstraint.Copy());
+            List<DLGGridLayoutConstraint> copies = new List<DLGGridLayoutConstraint>();
+            foreach (DLGWidget child in Container.Children)
+            {
+                if (child.WidgetType != null)
+                    copies.Add(child.LayoutConstraint.Copy());
+            }
+            return copies;
         }
 
-        // moves the starts and ends (lines) of the constraints in one direction
-        private static List<DLGGridLayoutConstraint> Apply(bool iRows, List<DLGGridLayoutConstraint> ioConstraints, Func<int, int> iStart, Func<int, int> iEnd)
+        // moves by iDelta the starts (lines) after iStartsAfter and the ends after iEndsAfter of the constraints in one direction
+        private static List<DLGGridLayoutConstraint> Apply(bool iRows, List<DLGGridLayoutConstraint> ioConstraints, int iStartsAfter, int iEndsAfter, int iDelta)
         {
             foreach (DLGGridLayoutConstraint c in ioConstraints)
             {
-                int start = iStart(iRows ? c.Row : c.Col);
-                int end = iEnd(iRows ? c.Row + c.Height : c.Col + c.Width);
+                int start = iRows ? c.Row : c.Col;
+                int end = iRows ? c.Row + c.Height : c.Col + c.Width;
+                if (start > iStartsAfter)
+                    start += iDelta;
+                if (end > iEndsAfter)
+                    end += iDelta;
                 if (iRows)
                 {
                     c.Row = start;
@@ -134,14 +146,20 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         // removes line iLine: the rows (columns) on both sides become one
         private static List<DLGGridLayoutConstraint> Merge(bool iRows, int iLine, List<DLGGridLayoutConstraint> ioConstraints)
         {
-            return Apply(iRows, ioConstraints, s => s < iLine ? s : s - 1, e => e <= iLine ? e : e - 1);
+            return Apply(iRows, ioConstraints, iLine - 1, iLine, -1);
         }
 
         private bool IsUsed(bool iRows, int iIndex)
         {
-            return Container.Children.Exists(w => w.WidgetType != null && (iRows
-                ? w.LayoutConstraint.Row <= iIndex && iIndex < w.LayoutConstraint.Row + w.LayoutConstraint.Height
-                : w.LayoutConstraint.Col <= iIndex && iIndex < w.LayoutConstraint.Col + w.LayoutConstraint.Width));
+            foreach (DLGWidget child in Container.Children)
+            {
+                DLGGridLayoutConstraint c = child.LayoutConstraint;
+                int start = iRows ? c.Row : c.Col;
+                int span = iRows ? c.Height : c.Width;
+                if (child.WidgetType != null && start <= iIndex && iIndex < start + span)
+                    return true;
+            }
+            return false;
         }
 
         private static bool NoOverlap(List<DLGGridLayoutConstraint> iConstraints)

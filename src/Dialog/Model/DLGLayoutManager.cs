@@ -16,7 +16,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         internal const int EmptyCellSize = 20;
 
         // distance to a grid line within which a point is on the line
-        private const int LineTolerance = 5;
+        private const int _lineTolerance = 5;
 
         private DLGContainer _container;
         private DLGGridResizableModel _gridResizableModel = new DLGGridResizableModel();
@@ -121,12 +121,12 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
             int count = iLines.Length - 1;
             for (int i = 0; i < count; i++)
             {
-                if (iValue < iLines[i] + LineTolerance)
+                if (iValue < iLines[i] + _lineTolerance)
                 {
                     oBefore = true;
                     return i;
                 }
-                if (iValue < iLines[i + 1] - LineTolerance)
+                if (iValue < iLines[i + 1] - _lineTolerance)
                 {
                     oBefore = false;
                     return i;

@@ -6,8 +6,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     public class DLGResourceController
     {
         private DLGDialogModel _dialogModel;
-        private DLGResourceFile _nlsFileModel = new DLGResourceFile(DLGResourceFileType.Nls);
-        private DLGResourceFile _rscFileModel = new DLGResourceFile(DLGResourceFileType.Rsc);
+        private DLGResourceFile _nlsFileModel = new DLGResourceFile();
+        private DLGResourceFile _rscFileModel = new DLGResourceFile();
 
         public DLGResourceController(DLGDialogModel iDialogModel)
         {

@@ -7,18 +7,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     /// </summary>
     public class DLGResourceFile
     {
-        private DLGResourceFileType _type;
         private List<DLGResourceItem> _items = new List<DLGResourceItem>();
-
-        public DLGResourceFile(DLGResourceFileType iType)
-        {
-            _type = iType;
-        }
-
-        public DLGResourceFileType Type
-        {
-            get { return _type; }
-        }
 
         internal List<DLGResourceItem> Items
         {

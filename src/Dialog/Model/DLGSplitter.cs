@@ -20,7 +20,13 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         {
             if (!base.CanAddChild(iChild, out oReason))
                 return false;
-            if (Children.FindAll(w => w.WidgetType != null).Count >= 2)
+            int count = 0;
+            foreach (DLGWidget child in Children)
+            {
+                if (child.WidgetType != null)
+                    count++;
+            }
+            if (count >= 2)
             {
                 oReason = "A splitter holds two widgets only.";
                 return false;

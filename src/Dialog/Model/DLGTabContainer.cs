@@ -12,8 +12,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
     public class DLGTabContainer : DLGContainer
     {
         // size of a tab, and height of the row of tabs
-        private const int TabWidth = 50;
-        private const int TabsHeight = 30;
+        private const int _tabWidth = 50;
+        private const int _tabsHeight = 30;
 
         // the component of the pages
         internal const string PageType = "CATDlgTabPage";
@@ -120,7 +120,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         /// </summary>
         public int GetSelectedPage(Point iPosition)
         {
-            int index = (iPosition.X - DrawingPosition.X) / TabWidth;
+            int index = (iPosition.X - DrawingPosition.X) / _tabWidth;
             return Math.Max(0, Math.Min(index, Children.Count - 1));
         }
 
@@ -135,9 +135,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private int TabIndex(Point iPosition)
         {
             Rectangle position = DrawingPosition;
-            if (iPosition.X < position.X || iPosition.Y < position.Y || iPosition.Y >= position.Y + TabsHeight)
+            if (iPosition.X < position.X || iPosition.Y < position.Y || iPosition.Y >= position.Y + _tabsHeight)
                 return -1;
-            return (iPosition.X - position.X) / TabWidth;
+            return (iPosition.X - position.X) / _tabWidth;
         }
 
         #endregion
@@ -146,14 +146,14 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         protected override Size ComputeSize()
         {
-            Size size = new Size(TabWidth * (Children.Count + 1), 0);
+            Size size = new Size(_tabWidth * (Children.Count + 1), 0);
             foreach (DLGWidget page in Children)
             {
                 Size pageSize = page.Measure();
                 size.Width = Math.Max(size.Width, pageSize.Width);
                 size.Height = Math.Max(size.Height, pageSize.Height);
             }
-            size.Height += TabsHeight;
+            size.Height += _tabsHeight;
             return size;
         }
 
@@ -161,7 +161,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         {
             base.Arrange(iBounds, iDepth);
             foreach (DLGWidget page in Children)
-                page.Arrange(new Rectangle(iBounds.X, iBounds.Y + TabsHeight, iBounds.Width, iBounds.Height - TabsHeight), iDepth + 1);
+                page.Arrange(new Rectangle(iBounds.X, iBounds.Y + _tabsHeight, iBounds.Width, iBounds.Height - _tabsHeight), iDepth + 1);
         }
 
         #endregion
