@@ -37,7 +37,9 @@ namespace DialogDesigner.Tests
             Assert.Same(button, _callbacks.SelectedWidget);
             Assert.Equal(new[] { Activate + " :" }, Rows.Select(r => r.Controls[0].Text));
 
+            GroupBox row = Rows[0];
             Raise(Rows[0].Controls.OfType<VSDButton>().Single(), "OnClick", EventArgs.Empty);
+            Assert.True(row.IsDisposed);
             string method = "On" + button.Name + Activate;
             Assert.Equal(method, Method(button));
             Assert.Equal(1, _codeShown);
@@ -117,6 +119,12 @@ namespace DialogDesigner.Tests
             Assert.Empty(first.GetEventProperties()[Activate].GetValue(first) as string);
             Assert.Equal(new[] { "OnSecond" }, _callbacks.CallbackController.CallbackNamesUsed);
             Assert.DoesNotContain("OnFirst", _document.Save().ToXml());
+
+            // without resources too
+            _design.DialogModel.ResourceFilesController.DeactivateResourceHandling();
+            _design.SelectedWidget = second;
+            _design.Delete();
+            Assert.Empty(second.GetEventProperties()[Activate].GetValue(second) as string);
         }
 
         #endregion

@@ -281,6 +281,15 @@ namespace DialogDesigner.Tests
             Assert.Equal(2, Root.Children.Count);
             Assert.Equal("1,0", Cell(Root.Children[1]));
             Assert.NotEqual(a.Name, Root.Children[1].Name);
+
+            // clipboard data that is no widget: the failure is shown and the model stays editable
+            DataObject data = new DataObject();
+            data.SetData("AlsaVelCodeGen", "no widget");
+            Clipboard.SetDataObject(data);
+            _design.Paste();
+            Assert.Single(_messages);
+            Create("CATDlgLabel", new Point(a.DrawingPosition.Right + 3, a.DrawingPosition.Top + 5));
+            Assert.Equal(3, Root.Children.Count);
         }
 
         [Fact]

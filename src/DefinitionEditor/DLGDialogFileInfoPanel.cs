@@ -220,7 +220,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 if ( lBrowser.ShowDialog() == DialogResult.OK )
                 {
                     string lSelectedPath = lBrowser.SelectedPath;
-                    if ( -1 == lSelectedPath.IndexOf( lDefaultPath.FullName ) )
+                    if ( -1 == ( lSelectedPath + Path.DirectorySeparatorChar ).IndexOf( lDefaultPath.FullName.TrimEnd( Path.DirectorySeparatorChar ) + Path.DirectorySeparatorChar ) )
                     {
                         VSDMessaging.ShowNLSMessage( "IDDDesignerMsg", "ResourceDirNotInFramework" );
                     }
@@ -231,7 +231,17 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                     }       
                 }
             }
-            catch ( Exception ) { }
+            catch ( Exception ex )
+            {
+                // the panel shows the folder the model uses
+                InitResourcePanel();
+                if ( !( ex is OperationCanceledException ) )
+                    _failureHandler.ThrowFailure( ex );
+            }
+            finally
+            {
+                lBrowser.Dispose();
+            }
         }
     }
 }

@@ -858,14 +858,14 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			{
 				bool isDeletable = false;
 				foreach (DLGWidget aWidget in _selectedWidgetsList)
-					if (CanBeDeleted (selectedWidget))
+					if (CanBeDeleted (aWidget))
 					{
 						isDeletable = true;
 						break;
 					}
 				if (!HasMultipleSelection && isDeletable)
 				{
-					if (selectedWidget.GridLayoutConstraint != null)
+					if (SelectedWidget.GridLayoutConstraint != null)
 					{
 						if (isAdded)
 						{
@@ -1500,6 +1500,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
 		public void Paste()
 		{
+			bool updating = false;
 			try
 			{
 				IDataObject data = Clipboard.GetDataObject();
@@ -1512,6 +1513,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 						_activeCommand.Cancel();
 
 						_dialogModel.BeginUpdate();
+						updating = true;
 
 						// Converts string to widget data
 						DLGWidget pastedWidget = DLGModelPersistence.StringToWidget ((string)dataObject, _dialogModel);
@@ -1520,6 +1522,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 						pastedWidget = DLGWidgetFactory.UpdatePasteObject (pastedWidget, _dialogModel);
 
 						_dialogModel.CancelUpdate();
+						updating = false;
 
                         // Re-actiavte the current command
 						_activeCommand = new DLGCreationCommand (this, pastedWidget);
@@ -1529,8 +1532,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 					}
 				}
 			} 
-			catch
+			catch (Exception ex)
 			{
+				if (updating)
+					_dialogModel.CancelUpdate();
+				_failureHandler.ThrowFailure (ex);
 			}
 		}
 

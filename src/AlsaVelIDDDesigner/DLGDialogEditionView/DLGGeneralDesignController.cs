@@ -194,6 +194,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       _dialogModel.CreateFullyDesignedExport(_dialogModel.ClassName);
 
       _widgetDefinitionController = new DLGWidgetPanel(_serviceProvider, _dialogModel);
+      _activeController = _widgetDefinitionController;
       _widgetDefTabPage.Text = _widgetDefinitionController.Name;
       _widgetDefTabPage.Controls.Clear();
       _widgetDefTabPage.Controls.Add(_widgetDefinitionController.GetDesignView());

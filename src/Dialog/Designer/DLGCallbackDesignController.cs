@@ -130,6 +130,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 }
                 else
                 {
+                    for (int i = _callbacksEditor.Controls.Count - 1; i >= 0; i--)
+                        _callbacksEditor.Controls[i].Dispose();
                     _callbacksEditor.Controls.Clear();
                 }
                 if (_active && _selectionChangeNotifier != null)

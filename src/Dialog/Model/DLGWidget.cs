@@ -162,6 +162,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
                 if (path != _iconPath)
                 {
                     _iconPath = path;
+                    if (_iconNormal != null)
+                        _iconNormal.Dispose();
                     _iconNormal = null;
                 }
                 if (_iconNormal == null && path != null && File.Exists(path))

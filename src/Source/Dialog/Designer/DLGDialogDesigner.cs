@@ -36,19 +36,20 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         public void Do()
         {
             DLGResourceController controller = _dialogModel.ResourceController;
+            DLGWidget offsetCont = _dialogModel.DesignModel.FindWidget(_widgetName);
+            if (null == offsetCont)
+                throw new ArgumentException();
+
+            _dialogModel.CallbackController.ReleaseWidgetCallbacks(offsetCont);
+            _modelChanged = true;
             if (null == controller || !controller.HandleResources)
                 return;
 
             DLGResourceFile nlsFileModel = controller.NlsFileModel;
             DLGResourceFile rscFileModel = controller.RscFileModel;
-            DLGWidget offsetCont = _dialogModel.DesignModel.FindWidget(_widgetName);
-            if (null == offsetCont)
-                throw new ArgumentException();
 
             // clean dialog keys
             DLGResourceTools.DeleteDialogKeyNames(nlsFileModel, rscFileModel, offsetCont);
-            _dialogModel.CallbackController.ReleaseWidgetCallbacks(offsetCont);
-            _modelChanged = true;
         }
 
         /// <summary>

@@ -39,6 +39,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		// selected combo box (only one displayed at a time
 		private ComboBox _selectedComboBox = null;
 		
+		// tooltips of the rows, disposed with them
+		private Container _toolTips = new Container();
+		
 		/// <summary>
 		/// Constructor.
 		/// </summary>
@@ -80,6 +83,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		/// </summary>
 		public Boolean BuildFromWidget(DLGWidget iWidget)
 		{
+			for (int i = Controls.Count - 1; i >= 0; i--)
+				Controls[i].Dispose();
+			_toolTips.Dispose();
+			_toolTips = new Container();
 			Controls.Clear();
 			_selectedWidget = iWidget;
 			_selectedComboBox = null;
@@ -154,7 +161,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			lLabel.Size = new Size(_colSize, _rowSize);
 			
 			// Add tooltip
-			ToolTip lToolTip = new ToolTip();
+			ToolTip lToolTip = new ToolTip(_toolTips);
 			lToolTip.SetToolTip(lLabel, iPropertyDesc.Description);
 			lToolTip.ShowAlways = true;
 			lToolTip.ToolTipTitle = iPropertyDesc.Name;
@@ -210,11 +217,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			lRowGroupBox.Controls.Add(lGotoDefinitionButton);
 			
 			// Add tooltip
-			lToolTip = new ToolTip();
+			lToolTip = new ToolTip(_toolTips);
 			lToolTip.ShowAlways = true;
 			
 			// If the group is empty, no method has been generated
-			if (lCurrentMethodName == "")
+			if (string.IsNullOrEmpty(lCurrentMethodName))
 			{
 				lToolTip.SetToolTip(lGotoDefinitionButton, "Click here to generate a new callback method.");
 				lToolTip.ToolTipTitle = "Create a new callback method.";
@@ -240,7 +247,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 				VSDCallbackProperty lGotoDefinitionPropertyDescriptor = (VSDCallbackProperty) lGotoDefButton.Tag;
 				
 				string lGotoDefMethodName = (string) lGotoDefinitionPropertyDescriptor.GetValue(_selectedWidget);
-				if (lGotoDefMethodName == "")
+				if (string.IsNullOrEmpty(lGotoDefMethodName))
 				{
 					try
 					{
