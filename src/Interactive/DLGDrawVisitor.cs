@@ -78,6 +78,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 {
                     HatchBrush hatch = new HatchBrush(HatchStyle.DarkUpwardDiagonal, Color.Red, Color.Transparent);
                     iGraphics.FillRectangle(hatch, _designController.DesignerData.TempWidget.DrawingPosition);
+                    hatch.Dispose();
                 }
             }
             //Draw anchors controllers, or widget grid selectors
@@ -124,8 +125,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                     int width = (int)iGraphics.ClipBounds.Width;
                     // display message
                     Rectangle bounds = new Rectangle(10, 10, width - 20, 80);
-                    iGraphics.FillRectangle(new SolidBrush(bgColor), bounds);
-                    iGraphics.DrawRectangle(new Pen(borderColor), bounds);
+                    using (SolidBrush brush = new SolidBrush(bgColor)) iGraphics.FillRectangle(brush, bounds);
+                    using (Pen pen = new Pen(borderColor)) iGraphics.DrawRectangle(pen, bounds);
                     Bitmap img = VSDGlobalResourceHandler.GetImage("AlsaVelIDDFailed.bmp");
                     if (img != null)
                     {
@@ -209,6 +210,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                     Pen redPen = new Pen(Color.Black);
                     redPen.Width = 3;
                     iGraphics.DrawRectangle(redPen, widget.DrawingPosition);
+                    redPen.Dispose();
                 }
             }
         }
@@ -275,6 +277,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             P2 = P1;
             P2.Y = iPosition.Bottom;
             iGraphics.DrawLine(pen, P1, P2);
+            pen.Dispose();
         }
         private void DrawVerticalSpring(Rectangle iPosition, Graphics iGraphics)
         {
@@ -339,6 +342,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             P2 = P1;
             P2.X = iPosition.Right;
             iGraphics.DrawLine(pen, P1, P2);
+            pen.Dispose();
         }
         /// <summary>
         /// Draw the grid widget selector
@@ -352,6 +356,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             grayPen.DashStyle = DashStyle.Dot;
             Rectangle rect = iWidgetSelector.ControllerRectangle;
             iGraphics.DrawRectangle(grayPen, rect);
+            grayPen.Dispose();
 
             //Bracket pens
             if (_designController.CanBeResized(iWidgetSelector.Widget) == false) return;
@@ -377,6 +382,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 iGraphics.DrawLine(verticalBracket, rect.Left + bracket_offset, rect.Top + rect_offset, rect.Right - bracket_offset, rect.Top + rect_offset);
             if (constraint.Anchor.ConstantHeight)
                 iGraphics.DrawLine(verticalBracket, rect.Left + rect_offset, rect.Top + bracket_offset, rect.Left + rect_offset, rect.Bottom - bracket_offset);
+            horizontalBracket.Dispose();
+            verticalBracket.Dispose();
 
             //Control point color
             Brush brush = Brushes.White;
@@ -446,6 +453,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 iGraphics.DrawLine(blackPen, drawX, iRootWidgetRect.Bottom, drawX, iRootWidgetRect.Bottom + 100);
                 iGraphics.DrawLine(greyPen, drawX, rs[0] + offY, drawX, rs[rsLength - 1] + offY);
             }
+            greyPen.Dispose();
 
             //Draw horizontal sizing widget (resize in the vertical direction)
             DLGGridResizableModel resModel = iLayoutManager.GridResizableModel;
@@ -502,6 +510,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                     iGraphics.DrawLine(orangePen, drawX1, rootY2 + 6, drawX2, rootY2 + 6);
                 }
             }
+            darkGreenDashPen.Dispose();
+            lightGreenPen.Dispose();
+            greenBrush.Dispose();
+            orangePen.Dispose();
+            yellowPen.Dispose();
         }
         private void RenderWidgetAttachment(Rectangle iBounds, bool iAttached, Graphics iGraphics, DLGWidgetAttachmentType iAttachmentType)
         {
@@ -542,12 +555,14 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 Brush b = new SolidBrush(penColor);
                 iGraphics.FillPolygon(b, pts);
+                b.Dispose();
             }
             else
             {
                 Pen p = new Pen(penColor);
                 p.Width = 2;
                 iGraphics.DrawPolygon(p, pts);
+                p.Dispose();
             }
         }
         private void DrawWidgetLayoutController(DLGLayoutManager iLayoutManager, Graphics iGraphics, Rectangle iRootWidgetRect)
@@ -613,6 +628,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 iGraphics.DrawLine(blackPen, maxColPosition, iRootWidgetRect.Bottom, maxColPosition, iRootWidgetRect.Bottom + 100);
                 iGraphics.DrawLine(greyPen, maxColPosition, rs[0] + offY, maxColPosition, rs[rsLength - 1] + offY);
             }    
+            greyPen.Dispose();
             #region Springs
             //Draw spring of the horizontal sizing widget (resize in the vertical direction)
             if (test.UseVerticalResizing)
@@ -701,6 +717,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 RenderWidgetAttachment(attachRect, test.WidgetAttachedToRight, iGraphics, DLGWidgetAttachmentType.Right);
             }
             #endregion
+            darkGreenDashPen.Dispose();
+            lightGreenPen.Dispose();
+            greenBrush.Dispose();
+            orangePen.Dispose();
+            yellowPen.Dispose();
         }
         private void DrawLayoutController(DLGLayoutManager iLayoutManager, Graphics iGraphics, Rectangle iRootWidgetRect)
         {
@@ -747,6 +768,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             r.X = widgetPosition.Right;
             r.Width = controllerOuterBounds.Right - widgetPosition.Right;
             iGraphics.FillRectangle(anchorsBrush, r);
+            anchorsBrush.Dispose();
             //Draw anchors controllers
             DLGGridLayoutConstraint constraint = iAnchorsController.Widget.LayoutConstraint;
             //Top anchor button
@@ -858,6 +880,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 iGraphics.DrawLine(yellowPen, rootX1, drawY1, rootX1, drawY2);
                 iGraphics.DrawLine(orangePen, rootX1 + 1, drawY1, rootX1 + 1, drawY2);
             }
+            greenPen.Dispose();
+            greenBrush.Dispose();
+            orangePen.Dispose();
+            yellowPen.Dispose();
         }
     }
 }

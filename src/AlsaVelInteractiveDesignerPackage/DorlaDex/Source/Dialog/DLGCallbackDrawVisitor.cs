@@ -139,6 +139,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			
 			// Draw the rectangular frame
 			iGraphics.DrawRectangle(lDotPen, lLocator);
+			lDotPen.Dispose();
 			
 			// Display the locator used to change the size of the selected Widget
 			Brush lLocatorFillBrush = Brushes.White;
@@ -163,6 +164,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		{
 			SolidBrush lBrush = new SolidBrush(Color.FromArgb(100, 150, 150, 200));
 			iGraphics.FillRectangle(lBrush, iWidget.DrawingPosition);
+			lBrush.Dispose();
 		}
 	}
 }
