@@ -27,6 +27,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 {
                     SolidBrush brush = new SolidBrush(DLGColors.InvisibleColor);
                     iGraphics.FillRectangle(brush, iWidget.DrawingPosition);
+                    brush.Dispose();
                 }
 				
 				return;
@@ -67,6 +68,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 				{
 					SolidBrush b = new SolidBrush(Color.FromArgb(218, 218, 218));
 					iGraphics.FillRectangle(b, rect);
+					b.Dispose();
 				}
 				
 				if( checkButton.Checked )
@@ -82,6 +84,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 					rect.Width-=2;
 					rect.Height-=2;
 					iGraphics.FillRectangle(b, rect);	
+					b.Dispose();
 				}
 				
 				// We draw the text
@@ -101,6 +104,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 SolidBrush brush = new SolidBrush(DLGColors.InvisibleColor);
                 iGraphics.FillRectangle(brush, iWidget.DrawingPosition);
+                brush.Dispose();
             }
 			
 		  }	

@@ -9,6 +9,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 {
     internal class DLGCkeParamFrameRenderer : DLGIRenderer
     {
+        private DLGComboRenderer _comboRenderer = new DLGComboRenderer();
         public DLGCkeParamFrameRenderer()
             : base()
         { }
@@ -25,7 +26,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             }
             else if (rendering == DLGCkeParamFrameRendering.DLGCombo)
             { 
-                DLGComboRenderer renderer = new DLGComboRenderer();
+                DLGComboRenderer renderer = _comboRenderer;
                 renderer.Draw(iWidget, iGraphics);
             }
             else if( rendering == DLGCkeParamFrameRendering.DLGEditor  )

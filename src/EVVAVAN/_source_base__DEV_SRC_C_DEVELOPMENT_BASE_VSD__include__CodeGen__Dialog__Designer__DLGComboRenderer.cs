@@ -57,6 +57,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 SolidBrush brush = new SolidBrush(DLGColors.InvisibleColor);
                 iGraphics.FillRectangle(brush, iWidget.DrawingPosition);
+                brush.Dispose();
             }
 
 
@@ -68,6 +69,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             // We draw the combo drop down button
             SolidBrush brush = new SolidBrush(DLGColors.ComponentColor);
             iGraphics.FillRectangle(brush, iBounds);
+            brush.Dispose();
 
             Pen pen = new Pen(DLGColors.LightLightGray);
             Point p0 = iBounds.Location;
@@ -76,6 +78,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             p1.X = iBounds.Right - 1;
             p1.Y = iBounds.Top;
             iGraphics.DrawLine(pen, p0, p1);
+            pen.Dispose();
 
             pen = new Pen(DLGColors.White);
             p0.X += 1;
@@ -86,6 +89,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             p1.X = iBounds.Left + 1;
             p1.Y = iBounds.Bottom - 2;
             iGraphics.DrawLine(pen, p0, p1);
+            pen.Dispose();
 
             pen = new Pen(DLGColors.LightGray);
             p1.X = iBounds.Right - 1;
@@ -96,6 +100,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             p0.X = iBounds.Left + 1;
             p0.Y = iBounds.Bottom - 1;
             iGraphics.DrawLine(pen, p1, p0);
+            pen.Dispose();
 
             pen = new Pen(DLGColors.DarkGray);
             p1.X += 1;
@@ -106,6 +111,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             p0.X = iBounds.Right;
             p0.Y = iBounds.Top;
             iGraphics.DrawLine(pen, p1, p0);
+            pen.Dispose();
 
             p1.X = (iBounds.Left + iBounds.Right) / 2 - 3;
             p1.Y = (iBounds.Top + iBounds.Bottom) / 2 - 1;

@@ -31,6 +31,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 SolidBrush brush = new SolidBrush(DLGColors.InvisibleColor);
                 iGraphics.FillRectangle(brush, iWidget.DrawingPosition);
+                brush.Dispose();
             }
 		}
 		

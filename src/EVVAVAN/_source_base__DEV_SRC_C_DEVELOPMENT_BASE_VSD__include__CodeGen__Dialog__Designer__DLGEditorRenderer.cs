@@ -32,6 +32,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 SolidBrush brush = new SolidBrush(DLGColors.InvisibleColor);
                 iGraphics.FillRectangle(brush, iWidget.DrawingPosition);
+                brush.Dispose();
             }
 		}
 		
@@ -47,6 +48,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 Brush fillBrush = new SolidBrush(DLGColors.ComponentColor);
                 iGraphics.FillRectangle(fillBrush, iBounds);
+                fillBrush.Dispose();
             }			
 			RenderEditorBorder(iBounds, iEnabled, iGraphics);
 		}
@@ -60,6 +62,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			iGraphics.DrawLine(pen, p0 ,p1);			
 			p1.X = iBounds.Right;p1.Y = iBounds.Top;
 			iGraphics.DrawLine(pen, p0, p1);
+			pen.Dispose();
 			
 			pen = new Pen (DLGColors.DarkGray);
 			p0.X +=1; p0.Y +=1;
@@ -68,6 +71,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			
 			p1.X=iBounds.Left+1;p1.Y=iBounds.Bottom-1;
 			iGraphics.DrawLine(pen, p0, p1);
+			pen.Dispose();
 			
 			pen = new Pen (DLGColors.LightLightGray);
 			p0.X= iBounds.Right;p0.Y= iBounds.Bottom;
@@ -76,6 +80,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 						
 			p1.X=iBounds.Right;p1.Y = iBounds.Top+1;
 			iGraphics.DrawLine(pen, p0, p1);
+			pen.Dispose();
 		}
 	}
 }

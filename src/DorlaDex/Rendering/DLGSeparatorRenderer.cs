@@ -37,6 +37,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
             // Fill the background
             iGraphics.FillRectangle(fillBrush, position);
+            fillBrush.Dispose();
 
             Point startPoint = position.Location;
             Point endPoint = new Point();
@@ -52,6 +53,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             endPoint.Y = position.Top;
 
             iGraphics.DrawLine(borderPen, startPoint, endPoint);
+            borderPen.Dispose();
 
             borderPen = new Pen(DLGColors.LightLightGray);
 
@@ -67,6 +69,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             endPoint.Y = position.Bottom;
 
             iGraphics.DrawLine(borderPen, startPoint, endPoint);
+            borderPen.Dispose();
 
             // Draw with transparency if widget is invisible
             bool visible = iWidget.Visible;
@@ -76,6 +79,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 
                 iGraphics.FillRectangle(semiTransparentBrush, iWidget.DrawingPosition);
+                semiTransparentBrush.Dispose();
             }
         }
         #endregion

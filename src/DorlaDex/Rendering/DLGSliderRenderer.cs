@@ -48,6 +48,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
             iGraphics.FillRectangle(fillBrush, sliderPos);
             iGraphics.DrawRectangle(borderPen, sliderPos);
+            fillBrush.Dispose();
+            borderPen.Dispose();
 
             // Draw with transparency if widget is invisible
             bool visible = iWidget.Visible;
@@ -57,6 +59,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 
                 iGraphics.FillRectangle(semiTransparentBrush, iWidget.DrawingPosition);
+                semiTransparentBrush.Dispose();
             }
         }
         #endregion

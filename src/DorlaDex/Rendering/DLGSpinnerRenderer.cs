@@ -57,6 +57,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 
                 iGraphics.FillRectangle(semiTransparentBrush, iWidget.DrawingPosition);
+                semiTransparentBrush.Dispose();
             }
         }
         #endregion

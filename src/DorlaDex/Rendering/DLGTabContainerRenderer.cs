@@ -95,6 +95,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             }
 
             iGraphics.DrawLine(borderPen, tabPoint.X, tabPoint.Y + 30, iWidget.DrawingPosition.Right, tabPoint.Y + 30);
+            borderPen.Dispose();
 
             // Draw with transparency if widget is invisible
             bool visible = iWidget.Visible;
@@ -104,6 +105,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 
                 iGraphics.FillRectangle(semiTransparentBrush, iWidget.DrawingPosition);
+                semiTransparentBrush.Dispose();
             }
         }
 
@@ -125,16 +127,19 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 tabBackground.X += selectedAdjust;
 
                 iGraphics.FillRectangle(backgroundColor, tabBackground);
+                backgroundColor.Dispose();
 
                 Pen topBorderPen = new Pen(DLGColors.ComponentColor);
 
                 iGraphics.DrawLine(topBorderPen, iStartPoint.X + 2 + selectedAdjust, iStartPoint.Y + selectedAdjust + 1 + 10, iStartPoint.X + 50 - 2, iStartPoint.Y + selectedAdjust + 1 + 10);
+                topBorderPen.Dispose();
             }
 
             if (iSelected == false)
             {
                 Pen selectedAdjustPen = new Pen(System.Drawing.Color.FromArgb(0x7F, 0x9D, 0xB9));
                 iGraphics.DrawLine(selectedAdjustPen, iStartPoint.X, iStartPoint.Y + 30, iStartPoint.X + 50 - 1, iStartPoint.Y + 30);
+                selectedAdjustPen.Dispose();
             }
 
             iGraphics.DrawLine(_borderColor, iStartPoint.X + selectedAdjust, iStartPoint.Y + 30 - selectedAdjust, iStartPoint.X + selectedAdjust, iStartPoint.Y + 2 + selectedAdjust + 10);

@@ -21,6 +21,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             position.Height -= 10;
 
             iGraphics.DrawRectangle(borderPen, position);
+            borderPen.Dispose();
 
             // Draw title
             position.X += 5;
@@ -37,6 +38,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 
                 iGraphics.FillRectangle(semiTransparentBrush, iWidget.DrawingPosition);
+                semiTransparentBrush.Dispose();
             }
         }
         #endregion

@@ -18,7 +18,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       DLGFrame frame = (DLGFrame)iWidget;
       if (iWidget.ParentContainer == null) // Only fill the background for frames without a parent container.
       {
-        iGraphics.FillRectangle(new SolidBrush(DLGColors.DialogBackgroundColor), frame.DrawingPosition); 
+        using (SolidBrush backBrush = new SolidBrush(DLGColors.DialogBackgroundColor)) iGraphics.FillRectangle(backBrush, frame.DrawingPosition); 
       }
 
       Pen drawPen = new Pen(DLGColors.LightGray);
@@ -29,6 +29,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       drawRect.Height -= 10;
 
       iGraphics.DrawRectangle(drawPen, drawRect);
+      drawPen.Dispose();
 
       if (!frame.HideTitle)
       {
@@ -46,6 +47,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       {
         SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
         iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+        invisBrush.Dispose();
       }
     }
   }

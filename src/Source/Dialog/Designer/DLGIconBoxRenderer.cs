@@ -46,6 +46,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       {
         SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
         iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+        invisBrush.Dispose();
       }
 
       if (iconBox.IsDown)
@@ -58,6 +59,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         borderPen.Width = 2;
 
         iGraphics.DrawRectangle(borderPen, contentRect);
+        borderPen.Dispose();
       }
     }
   }

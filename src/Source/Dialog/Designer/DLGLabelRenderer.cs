@@ -23,6 +23,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
           SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
           iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+          invisBrush.Dispose();
         }
 
         return;
@@ -39,6 +40,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         drawRect.Height -= 2;
 
         iGraphics.DrawRectangle(drawPen, drawRect);
+        drawPen.Dispose();
       }
 
       // Draw Text
@@ -58,6 +60,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       {
         SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
         iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+        invisBrush.Dispose();
       }
     }
   }

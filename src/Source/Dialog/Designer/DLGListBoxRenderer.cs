@@ -20,6 +20,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       {
         SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
         iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+        invisBrush.Dispose();
       }
     }
   }

@@ -82,6 +82,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       {
         SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
         iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+        invisBrush.Dispose();
       }
     }
 
@@ -218,6 +219,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       endPoint.X = iBounds.Left + 1;
       endPoint.Y = iBounds.Bottom - 2;
       iGraphics.DrawLine(topLeftExtLine, startPoint, endPoint);
+      topLeftExtLine.Dispose();
 
       startPoint.X = iBounds.Right;
       startPoint.Y = iBounds.Bottom;

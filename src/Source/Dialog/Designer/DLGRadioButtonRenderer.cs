@@ -43,6 +43,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
           SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
           iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+          invisBrush.Dispose();
         }
       }
       else
@@ -108,6 +109,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
           SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
           iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+          invisBrush.Dispose();
         }
       }
     }

@@ -50,6 +50,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       {
         SolidBrush invisBrush = new SolidBrush(DLGColors.InvisibleColor);
         iGraphics.FillRectangle(invisBrush, iWidget.DrawingPosition);
+        invisBrush.Dispose();
       }
 
     }
@@ -92,7 +93,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       }
       else
       {
-        iGraphics.FillRectangle(new SolidBrush(DLGColors.ComponentColor), scrollgrabbserRect);
+        using (SolidBrush fillBrush = new SolidBrush(DLGColors.ComponentColor)) iGraphics.FillRectangle(fillBrush, scrollgrabbserRect);
       }
 
       Point    arrowSpot = new Point();
@@ -143,6 +144,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
           rotImage.RotateFlip(RotateFlipType.Rotate180FlipX);
           iGraphics.DrawImage(rotImage, arrowSpot);
+          rotImage.Dispose();
         }
       }
     }
@@ -183,7 +185,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       }
       else
       {
-        iGraphics.FillRectangle(new SolidBrush(DLGColors.ComponentColor), scrollgrabbserRect);
+        using (SolidBrush fillBrush = new SolidBrush(DLGColors.ComponentColor)) iGraphics.FillRectangle(fillBrush, scrollgrabbserRect);
       }
 
       Point    arrowSpot = new Point();
@@ -234,6 +236,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
           rotImage.RotateFlip(RotateFlipType.RotateNoneFlipX);
           iGraphics.DrawImage(rotImage, arrowSpot);
+          rotImage.Dispose();
         }
       }
     }
