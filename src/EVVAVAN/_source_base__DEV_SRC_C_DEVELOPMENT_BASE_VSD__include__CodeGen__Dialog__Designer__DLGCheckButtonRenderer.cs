@@ -58,6 +58,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 					pen = new Pen(Color.FromArgb(127, 157, 185));
 				
 				iGraphics.DrawRectangle(pen, rect);			
+				if( ! checkButton.Enabled )
+					pen.Dispose();
 				
 				rect.X+=1;
 				rect.Y+=1;

@@ -242,6 +242,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       endPoint.X = iBounds.Left + 1;
       endPoint.Y = iBounds.Bottom - 1;
       iGraphics.DrawLine(bottRighIntLine, startPoint, endPoint);
+      (iChecked ? bottRighExtLine : bottRighIntLine).Dispose();
     }
   }
 }
