@@ -130,9 +130,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 }
                 else
                 {
-                    for (int i = _callbacksEditor.Controls.Count - 1; i >= 0; i--)
-                        _callbacksEditor.Controls[i].Dispose();
-                    _callbacksEditor.Controls.Clear();
+                    _callbacksEditor.ClearRows();
                 }
                 if (_active && _selectionChangeNotifier != null)
                     _selectionChangeNotifier.OnSelectionChanged(_selectProperties);

@@ -83,11 +83,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		/// </summary>
 		public Boolean BuildFromWidget(DLGWidget iWidget)
 		{
-			for (int i = Controls.Count - 1; i >= 0; i--)
-				Controls[i].Dispose();
-			_toolTips.Dispose();
-			_toolTips = new Container();
-			Controls.Clear();
+			ClearRows();
 			_selectedWidget = iWidget;
 			_selectedComboBox = null;
 			
@@ -131,6 +127,18 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			Size =  new Size(lNewGridWidth + 15, _rowPosition + _margins);
 			
 			return true;
+		}
+		
+		/// <summary>
+		/// Remove the rows, disposing them and their tooltips
+		/// </summary>
+		internal void ClearRows()
+		{
+			for (int i = Controls.Count - 1; i >= 0; i--)
+				Controls[i].Dispose();
+			_toolTips.Dispose();
+			_toolTips = new Container();
+			Controls.Clear();
 		}
 		
 		/// <summary>
