@@ -12,7 +12,7 @@ using Xunit;
 namespace DialogDesigner.Tests
 {
     /// <summary>
-    /// The Callbacks tab (issue 7) driven as the host drives it: the tab's surface and editor, the command execution service.
+    /// The Callbacks tab driven as the host drives it: the tab's surface and editor, the command execution service.
     /// </summary>
     public class CallbackTests : DesignerSession
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace DialogDesigner.Tests
 {
     /// <summary>
-    /// The grid jobs (issues 3, 4, 5) driven through DLGDesignController as the host drives it.
+    /// The grid jobs driven through DLGDesignController as the host drives it.
     /// </summary>
     public class GridTests : DesignerSession
     {
@@ -20,7 +20,7 @@ namespace DialogDesigner.Tests
             New("MyDialog.dlg", false);
         }
 
-        #region Issue 3: create widgets from the toolbox
+        #region Create widgets from the toolbox
 
         [Fact]
         public void EveryToolboxItemCreatesItsWidgetInTheClickedCell()
@@ -143,7 +143,7 @@ namespace DialogDesigner.Tests
 
         #endregion
 
-        #region Issue 4: select, move, copy, resize, delete, paste, tab pages
+        #region Select, move, copy, resize, delete, paste, tab pages
 
         [Fact]
         public void ClickSelectsAndCtrlClickAddsOrRemoves()
@@ -326,7 +326,7 @@ namespace DialogDesigner.Tests
 
         #endregion
 
-        #region Issue 5: rows, columns and anchors
+        #region Rows, columns and anchors
 
         [Fact]
         public void ContextMenuInsertsAndDeletesRowsAndColumns()

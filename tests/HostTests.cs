@@ -13,7 +13,7 @@ using Xunit;
 namespace DialogDesigner.Tests
 {
     /// <summary>
-    /// Issue 2 (create, open, save, undo/redo, licence refusals) and issue 8 (code views, simulation),
+    /// Create, open, save, undo/redo and licence refusals, code views and simulation,
     /// driven through DLGDialogFactory and DLGDialogDocument as the host stand-in joins them.
     /// </summary>
     public class HostTests : DesignerSession
@@ -23,7 +23,7 @@ namespace DialogDesigner.Tests
             _viewSize = new Size(900, 700);
         }
 
-        #region Issue 2: create, open, licence
+        #region Create, open, licence
 
         [Fact]
         public void NewDocumentIsADialogNamedAfterTheFileDrawnAndSaved()
@@ -133,7 +133,7 @@ namespace DialogDesigner.Tests
 
         #endregion
 
-        #region Issue 8: code views and simulation
+        #region Code views and simulation
 
         [Fact]
         public void CodeViewsShowMembersCallbacksAndBuildAndFollowChanges()

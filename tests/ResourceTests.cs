@@ -15,7 +15,7 @@ using Xunit;
 namespace DialogDesigner.Tests
 {
     /// <summary>
-    /// Widget properties, the CATNls/CATRsc resource files and the File infos tab (issue 6),
+    /// Widget properties, the CATNls/CATRsc resource files and the File infos tab,
     /// driven through the command execution service and the controllers as the host joins them.
     /// </summary>
     public class ResourceTests : DesignerSession
