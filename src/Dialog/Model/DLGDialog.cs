@@ -19,8 +19,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         private bool _useHelpButton = false;
         private bool _useOKApplyCloseButtons = false;
         private bool _useOKCancelPreviewButtons = false;
-        private string _oKBtnTitle = "OK";
-        private bool _oKBtnEnabled = true;
+        private string _okBtnTitle = "OK";
+        private bool _okBtnEnabled = true;
         private string _applyBtnTitle = "Apply";
         private bool _applyBtnEnabled = true;
         private string _cancelBtnTitle = "Cancel";
@@ -104,15 +104,15 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
         [Category("Buttons")]
         public string OKBtnTitle
         {
-            get { return _oKBtnTitle; }
-            set { _oKBtnTitle = value; }
+            get { return _okBtnTitle; }
+            set { _okBtnTitle = value; }
         }
 
         [Category("Buttons")]
         public bool OKBtnEnabled
         {
-            get { return _oKBtnEnabled; }
-            set { _oKBtnEnabled = value; }
+            get { return _okBtnEnabled; }
+            set { _okBtnEnabled = value; }
         }
 
         [Category("Buttons")]
