@@ -88,16 +88,16 @@ namespace com.quavanex.alsavel.codegen.Dialog.Model
 
         public bool ResourcesLocked
         {
-            get { return _lockReasons[0] != null || _lockReasons[1] != null; }
+            get { return _lockReasons[(int)DLGResourceFileType.Nls] != null || _lockReasons[(int)DLGResourceFileType.Rsc] != null; }
         }
 
         public string LockReason
         {
             get
             {
-                if (_lockReasons[0] != null && _lockReasons[1] != null)
-                    return _lockReasons[0] + "\n" + _lockReasons[1];
-                return _lockReasons[0] ?? _lockReasons[1] ?? "";
+                if (_lockReasons[(int)DLGResourceFileType.Nls] != null && _lockReasons[(int)DLGResourceFileType.Rsc] != null)
+                    return _lockReasons[(int)DLGResourceFileType.Nls] + "\n" + _lockReasons[(int)DLGResourceFileType.Rsc];
+                return _lockReasons[(int)DLGResourceFileType.Nls] ?? _lockReasons[(int)DLGResourceFileType.Rsc] ?? "";
             }
         }
 
