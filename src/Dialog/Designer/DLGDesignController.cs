@@ -116,8 +116,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 					}
 					else
 					{
-						DLGLayoutContainer parent = (DLGLayoutContainer)_selectedWidget.ParentContainer;
-
 						_widgetController = new DLGGridWidgetSelector (_selectedWidget);
 					}
 
@@ -755,8 +753,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		{
 			DLGGridLayoutManager layoutManager = this.SelectedLayoutManager;
 		
-			Rectangle drawingPosition =  _designModel.RootWidget.DrawingPosition;
-			
 			// gets the selected grid positions
 			DLGGridResizableModel gridResizableModel = layoutManager.GridResizableModel; 
 			_layoutController.FindGridPosition(iPosition);
@@ -1217,7 +1213,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		{
 			try
 			{
-				bool focused = _drawingSurface.Focus();
+				_drawingSurface.Focus();
 
 				if (e.Button == MouseButtons.Left)
 					MouseDown (e.Location);
