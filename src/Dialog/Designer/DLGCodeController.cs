@@ -16,7 +16,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
             _model = iDialogModel;
 
-            DLGComponentDescriptor lComponentDesc = (DLGComponentDescriptor)((VSDComponent)iDialogModel.DesignModel.RootWidget).ComponentDescriptor;
+            DLGComponentDescriptor lComponentDesc = iDialogModel.DesignModel.RootWidget.ComponentDescriptor;
             _processor = lComponentDesc.ProductionCode.GetCodeProcessor("HeaderCode");
             if (_processor == null)
                 throw new VSDErrorException("IDDDesignerMsg", "InvalidImplementDependencies");
@@ -82,7 +82,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
             _model = iDialogModel;
 
-            DLGComponentDescriptor lComponentDesc = (DLGComponentDescriptor)((VSDComponent)iDialogModel.DesignModel.RootWidget).ComponentDescriptor;
+            DLGComponentDescriptor lComponentDesc = iDialogModel.DesignModel.RootWidget.ComponentDescriptor;
             _processor = lComponentDesc.ProductionCode.GetCodeProcessor("ImplementCode");
             if (_processor == null)
                 throw new VSDErrorException("IDDDesignerMsg", "InvalidImplementDependencies");
