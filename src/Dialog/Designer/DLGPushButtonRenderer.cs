@@ -179,24 +179,24 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
     {
       Pen    topLeftIntLine;
       Pen    topLeftExtLine;
-      Pen    bottRighIntLine;
-      Pen    bottRighExtLine;
+      Pen    bottomRightIntLine;
+      Pen    bottomRightExtLine;
 
       if (iChecked)
       {
         topLeftIntLine = Pens.Black;
         topLeftExtLine = new Pen(DLGColors.LightGray);
 
-        bottRighIntLine = Pens.White;
-        bottRighExtLine = new Pen(DLGColors.LightLightGray);
+        bottomRightIntLine = Pens.White;
+        bottomRightExtLine = new Pen(DLGColors.LightLightGray);
       }
       else
       {
         topLeftIntLine = Pens.White;
         topLeftExtLine = new Pen(DLGColors.LightLightGray);
 
-        bottRighIntLine = new Pen(DLGColors.LightGray);
-        bottRighExtLine = Pens.Black;
+        bottomRightIntLine = new Pen(DLGColors.LightGray);
+        bottomRightExtLine = Pens.Black;
       }
 
       Point    startPoint = iBounds.Location;
@@ -226,23 +226,23 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
       endPoint.X = iBounds.Right;
       endPoint.Y = iBounds.Top;
-      iGraphics.DrawLine(bottRighExtLine, startPoint, endPoint);
+      iGraphics.DrawLine(bottomRightExtLine, startPoint, endPoint);
 
       endPoint.X = iBounds.Left;
       endPoint.Y = iBounds.Bottom;
-      iGraphics.DrawLine(bottRighExtLine, startPoint, endPoint);
+      iGraphics.DrawLine(bottomRightExtLine, startPoint, endPoint);
 
       startPoint.X -= 1;
       startPoint.Y -= 1;
 
       endPoint.X = iBounds.Right - 1;
       endPoint.Y = iBounds.Top + 1;
-      iGraphics.DrawLine(bottRighIntLine, startPoint, endPoint);
+      iGraphics.DrawLine(bottomRightIntLine, startPoint, endPoint);
 
       endPoint.X = iBounds.Left + 1;
       endPoint.Y = iBounds.Bottom - 1;
-      iGraphics.DrawLine(bottRighIntLine, startPoint, endPoint);
-      (iChecked ? bottRighExtLine : bottRighIntLine).Dispose();
+      iGraphics.DrawLine(bottomRightIntLine, startPoint, endPoint);
+      (iChecked ? bottomRightExtLine : bottomRightIntLine).Dispose();
     }
   }
 }

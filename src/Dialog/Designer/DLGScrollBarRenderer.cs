@@ -73,27 +73,27 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
     private void  DrawVerticalScrollBar(Rectangle iBounds, Graphics iGraphics, bool iUseVisualStyles)
     {
-      Rectangle  scrollgrabbserRect = iBounds;
-      scrollgrabbserRect.X = scrollgrabbserRect.Right - _scrollWidth;
-      scrollgrabbserRect.Width = _scrollWidth;
+      Rectangle  scrollGrabberRect = iBounds;
+      scrollGrabberRect.X = scrollGrabberRect.Right - _scrollWidth;
+      scrollGrabberRect.Width = _scrollWidth;
 
       if (iUseVisualStyles)
       {
-        scrollgrabbserRect.Y += _scrollHeight;
-        scrollgrabbserRect.Height -= (2 * _scrollHeight);
+        scrollGrabberRect.Y += _scrollHeight;
+        scrollGrabberRect.Height -= (2 * _scrollHeight);
 
         // Vertical
 
         VisualStyleRenderer  renderer =  new VisualStyleRenderer(VisualStyleElement.ScrollBar.ThumbButtonVertical.Normal);
 
-        renderer.DrawBackground(iGraphics, scrollgrabbserRect);
+        renderer.DrawBackground(iGraphics, scrollGrabberRect);
 
         renderer =  new VisualStyleRenderer(VisualStyleElement.ScrollBar.GripperVertical.Normal);
-        renderer.DrawBackground(iGraphics, scrollgrabbserRect);
+        renderer.DrawBackground(iGraphics, scrollGrabberRect);
       }
       else
       {
-        using (SolidBrush fillBrush = new SolidBrush(DLGColors.ComponentColor)) iGraphics.FillRectangle(fillBrush, scrollgrabbserRect);
+        using (SolidBrush fillBrush = new SolidBrush(DLGColors.ComponentColor)) iGraphics.FillRectangle(fillBrush, scrollGrabberRect);
       }
 
       Point    arrowSpot = new Point();
@@ -167,25 +167,25 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
     private void  DrawHorizontalScrollBar(Rectangle iBounds, Graphics iGraphics, bool iUseVisualStyles)
     {
-      Rectangle  scrollgrabbserRect = iBounds;
-      scrollgrabbserRect.Y = scrollgrabbserRect.Bottom - _scrollWidth;
-      scrollgrabbserRect.Height = _scrollWidth;
+      Rectangle  scrollGrabberRect = iBounds;
+      scrollGrabberRect.Y = scrollGrabberRect.Bottom - _scrollWidth;
+      scrollGrabberRect.Height = _scrollWidth;
 
       if (iUseVisualStyles)
       {
-        scrollgrabbserRect.X += _scrollHeight;
-        scrollgrabbserRect.Width -= (2 * _scrollHeight);
+        scrollGrabberRect.X += _scrollHeight;
+        scrollGrabberRect.Width -= (2 * _scrollHeight);
 
         VisualStyleRenderer  renderer =  new VisualStyleRenderer(VisualStyleElement.ScrollBar.ThumbButtonHorizontal.Normal);
 
-        renderer.DrawBackground(iGraphics, scrollgrabbserRect);
+        renderer.DrawBackground(iGraphics, scrollGrabberRect);
 
         renderer =  new VisualStyleRenderer(VisualStyleElement.ScrollBar.GripperHorizontal.Normal);
-        renderer.DrawBackground(iGraphics, scrollgrabbserRect);
+        renderer.DrawBackground(iGraphics, scrollGrabberRect);
       }
       else
       {
-        using (SolidBrush fillBrush = new SolidBrush(DLGColors.ComponentColor)) iGraphics.FillRectangle(fillBrush, scrollgrabbserRect);
+        using (SolidBrush fillBrush = new SolidBrush(DLGColors.ComponentColor)) iGraphics.FillRectangle(fillBrush, scrollGrabberRect);
       }
 
       Point    arrowSpot = new Point();
