@@ -38,15 +38,15 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 				Point p= checkButton.DrawingPosition.Location;				
 				// We draw the widget
 				
-				Rectangle checkBoxRectangle = checkButton.DrawingPosition;
+				Rectangle textRectangle = checkButton.DrawingPosition;
 				Size checkBoxSize = new Size(12,12);
-				checkBoxRectangle.X += checkBoxSize.Width;
-				checkBoxRectangle.Width -= checkBoxSize.Width;
-				int y=checkBoxRectangle.Y + checkBoxRectangle.Height/2;
-				checkBoxRectangle.Y=y-checkBoxSize.Height/2;
-				checkBoxRectangle.Height=20;
+				textRectangle.X += checkBoxSize.Width;
+				textRectangle.Width -= checkBoxSize.Width;
+				int y=textRectangle.Y + textRectangle.Height/2;
+				textRectangle.Y=y-checkBoxSize.Height/2;
+				textRectangle.Height=20;
 
-				p.Y=checkBoxRectangle.Y;
+				p.Y=textRectangle.Y;
 				
 				Rectangle rect = new Rectangle(p,checkBoxSize);
 				iGraphics.FillRectangle(Brushes.White, rect);
@@ -90,7 +90,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 				}
 				
 				// We draw the text
-				DLGTextRenderer.DrawText(checkButton.Title, checkBoxRectangle, checkButton.Enabled,iGraphics);					
+				DLGTextRenderer.DrawText(checkButton.Title, textRectangle, checkButton.Enabled,iGraphics);					
 			}
 			else
 			{			
