@@ -26,8 +26,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             }
             else if (rendering == DLGCkeParamFrameRendering.DLGCombo)
             { 
-                DLGComboRenderer renderer = _comboRenderer;
-                renderer.Draw(iWidget, iGraphics);
+                _comboRenderer.Draw(iWidget, iGraphics);
             }
             else if( rendering == DLGCkeParamFrameRendering.DLGEditor  )
             { 

@@ -41,8 +41,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		{				
 			if (iEnabled)
 			{
-                Brush whiteBrush = Brushes.White;
-                iGraphics.FillRectangle(whiteBrush, iBounds);
+                iGraphics.FillRectangle(Brushes.White, iBounds);
             }
 			else
             {

@@ -52,9 +52,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             borderPen.Dispose();
 
             // Draw with transparency if widget is invisible
-            bool visible = iWidget.Visible;
-
-            if (visible == false)
+            if (iWidget.Visible == false)
             {
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 

@@ -50,9 +50,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             iGraphics.DrawImage(bmp, bmpLoc);
 
             // Draw with transparency if widget is invisible
-            bool visible = iWidget.Visible;
-
-            if (visible == false)
+            if (iWidget.Visible == false)
             {
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 

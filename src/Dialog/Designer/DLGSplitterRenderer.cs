@@ -17,9 +17,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             iGraphics.DrawRectangle(System.Drawing.Pens.Black, splitter.DrawingPosition);
             iGraphics.FillRectangle(System.Drawing.Brushes.DarkGray, DlgSplitBarPosition(splitter));
 
-            bool visible = iWidget.Visible;
-
-            if (visible == false)
+            if (iWidget.Visible == false)
             {
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 

@@ -31,9 +31,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
             DLGTextRenderer.DrawText(iWidget.Title, position, DLGColors.DialogBackgroundColor, iWidget.Enabled, iGraphics);
 
-            bool visible = iWidget.Visible;
-
-            if (visible == false)
+            if (iWidget.Visible == false)
             {
                 SolidBrush semiTransparentBrush = new SolidBrush(DLGColors.InvisibleColor);
 
