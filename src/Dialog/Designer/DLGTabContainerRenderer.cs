@@ -76,7 +76,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
             foreach (DLGWidget page in tab.Children)
             {
-                if ((object)page == (object)tab.ActivePage)
+                if (page == tab.ActivePage)
                 {
                     DrawTabPage(tabPoint, iGraphics, page.Title, true, page.Enabled);
                 }
