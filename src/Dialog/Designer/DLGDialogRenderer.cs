@@ -16,13 +16,13 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		private Font  _dialogFont;
 		
 		// Brush used to fill the dialog's background
-		private Brush _backgroundColor;
+		private Brush _backgroundBrush;
 		
 		// Constructor
 		public DLGDialogRenderer() : base()
 		{
 			_dialogFont = new Font	(Control.DefaultFont.FontFamily, 10f, FontStyle.Bold);
-			_backgroundColor = new SolidBrush (DLGColors.DialogBackgroundColor);
+			_backgroundBrush = new SolidBrush (DLGColors.DialogBackgroundColor);
 		}	
 			
 		// Draw a DLGDialog with the visual style "Microsoft Windows XP" (if visual styles are enabled)
@@ -175,7 +175,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			contentPos.Y += 30;
 			contentPos.Width -= 2 * 5;
 			contentPos.Height -= 30+ 5;
-			iGraphics.FillRectangle(_backgroundColor, contentPos);
+			iGraphics.FillRectangle(_backgroundBrush, contentPos);
 			
 			if (iUseVisualStyles)
 			{

@@ -7,19 +7,19 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
     class DLGTabContainerRenderer : DLGIRenderer
     {
         private bool _showNewPage;
-        private Pen _borderColor;
+        private Pen _borderPen;
         private Pen _lightGrayPen;
 
         public DLGTabContainerRenderer()
         {
-            _borderColor = new Pen(System.Drawing.Color.FromArgb(0x7F, 0x9D, 0xB9));
+            _borderPen = new Pen(System.Drawing.Color.FromArgb(0x7F, 0x9D, 0xB9));
             _lightGrayPen = new Pen(DLGColors.LightGray);
             _showNewPage = true;
         }
 
         public DLGTabContainerRenderer(bool iShowNewPage)
         {
-            _borderColor = new Pen(System.Drawing.Color.FromArgb(0x7F, 0x9D, 0xB9));
+            _borderPen = new Pen(System.Drawing.Color.FromArgb(0x7F, 0x9D, 0xB9));
             _lightGrayPen = new Pen(DLGColors.LightGray);
             _showNewPage = iShowNewPage;
         }
@@ -43,7 +43,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             endPoint.X = position.Left;
             endPoint.Y = position.Bottom - 2;
 
-            iGraphics.DrawLine(_borderColor, startPoint, endPoint);
+            iGraphics.DrawLine(_borderPen, startPoint, endPoint);
 
             startPoint.X = position.Right;
             startPoint.Y = position.Bottom;
@@ -51,7 +51,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             endPoint.X = position.Left;
             endPoint.Y = position.Bottom;
 
-            iGraphics.DrawLine(_borderColor, startPoint, endPoint);
+            iGraphics.DrawLine(_borderPen, startPoint, endPoint);
 
             endPoint.X = position.Right;
             endPoint.Y = position.Top + 1;
@@ -64,7 +64,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             endPoint.X = position.Left;
             endPoint.Y = position.Bottom - 1;
 
-            iGraphics.DrawLine(_borderColor, startPoint, endPoint);
+            iGraphics.DrawLine(_borderPen, startPoint, endPoint);
 
             endPoint.X = position.Right - 1;
             endPoint.Y = position.Top + 1;
@@ -118,14 +118,14 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
             if (iEnabled == false)
             {
-                System.Drawing.Brush backgroundColor = new SolidBrush(DLGColors.ComponentColor);
+                System.Drawing.Brush backgroundBrush = new SolidBrush(DLGColors.ComponentColor);
 
                 Rectangle tabBackground = new Rectangle(iStartPoint, new Size(47, 18 - selectedAdjust));
                 tabBackground.Y += 2 + selectedAdjust + 10;
                 tabBackground.X += selectedAdjust;
 
-                iGraphics.FillRectangle(backgroundColor, tabBackground);
-                backgroundColor.Dispose();
+                iGraphics.FillRectangle(backgroundBrush, tabBackground);
+                backgroundBrush.Dispose();
 
                 Pen topBorderPen = new Pen(DLGColors.ComponentColor);
 
@@ -140,9 +140,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 selectedAdjustPen.Dispose();
             }
 
-            iGraphics.DrawLine(_borderColor, iStartPoint.X + selectedAdjust, iStartPoint.Y + 30 - selectedAdjust, iStartPoint.X + selectedAdjust, iStartPoint.Y + 2 + selectedAdjust + 10);
-            iGraphics.DrawLine(_borderColor, iStartPoint.X + selectedAdjust, iStartPoint.Y + 2 + selectedAdjust + 10, iStartPoint.X + 2 + selectedAdjust, iStartPoint.Y + selectedAdjust + 10);
-            iGraphics.DrawLine(_borderColor, iStartPoint.X + 2 + selectedAdjust, iStartPoint.Y + selectedAdjust + 10, iStartPoint.X + 50 - 1, iStartPoint.Y + selectedAdjust + 10);
+            iGraphics.DrawLine(_borderPen, iStartPoint.X + selectedAdjust, iStartPoint.Y + 30 - selectedAdjust, iStartPoint.X + selectedAdjust, iStartPoint.Y + 2 + selectedAdjust + 10);
+            iGraphics.DrawLine(_borderPen, iStartPoint.X + selectedAdjust, iStartPoint.Y + 2 + selectedAdjust + 10, iStartPoint.X + 2 + selectedAdjust, iStartPoint.Y + selectedAdjust + 10);
+            iGraphics.DrawLine(_borderPen, iStartPoint.X + 2 + selectedAdjust, iStartPoint.Y + selectedAdjust + 10, iStartPoint.X + 50 - 1, iStartPoint.Y + selectedAdjust + 10);
             iGraphics.DrawLine(_lightGrayPen, iStartPoint.X + 50 - 1, iStartPoint.Y + selectedAdjust + 10, iStartPoint.X + 50 - 1, iStartPoint.Y + 30 - selectedAdjust);
             iGraphics.DrawLine(Pens.Black, iStartPoint.X + 50, iStartPoint.Y + 2 + selectedAdjust + 10, iStartPoint.X + 50, iStartPoint.Y + 30 - selectedAdjust);
 
