@@ -265,8 +265,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
     public void SelectionChanged(object selectedObject)
     {
       if (_activeController == null) return;
-      VSDIExtensionPropertiesUser _properties_user = _activeController.GetPropertiesUser();
-      if (_properties_user != null) _properties_user.SelectionChanged(selectedObject);
+      VSDIExtensionPropertiesUser propertiesUser = _activeController.GetPropertiesUser();
+      if (propertiesUser != null) propertiesUser.SelectionChanged(selectedObject);
     }
 
     public void SetChangeSelectionRcv(VSDIEnginePropertiesController iController)
@@ -292,9 +292,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
     {
       if (_activeController != null)
       {
-        VSDIExtensionToolboxUser _tbUser = _activeController.GetToolboxUser();
-        if (_tbUser != null)
-          _tbUser.ToolboxSelectionChanged(item);
+        VSDIExtensionToolboxUser toolboxUser = _activeController.GetToolboxUser();
+        if (toolboxUser != null)
+          toolboxUser.ToolboxSelectionChanged(item);
         else
         {
           //Request it to stop trying to insert items !
@@ -322,9 +322,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
     {
       if (_activeController != null)
       {
-        VSDIExtensionCommandUser   _commandes_user = _activeController.GetCommandUser();
-        if (_commandes_user != null) 
-          _commandes_user.Cancel();
+        VSDIExtensionCommandUser   commandUser = _activeController.GetCommandUser();
+        if (commandUser != null) 
+          commandUser.Cancel();
       }
     }
 
