@@ -74,23 +74,23 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         /// <param name="iPosition">mouse cursor position</param>
         internal bool OnClick(Point iPosition)
         {
-            Rectangle l_WidgetWithBtnsRect = _widget.FullDrawingPosition;
+            Rectangle l_WidgetRect = _widget.FullDrawingPosition;
 
-            Rectangle l_WidgetSCrollRect = l_WidgetWithBtnsRect;
+            Rectangle l_ControllerRect = l_WidgetRect;
 
-            l_WidgetSCrollRect.X -= 35;
-            l_WidgetSCrollRect.Y -= 35;
-            l_WidgetSCrollRect.Width += 60;
-            l_WidgetSCrollRect.Height += 60;
+            l_ControllerRect.X -= 35;
+            l_ControllerRect.Y -= 35;
+            l_ControllerRect.Width += 60;
+            l_ControllerRect.Height += 60;
 
-            if( iPosition.Y < l_WidgetSCrollRect.Top )
+            if( iPosition.Y < l_ControllerRect.Top )
                 return false;
 
-            if( iPosition.Y < l_WidgetWithBtnsRect.Top )
+            if( iPosition.Y < l_WidgetRect.Top )
             {
-                if (iPosition.X > l_WidgetWithBtnsRect.Left && iPosition.X < l_WidgetWithBtnsRect.Right)
+                if (iPosition.X > l_WidgetRect.Left && iPosition.X < l_WidgetRect.Right)
                 {
-                    int delta = iPosition.Y - l_WidgetSCrollRect.Top;
+                    int delta = iPosition.Y - l_ControllerRect.Top;
                     if (delta > 2 && delta < separationSize + fixedBtnSize)
                     {
                         _widget.LayoutConstraint.Anchor.ConstantWidth = !_widget.LayoutConstraint.Anchor.ConstantWidth;
@@ -107,11 +107,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 return false;
             }
 
-            if (iPosition.Y < l_WidgetWithBtnsRect.Bottom)
+            if (iPosition.Y < l_WidgetRect.Bottom)
             {
-                if (iPosition.X > l_WidgetSCrollRect.Left && iPosition.X < l_WidgetWithBtnsRect.Left)
+                if (iPosition.X > l_ControllerRect.Left && iPosition.X < l_WidgetRect.Left)
                 {
-                    int delta = iPosition.X - l_WidgetSCrollRect.Left;
+                    int delta = iPosition.X - l_ControllerRect.Left;
                     if (delta > 2 && delta < separationSize + fixedBtnSize)
                     {
                         _widget.LayoutConstraint.Anchor.ConstantHeight = !_widget.LayoutConstraint.Anchor.ConstantHeight;
@@ -125,9 +125,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                     }
                 }
 
-                if (iPosition.X > l_WidgetWithBtnsRect.Right && iPosition.X < l_WidgetSCrollRect.Right)
+                if (iPosition.X > l_WidgetRect.Right && iPosition.X < l_ControllerRect.Right)
                 {
-                    int delta = iPosition.X - l_WidgetWithBtnsRect.Right;
+                    int delta = iPosition.X - l_WidgetRect.Right;
                     if ( delta <= attachBtnSize  )
                     { // attach button
                         _widget.LayoutConstraint.Anchor.AttachedToRight = !_widget.LayoutConstraint.Anchor.AttachedToRight;
@@ -139,11 +139,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 return false;
             }
 
-            if (iPosition.Y < l_WidgetSCrollRect.Bottom)
+            if (iPosition.Y < l_ControllerRect.Bottom)
             {
-                if (iPosition.X > l_WidgetWithBtnsRect.Left && iPosition.X < l_WidgetWithBtnsRect.Right)
+                if (iPosition.X > l_WidgetRect.Left && iPosition.X < l_WidgetRect.Right)
                 {
-                    int delta = iPosition.Y - l_WidgetWithBtnsRect.Bottom;
+                    int delta = iPosition.Y - l_WidgetRect.Bottom;
                     if ( delta <= attachBtnSize )
                     { // attach button
                         _widget.LayoutConstraint.Anchor.AttachedToBottom = !_widget.LayoutConstraint.Anchor.AttachedToBottom;

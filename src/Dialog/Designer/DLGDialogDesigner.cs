@@ -36,11 +36,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         public void Do()
         {
             DLGResourceController controller = _dialogModel.ResourceController;
-            DLGWidget offsetCont = _dialogModel.DesignModel.FindWidget(_widgetName);
-            if (null == offsetCont)
+            DLGWidget deletedWidget = _dialogModel.DesignModel.FindWidget(_widgetName);
+            if (null == deletedWidget)
                 throw new ArgumentException();
 
-            _dialogModel.CallbackController.ReleaseWidgetCallbacks(offsetCont);
+            _dialogModel.CallbackController.ReleaseWidgetCallbacks(deletedWidget);
             _modelChanged = true;
             if (null == controller || !controller.HandleResources)
                 return;
@@ -49,7 +49,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             DLGResourceFile rscFileModel = controller.RscFileModel;
 
             // clean dialog keys
-            DLGResourceTools.DeleteDialogKeyNames(nlsFileModel, rscFileModel, offsetCont);
+            DLGResourceTools.DeleteDialogKeyNames(nlsFileModel, rscFileModel, deletedWidget);
         }
 
         /// <summary>
@@ -128,24 +128,24 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
             DLGResourceFile nlsFileModel = controller.NlsFileModel;
             DLGResourceFile rscFileModel = controller.RscFileModel;
-            DLGWidget offsetOldCont = _dialogModel.DesignModel.FindWidget(_oldContainer);
-            if (null == offsetOldCont)
+            DLGWidget oldContainerWidget = _dialogModel.DesignModel.FindWidget(_oldContainer);
+            if (null == oldContainerWidget)
                 throw new ArgumentException();
-            DLGWidget offsetNewCont = _dialogModel.DesignModel.FindWidget(_newContainer);
-            if (null == offsetNewCont)
+            DLGWidget newContainerWidget = _dialogModel.DesignModel.FindWidget(_newContainer);
+            if (null == newContainerWidget)
                 throw new ArgumentException();
-            DLGWidget moveWidg = _dialogModel.DesignModel.FindWidget(_widgetName);
-            if (null == moveWidg)
+            DLGWidget movedWidget = _dialogModel.DesignModel.FindWidget(_widgetName);
+            if (null == movedWidget)
                 throw new ArgumentException();
 
-            string oldFullPath = DLGResourceController.GetWidgetPath(offsetOldCont);
+            string oldFullPath = DLGResourceController.GetWidgetPath(oldContainerWidget);
             if (oldFullPath != "") { oldFullPath += "."; }
             oldFullPath += _widgetName;
 
-            string newFullPath = DLGResourceController.GetWidgetPath(offsetNewCont);
+            string newFullPath = DLGResourceController.GetWidgetPath(newContainerWidget);
             if (newFullPath != "") { newFullPath += "."; }
             newFullPath += _widgetName;
-            DLGResourceTools.UpdateDialogKeyNames(nlsFileModel, rscFileModel, moveWidg, oldFullPath, newFullPath);
+            DLGResourceTools.UpdateDialogKeyNames(nlsFileModel, rscFileModel, movedWidget, oldFullPath, newFullPath);
             _modelChanged = true;
         }
 

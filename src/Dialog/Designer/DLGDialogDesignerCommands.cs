@@ -16,9 +16,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         protected DLGDesignController _designController;
         protected DLGMenuContainer _selectedMenu; // To remove the auto down lately
         protected DLGWidgetEditionData _tempWidgetData;
-        protected DLGBaseCreateMoveCommand(DLGDesignController iDesignModel)
+        protected DLGBaseCreateMoveCommand(DLGDesignController iDesignController)
         {
-            _designController = iDesignModel;
+            _designController = iDesignController;
             _designController.DialogModel.BeginUpdate();
             
             _tempWidgetData = _designController.DesignerData;

@@ -18,8 +18,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         // True if the command has been called with a mouse down event
         private bool _mouseDownOnCreation = false;
 
-        public DLGCreationCommand(DLGDesignController iDesignModel, string iWidgetType) :
-            base(iDesignModel)
+        public DLGCreationCommand(DLGDesignController iDesignController, string iWidgetType) :
+            base(iDesignController)
         {
             _widgetType = iWidgetType;
             CreateWidget();
@@ -31,8 +31,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 _mouseDownOnCreation = false;
         }
 
-        public DLGCreationCommand(DLGDesignController iDesignModel, DLGWidget iWidget) :
-            base(iDesignModel)
+        public DLGCreationCommand(DLGDesignController iDesignController, DLGWidget iWidget) :
+            base(iDesignController)
         {
             _widgetType = iWidget.WidgetType;
             _tempWidgetData.TempWidget = iWidget;

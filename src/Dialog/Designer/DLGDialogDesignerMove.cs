@@ -12,8 +12,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         private DLGContainer _originalContainer;
         private DLGWidget _voidWidget;
 
-        public DLGMoveCommand(DLGDesignController iDesignModel, DLGWidget iWidget) :
-            base(iDesignModel)
+        public DLGMoveCommand(DLGDesignController iDesignController, DLGWidget iWidget) :
+            base(iDesignController)
         {
             _widgetType = iWidget.WidgetType;
             _tempWidgetData.TempWidget = iWidget;

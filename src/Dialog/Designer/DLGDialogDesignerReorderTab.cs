@@ -12,9 +12,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 		private int _startTabPos;
 		private int _curTabPos;
 
-		public DLGReorderTabCommand(DLGDesignController iDesignModel, DLGTabContainer iTabContainer)
+		public DLGReorderTabCommand(DLGDesignController iDesignController, DLGTabContainer iTabContainer)
 		{
-			_designController = iDesignModel;
+			_designController = iDesignController;
 			_tabContainer = iTabContainer;
 		}
 

@@ -63,9 +63,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
         private void UpdatePosition()
         {
-            Rectangle _localRect = _widget.FullDrawingPosition;
+            Rectangle widgetRect = _widget.FullDrawingPosition;
 
-            _controllerRectangle = new Rectangle(_localRect.Location, _localRect.Size);
+            _controllerRectangle = new Rectangle(widgetRect.Location, widgetRect.Size);
 
             // move rectangle to display the selection rectangle around the widget
             _controllerRectangle.X -= 2;

@@ -29,7 +29,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
       private bool _useVerticalResizing;
       private int _firstWidgetRow;
-      private int _lastFirstRow;
+      private int _lastWidgetRow;
       private bool _widgetRowResizable;
       private bool _widgetAttachedToTop;
       private bool _widgetAttachedToBottom;
@@ -141,7 +141,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       /// </summary>
       public int LastWidgetRow
       {
-         get { return _lastFirstRow; }
+         get { return _lastWidgetRow; }
       }
 
       /// <summary>
@@ -260,7 +260,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       }
 
       /// <summary>
-      /// Initize the data with the first widget.
+      /// Initialize the data with the first widget.
       /// </summary>
       /// <param name="iWidget">The widget.</param>
       private void GetFirstWidgetData(DLGWidget iWidget)
@@ -283,7 +283,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
          _useVerticalResizing = true;
          _firstWidgetRow = layoutConstraint.Row;
-         _lastFirstRow = layoutConstraint.Row + layoutConstraint.Height - 1;
+         _lastWidgetRow = layoutConstraint.Row + layoutConstraint.Height - 1;
          _widgetAttachedToTop = layoutConstraint.Anchor.AttachedToTop;
          _widgetAttachedToBottom = layoutConstraint.Anchor.AttachedToBottom;
          if (layoutConstraint.Anchor.ConstantHeight)
@@ -292,7 +292,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
          }
          else
          {
-            _widgetRowResizable = _selectedContainer.GridModel.IsRowResizable(_lastFirstRow);
+            _widgetRowResizable = _selectedContainer.GridModel.IsRowResizable(_lastWidgetRow);
          }
       }
 
@@ -344,7 +344,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                _useVerticalResizing = false;
             }
-            else if (_lastFirstRow != layoutConstraint.Row + layoutConstraint.Height - 1)
+            else if (_lastWidgetRow != layoutConstraint.Row + layoutConstraint.Height - 1)
             {
                _useVerticalResizing = false;
             }
@@ -366,7 +366,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                   }
                   else
                   {
-                     _widgetRowResizable = _selectedContainer.GridModel.IsRowResizable(_lastFirstRow);
+                     _widgetRowResizable = _selectedContainer.GridModel.IsRowResizable(_lastWidgetRow);
                   }
                }
             }
@@ -495,7 +495,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             if (_useVerticalResizing)
             {
                startPosition = rowsPositions[_firstWidgetRow];
-               endPosition = rowsPositions[_lastFirstRow + 1];
+               endPosition = rowsPositions[_lastWidgetRow + 1];
                if (position.Y >= startPosition + 5 && position.Y < endPosition - 5)
                {
                   _selectedRow = 0;
@@ -699,9 +699,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       private void ToggleWidgetResizableCol()
       {
          bool resizable = !_widgetColResizable;
-         DLGGridResizableModel gridResizablelModel = _selectedContainer.GridModel;
+         DLGGridResizableModel gridResizableModel = _selectedContainer.GridModel;
 
-         gridResizablelModel.SetResizableCol(_lastWidgetCol, resizable);
+         gridResizableModel.SetResizableCol(_lastWidgetCol, resizable);
 
          _selectedContainer.UpdateResizableState();
       }
@@ -712,9 +712,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
       private void ToggleWidgetResizableRow()
       {
          bool resizable = !_widgetRowResizable;
-         DLGGridResizableModel gridResizablelModel = _selectedContainer.GridModel;
+         DLGGridResizableModel gridResizableModel = _selectedContainer.GridModel;
 
-         gridResizablelModel.SetResizableRow(_lastFirstRow, resizable);
+         gridResizableModel.SetResizableRow(_lastWidgetRow, resizable);
 
          _selectedContainer.UpdateResizableState();
       }

@@ -28,11 +28,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
        /// Constructs a command that will resize the gridded widget of the container.
        /// 
        /// </summary>
-       /// <param name="iDesignModel">the controller of the designer window</param>
+       /// <param name="iDesignController">the controller of the designer window</param>
        /// <param name="iDirection">the direction od the resizing</param>
-        public DLGResizeGridWidgetCommand( DLGDesignController iDesignModel, DLGResizeDirection iDirection )
+        public DLGResizeGridWidgetCommand( DLGDesignController iDesignController, DLGResizeDirection iDirection )
         {
-            _designController = iDesignModel;
+            _designController = iDesignController;
             _direction = iDirection;
         }
 

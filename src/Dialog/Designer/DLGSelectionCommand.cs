@@ -34,9 +34,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         // Added to deal with graphical aliases
         private DLGWidget _movedWidget;
 
-        public DLGSelectionCommand(DLGDesignController iDesignModel)
+        public DLGSelectionCommand(DLGDesignController iDesignController)
         {
-            _designController = iDesignModel;
+            _designController = iDesignController;
             _canResize = false;
             _canDisplace = false;
             _preSelectedWidget = null;
