@@ -143,7 +143,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 			
 			// Display the locator used to change the size of the selected Widget
 			Brush lLocatorFillBrush = Brushes.White;
-			Pen   lLocatorLimitColor = Pens.Black;
+			Pen   lLocatorLimitPen = Pens.Black;
 			Rectangle lEllipseLocator = new Rectangle(lLocator.Location, new Size(6, 6));
 			Point[] lLocatorPointsArray = lWidgetSelector.ControlPoints;
 			for (int lEllipseIndex = 0; lEllipseIndex < 8; ++lEllipseIndex)
@@ -151,7 +151,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 				lEllipseLocator.X = lLocatorPointsArray[lEllipseIndex].X - 3;
 				lEllipseLocator.Y = lLocatorPointsArray[lEllipseIndex].Y - 3;
 				iGraphics.FillEllipse(lLocatorFillBrush, lEllipseLocator);
-				iGraphics.DrawEllipse(lLocatorLimitColor, lEllipseLocator);
+				iGraphics.DrawEllipse(lLocatorLimitPen, lEllipseLocator);
 			}
 
 		}

@@ -207,10 +207,10 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 if (_designController.DesignerData.Container != null
                     && _designController.DesignerData.Container == widget)
                 {
-                    Pen redPen = new Pen(Color.Black);
-                    redPen.Width = 3;
-                    iGraphics.DrawRectangle(redPen, widget.DrawingPosition);
-                    redPen.Dispose();
+                    Pen blackPen = new Pen(Color.Black);
+                    blackPen.Width = 3;
+                    iGraphics.DrawRectangle(blackPen, widget.DrawingPosition);
+                    blackPen.Dispose();
                 }
             }
         }
@@ -311,27 +311,27 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 // Draw zig-zag
                 List<Point> points = new List<Point>();
                 int m = L / minL;
-                float rx = (float)L / m;
-                float x = y1;
-                P1 = new Point(middleX, (int)x);
-                x += rx / 4;
-                P2 = new Point(xl, (int)x);
+                float ry = (float)L / m;
+                float y = y1;
+                P1 = new Point(middleX, (int)y);
+                y += ry / 4;
+                P2 = new Point(xl, (int)y);
                 points.Add(P1);
                 points.Add(P2);
-                x += rx / 2;
-                P1 = new Point(xr, (int)x);
+                y += ry / 2;
+                P1 = new Point(xr, (int)y);
                 points.Add(P1);
                 for (int i = 0; i < m - 1; i++)
                 {
-                    x += rx / 2;
-                    P1 = new Point(xl, (int)x);
+                    y += ry / 2;
+                    P1 = new Point(xl, (int)y);
                     points.Add(P1);
-                    x += rx / 2;
-                    P1 = new Point(xr, (int)x);
+                    y += ry / 2;
+                    P1 = new Point(xr, (int)y);
                     points.Add(P1);
                 }
-                x += rx / 4;
-                P1 = new Point(middleX, (int)x);
+                y += ry / 4;
+                P1 = new Point(middleX, (int)y);
                 points.Add(P1);
                 Point[] ps = new Point[points.Count];
                 points.CopyTo(ps);
@@ -352,18 +352,18 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         private void DrawWidgetGridSelector(DLGGridWidgetSelector iWidgetSelector, Graphics iGraphics)
         {
             //Main container rectangle
-            Pen grayPen = new Pen(Color.Black);
-            grayPen.DashStyle = DashStyle.Dot;
+            Pen dotPen = new Pen(Color.Black);
+            dotPen.DashStyle = DashStyle.Dot;
             Rectangle rect = iWidgetSelector.ControllerRectangle;
-            iGraphics.DrawRectangle(grayPen, rect);
-            grayPen.Dispose();
+            iGraphics.DrawRectangle(dotPen, rect);
+            dotPen.Dispose();
 
             //Bracket pens
             if (_designController.CanBeResized(iWidgetSelector.Widget) == false) return;
-            Pen horizontalBracket = new Pen(Color.FromArgb(100, 100, 250));
-            horizontalBracket.Width = 2;
-            Pen verticalBracket = new Pen(Color.Orange);
-            verticalBracket.Width = 2;
+            Pen anchorBracket = new Pen(Color.FromArgb(100, 100, 250));
+            anchorBracket.Width = 2;
+            Pen constantSizeBracket = new Pen(Color.Orange);
+            constantSizeBracket.Width = 2;
 
             //Anchors set
             DLGGridLayoutConstraint constraint     = iWidgetSelector.Widget.LayoutConstraint;
@@ -371,19 +371,19 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             int rect_offset = 0;
             int bracket_offset = 7;
             if (constraint.Anchor.AttachedToTop)
-                iGraphics.DrawLine(horizontalBracket, rect.Left + bracket_offset, rect.Top + offset, rect.Right - bracket_offset, rect.Top + offset);
+                iGraphics.DrawLine(anchorBracket, rect.Left + bracket_offset, rect.Top + offset, rect.Right - bracket_offset, rect.Top + offset);
             if (constraint.Anchor.AttachedToBottom)
-                iGraphics.DrawLine(horizontalBracket, rect.Left + bracket_offset, rect.Bottom - offset, rect.Right - bracket_offset, rect.Bottom - offset);
+                iGraphics.DrawLine(anchorBracket, rect.Left + bracket_offset, rect.Bottom - offset, rect.Right - bracket_offset, rect.Bottom - offset);
             if (constraint.Anchor.AttachedToLeft)
-                iGraphics.DrawLine(horizontalBracket, rect.Left + offset, rect.Top + bracket_offset, rect.Left + offset, rect.Bottom - bracket_offset);
+                iGraphics.DrawLine(anchorBracket, rect.Left + offset, rect.Top + bracket_offset, rect.Left + offset, rect.Bottom - bracket_offset);
             if (constraint.Anchor.AttachedToRight)
-                iGraphics.DrawLine(horizontalBracket, rect.Right - offset, rect.Top + bracket_offset, rect.Right - offset, rect.Bottom - bracket_offset);
+                iGraphics.DrawLine(anchorBracket, rect.Right - offset, rect.Top + bracket_offset, rect.Right - offset, rect.Bottom - bracket_offset);
             if (constraint.Anchor.ConstantWidth)
-                iGraphics.DrawLine(verticalBracket, rect.Left + bracket_offset, rect.Top + rect_offset, rect.Right - bracket_offset, rect.Top + rect_offset);
+                iGraphics.DrawLine(constantSizeBracket, rect.Left + bracket_offset, rect.Top + rect_offset, rect.Right - bracket_offset, rect.Top + rect_offset);
             if (constraint.Anchor.ConstantHeight)
-                iGraphics.DrawLine(verticalBracket, rect.Left + rect_offset, rect.Top + bracket_offset, rect.Left + rect_offset, rect.Bottom - bracket_offset);
-            horizontalBracket.Dispose();
-            verticalBracket.Dispose();
+                iGraphics.DrawLine(constantSizeBracket, rect.Left + rect_offset, rect.Top + bracket_offset, rect.Left + rect_offset, rect.Bottom - bracket_offset);
+            anchorBracket.Dispose();
+            constantSizeBracket.Dispose();
 
             //Control point color
             Brush brush = Brushes.White;
@@ -519,35 +519,35 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         private void RenderWidgetAttachment(Rectangle iBounds, bool iAttached, Graphics iGraphics, DLGWidgetAttachmentType iAttachmentType)
         {
             Point[] pts = new Point[3];
-            int middleD;
-            int middleV;
+            int middleY;
+            int middleX;
             if (iAttachmentType == DLGWidgetAttachmentType.Left)
             {
-                middleD = (iBounds.Top + iBounds.Bottom) / 2;
-                pts[0] = new Point(iBounds.Right - 5, middleD + 10);
-                pts[1] = new Point(iBounds.Right - 5, middleD - 10);
-                pts[2] = new Point(iBounds.Right - 5 - 15, middleD);
+                middleY = (iBounds.Top + iBounds.Bottom) / 2;
+                pts[0] = new Point(iBounds.Right - 5, middleY + 10);
+                pts[1] = new Point(iBounds.Right - 5, middleY - 10);
+                pts[2] = new Point(iBounds.Right - 5 - 15, middleY);
             }
             else if (iAttachmentType == DLGWidgetAttachmentType.Right)
             {
-                middleD = (iBounds.Top + iBounds.Bottom) / 2;
-                pts[0] = new Point(iBounds.Left + 5, middleD + 10);
-                pts[1] = new Point(iBounds.Left + 5, middleD - 10);
-                pts[2] = new Point(iBounds.Left + 5 + 15, middleD);
+                middleY = (iBounds.Top + iBounds.Bottom) / 2;
+                pts[0] = new Point(iBounds.Left + 5, middleY + 10);
+                pts[1] = new Point(iBounds.Left + 5, middleY - 10);
+                pts[2] = new Point(iBounds.Left + 5 + 15, middleY);
             }
             else if (iAttachmentType == DLGWidgetAttachmentType.Top)
             {
-                middleV = (iBounds.Left + iBounds.Right) / 2;
-                pts[0] = new Point(middleV + 10, iBounds.Bottom - 5);
-                pts[1] = new Point(middleV - 10, iBounds.Bottom - 5);
-                pts[2] = new Point(middleV, iBounds.Bottom - 5 - 15);
+                middleX = (iBounds.Left + iBounds.Right) / 2;
+                pts[0] = new Point(middleX + 10, iBounds.Bottom - 5);
+                pts[1] = new Point(middleX - 10, iBounds.Bottom - 5);
+                pts[2] = new Point(middleX, iBounds.Bottom - 5 - 15);
             }
             else if (iAttachmentType == DLGWidgetAttachmentType.Bottom)
             {
-                middleV = (iBounds.Left + iBounds.Right) / 2;
-                pts[0] = new Point(middleV + 10, iBounds.Top + 5);
-                pts[1] = new Point(middleV - 10, iBounds.Top + 5);
-                pts[2] = new Point(middleV, iBounds.Top + 5 + 15);
+                middleX = (iBounds.Left + iBounds.Right) / 2;
+                pts[0] = new Point(middleX + 10, iBounds.Top + 5);
+                pts[1] = new Point(middleX - 10, iBounds.Top + 5);
+                pts[2] = new Point(middleX, iBounds.Top + 5 + 15);
             }
 
             Color penColor = Color.FromArgb(200, 110, (byte)127, (byte)150);
@@ -596,33 +596,33 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             int rootX2 = iRootWidgetRect.Right;
             int rootY1 = iRootWidgetRect.Top;
             int rootY2 = iRootWidgetRect.Bottom;
-            DLGLayoutController test = _designController.LayoutController;
+            DLGLayoutController layoutController = _designController.LayoutController;
             //Draw the row separators around the widget
-            if (test.UseVerticalResizing)
+            if (layoutController.UseVerticalResizing)
             {
-                int minRow = test.FirstWidgetRow;
+                int minRow = layoutController.FirstWidgetRow;
                 int minRowPosition = rs[minRow] + offY;
                 iGraphics.DrawLine(blackPen, 0, minRowPosition, rootX1, minRowPosition);
                 iGraphics.DrawLine(blackPen, iRootWidgetRect.Right, minRowPosition, iRootWidgetRect.Right + 100, minRowPosition);
                 iGraphics.DrawLine(greyPen, cs[0] + offX, minRowPosition, cs[csLength - 1] + offX, minRowPosition);
                 
 
-                int maxRow = test.LastWidgetRow;
+                int maxRow = layoutController.LastWidgetRow;
                 int maxRowPosition = rs[maxRow + 1] + offY;
                 iGraphics.DrawLine(blackPen, 0, maxRowPosition, rootX1, maxRowPosition);
                 iGraphics.DrawLine(blackPen, iRootWidgetRect.Right, maxRowPosition, iRootWidgetRect.Right + 100, maxRowPosition);
                 iGraphics.DrawLine(greyPen, cs[0] + offX, maxRowPosition, cs[csLength - 1] + offX, maxRowPosition);
             }
-            if(test.UseHorizontalResizing)
+            if(layoutController.UseHorizontalResizing)
             {
                 //Draw the column separators around the widget
-                int minCol = test.FirstWidgetCol;
+                int minCol = layoutController.FirstWidgetCol;
                 int minColPosition = cs[minCol] + offX;
                 iGraphics.DrawLine(blackPen, minColPosition, 0, minColPosition, rootY1);
                 iGraphics.DrawLine(blackPen, minColPosition, iRootWidgetRect.Bottom, minColPosition, iRootWidgetRect.Bottom + 100);
                 iGraphics.DrawLine(greyPen, minColPosition, rs[0] + offY, minColPosition, rs[rsLength - 1] + offY);
 
-                int maxCol = test.LastWidgetCol;
+                int maxCol = layoutController.LastWidgetCol;
                 int maxColPosition = cs[maxCol + 1] + offX;
                 iGraphics.DrawLine(blackPen, maxColPosition, 0, maxColPosition, rootY1);
                 iGraphics.DrawLine(blackPen, maxColPosition, iRootWidgetRect.Bottom, maxColPosition, iRootWidgetRect.Bottom + 100);
@@ -631,11 +631,11 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             greyPen.Dispose();
             #region Springs
             //Draw spring of the horizontal sizing widget (resize in the vertical direction)
-            if (test.UseVerticalResizing)
+            if (layoutController.UseVerticalResizing)
             {
-                int drawY1 = rs[test.FirstWidgetRow] + offY;
-                int drawY2 = rs[test.LastWidgetRow + 1] + offY;
-                if (test.WidgetRowResizable == true)
+                int drawY1 = rs[layoutController.FirstWidgetRow] + offY;
+                int drawY2 = rs[layoutController.LastWidgetRow + 1] + offY;
+                if (layoutController.WidgetRowResizable == true)
                 {
                     Rectangle springRect = new Rectangle();
                     springRect.Y = drawY1 + 1;
@@ -663,22 +663,22 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 attachRect.Y = drawY1 - 20 - 5;
                 attachRect.Width = 80;
                 attachRect.Height = 20;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToTop, iGraphics, DLGWidgetAttachmentType.Top);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToTop, iGraphics, DLGWidgetAttachmentType.Top);
                 attachRect.X = rootX2 + 10;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToTop, iGraphics, DLGWidgetAttachmentType.Top);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToTop, iGraphics, DLGWidgetAttachmentType.Top);
                 //Bottom
                 attachRect.X = rootX1 - 90;
                 attachRect.Y = drawY2 + 5;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToBottom, iGraphics, DLGWidgetAttachmentType.Bottom);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToBottom, iGraphics, DLGWidgetAttachmentType.Bottom);
                 attachRect.X = rootX2 + 10;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToBottom, iGraphics, DLGWidgetAttachmentType.Bottom);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToBottom, iGraphics, DLGWidgetAttachmentType.Bottom);
             }
             //Draw spring of the vertical sizing widget (resize in the horizontal direction)
-            if (test.UseHorizontalResizing)
+            if (layoutController.UseHorizontalResizing)
             {
-                int drawX1 = cs[test.FirstWidgetCol] + offX;
-                int drawX2 = cs[test.LastWidgetCol +1] + offX;
-                if (test.WidgetColResizable == true)
+                int drawX1 = cs[layoutController.FirstWidgetCol] + offX;
+                int drawX2 = cs[layoutController.LastWidgetCol +1] + offX;
+                if (layoutController.WidgetColResizable == true)
                 {
                     Rectangle springRect = new Rectangle();
                     springRect.X = drawX1 + 1;
@@ -706,15 +706,15 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 attachRect.Y = rootY1 - 90;
                 attachRect.Width = 20;
                 attachRect.Height = 80;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToLeft, iGraphics, DLGWidgetAttachmentType.Left);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToLeft, iGraphics, DLGWidgetAttachmentType.Left);
                 attachRect.Y = rootY2 + 10;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToLeft, iGraphics, DLGWidgetAttachmentType.Left);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToLeft, iGraphics, DLGWidgetAttachmentType.Left);
                 //Right
                 attachRect.X = drawX2 + 5;
                 attachRect.Y = rootY1 - 90;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToRight, iGraphics, DLGWidgetAttachmentType.Right);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToRight, iGraphics, DLGWidgetAttachmentType.Right);
                 attachRect.Y = rootY2 + 10;
-                RenderWidgetAttachment(attachRect, test.WidgetAttachedToRight, iGraphics, DLGWidgetAttachmentType.Right);
+                RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToRight, iGraphics, DLGWidgetAttachmentType.Right);
             }
             #endregion
             darkGreenDashPen.Dispose();
