@@ -104,7 +104,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 }
                 if (container.IsLayoutContainer)
                 {
-                    DLGGridResizableModel resize = ((DLGLayoutManager) _designController.SelectedLayoutManager).GridResizableModel;
+                    DLGGridResizableModel resize = _designController.SelectedLayoutManager.GridResizableModel;
                     DLGTempGridPosition position1 = _tempWidgetData.Position;
                     DLGTempGridPosition position2 = _tempWidgetData.Position2;
                     if (position1.BeforeRow)

@@ -120,8 +120,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             {
                 if (resourceController.ResourcesLocked)
                 {
-                    Color bgColor = Color.FromArgb(190, (byte)170, (byte)170, (byte)190);
-                    Color borderColor = Color.FromArgb(255, (byte)240, (byte)240, (byte)250);
+                    Color bgColor = Color.FromArgb(190, 170, 170, 190);
+                    Color borderColor = Color.FromArgb(255, 240, 240, 250);
                     int width = (int)iGraphics.ClipBounds.Width;
                     // display message
                     Rectangle bounds = new Rectangle(10, 10, width - 20, 80);
@@ -169,8 +169,8 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         /// <returns></returns>
         private int DisplayedOrder(DLGWidget w1, DLGWidget w2)
         {
-            int prio1 = ((DLGLayoutData)w1.LayoutData).Priority;
-            int prio2 = ((DLGLayoutData)w2.LayoutData).Priority;
+            int prio1 = w1.LayoutData.Priority;
+            int prio2 = w2.LayoutData.Priority;
             return prio1.CompareTo(prio2);
         }
         /// <summary>
@@ -550,7 +550,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 pts[2] = new Point(middleX, iBounds.Top + 5 + 15);
             }
 
-            Color penColor = Color.FromArgb(200, 110, (byte)127, (byte)150);
+            Color penColor = Color.FromArgb(200, 110, 127, 150);
             if (iAttached)
             {
                 Brush b = new SolidBrush(penColor);

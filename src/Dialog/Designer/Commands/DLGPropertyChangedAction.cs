@@ -79,7 +79,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer.Commands
 				}
 				else
 				{
-					string parentPath = DLGResourceController.GetWidgetPath((DLGWidget)widget.ParentContainer);
+					string parentPath = DLGResourceController.GetWidgetPath(widget.ParentContainer);
 					if (parentPath != "")
 					{
 						parentPath += ".";
