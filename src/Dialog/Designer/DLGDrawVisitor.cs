@@ -419,11 +419,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             Pen blackPen = Pens.Black;
             Pen greyPen = new Pen(Color.LightGray);
             greyPen.DashStyle = DashStyle.Dash;
-            Pen greenPen = Pens.Green;
-            Pen darkGreenDashPen = new Pen(Color.Green);
-            darkGreenDashPen.DashStyle = DashStyle.Dash;
-            Pen lightGreenPen = new Pen(Color.Lime);
-            Pen greenBrush = new Pen(Color.LightGreen);
             Pen orangePen = new Pen(Color.Orange);
             Pen yellowPen = new Pen(Color.Yellow);
 
@@ -510,9 +505,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                     iGraphics.DrawLine(orangePen, drawX1, rootY2 + 6, drawX2, rootY2 + 6);
                 }
             }
-            darkGreenDashPen.Dispose();
-            lightGreenPen.Dispose();
-            greenBrush.Dispose();
             orangePen.Dispose();
             yellowPen.Dispose();
         }
@@ -579,11 +571,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             Pen blackPen = Pens.Black;
             Pen greyPen = new Pen(Color.LightGray);
             greyPen.DashStyle = DashStyle.Dash;
-            Pen greenPen = Pens.Green;
-            Pen darkGreenDashPen = new Pen(Color.Green);
-            darkGreenDashPen.DashStyle = DashStyle.Dash;
-            Pen lightGreenPen = new Pen(Color.Lime);
-            Pen greenBrush = new Pen(Color.LightGreen);
             Pen orangePen = new Pen(Color.Orange);
             Pen yellowPen = new Pen(Color.Yellow);
 
@@ -717,9 +704,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 RenderWidgetAttachment(attachRect, layoutController.WidgetAttachedToRight, iGraphics, DLGWidgetAttachmentType.Right);
             }
             #endregion
-            darkGreenDashPen.Dispose();
-            lightGreenPen.Dispose();
-            greenBrush.Dispose();
             orangePen.Dispose();
             yellowPen.Dispose();
         }
@@ -739,8 +723,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
         {
             //Handle brushes
             Brush anchorsBrush              = new SolidBrush(Color.FromArgb(150, 110, 127, 150));
-            Brush outsideBrush              = Brushes.Gray;
-            Brush insideBrush               = Brushes.LightGray;
             //Get positions
             Rectangle widgetPosition        = iAnchorsController.Widget.FullDrawingPosition;
             Rectangle controllerOuterBounds = widgetPosition;
@@ -830,8 +812,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 DLGPushButtonRenderer.DrawCheckableButton(buttonRect, false, iGraphics);
             }
             //Create colors
-            Pen greenPen = new Pen(Color.Lime);
-            Pen greenBrush = new Pen(Color.LightGreen);
             Pen orangePen = new Pen(Color.Orange);
             Pen yellowPen = new Pen(Color.Yellow);
 
@@ -880,8 +860,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 iGraphics.DrawLine(yellowPen, rootX1, drawY1, rootX1, drawY2);
                 iGraphics.DrawLine(orangePen, rootX1 + 1, drawY1, rootX1 + 1, drawY2);
             }
-            greenPen.Dispose();
-            greenBrush.Dispose();
             orangePen.Dispose();
             yellowPen.Dispose();
         }

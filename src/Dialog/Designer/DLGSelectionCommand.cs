@@ -110,9 +110,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                         { // created a move command
                             _movedWidget = _designController.SelectedWidget;
 
-                            bool l_CtrlKeyDown = _designController.DrawingSurface.CtrlKeyDown;
-
-                            if( l_CtrlKeyDown )
+                            if( _designController.DrawingSurface.CtrlKeyDown )
                             {
                                 DLGWidget l_Widget = DLGWidgetFactory.CloneWidget( _designController.SelectedWidget, _designController.DialogModel );
                                 _designController.SelectedWidget = null;
