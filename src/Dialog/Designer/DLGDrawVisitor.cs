@@ -755,9 +755,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
             DLGGridLayoutConstraint constraint = iAnchorsController.Widget.LayoutConstraint;
             //Top anchor button
             r.X = widgetPosition.Left;
-            r.Y = widgetPosition.Top - 20;
+            r.Y = widgetPosition.Top - DLGAnchorController.attachBtnSize;
             r.Width = widgetPosition.Width;
-            r.Height = 20;
+            r.Height = DLGAnchorController.attachBtnSize;
             Rectangle buttonRect = new Rectangle(r.Left, r.Top, r.Width - 1, r.Height - 1);
             iGraphics.FillRectangle(_compBrush, buttonRect);
             if (constraint.Anchor.AttachedToTop)
@@ -783,9 +783,9 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
                 DLGPushButtonRenderer.DrawCheckableButton(buttonRect, false, iGraphics);
             }
             //Left anchor button
-            r.X = widgetPosition.Left - 20;
+            r.X = widgetPosition.Left - DLGAnchorController.attachBtnSize;
             r.Y = widgetPosition.Top;
-            r.Width = 20;
+            r.Width = DLGAnchorController.attachBtnSize;
             r.Height = widgetPosition.Height;
             buttonRect = new Rectangle(r.Left, r.Top, r.Width - 1, r.Height - 1);
             iGraphics.FillRectangle(_compBrush, buttonRect);
