@@ -31,7 +31,7 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 
         private DLGTabContainer _selectedTabContainer;
 
-        // Added to deal with graphical aliases
+        // Used to deal with graphical aliases
         private DLGWidget _movedWidget;
 
         public DLGSelectionCommand(DLGDesignController iDesignController)
