@@ -109,11 +109,6 @@ namespace com.quavanex.alsavel.codegen.Dialog.Designer
 					{
 						_widgetController = null;
 					}
-					else if (_selectedWidget.ParentContainer == null ||
-						!_selectedWidget.ParentContainer.IsLayoutContainer)
-					{
-						_widgetController = new DLGGridWidgetSelector (_selectedWidget);
-					}
 					else
 					{
 						_widgetController = new DLGGridWidgetSelector (_selectedWidget);
